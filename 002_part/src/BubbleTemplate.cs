@@ -1,0 +1,7 @@
+public class BubbleTemplate
+{
+    public BubbleTemplate() { }
+    public string ID;
+    public string Text;
+
+}

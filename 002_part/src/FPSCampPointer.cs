@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class FPSCampPointer : MonoBehaviour
+{
+	void Start ()
+	{
+		
+	}
+
+	void Update ()
+	{
+		
+	}
+}

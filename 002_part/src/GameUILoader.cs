@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameUILoader : MonoBehaviour 
+{
+	void Awake () 
+	{
+		Debug.Log("+++ GameUILoader");
+		Adunion4Unity.Instance.HiddenVideoIcon();
+        ResourcesManager.LoadObjectPrefab("GameUI").transform.position = new Vector3(10000, 10000, 10000);
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class LavaCollider : MonoBehaviour
+{
+    private bool IsDrown;
+    private Vector3 startPoint;
+
+    void Start()
+    {
+        startPoint = transform.position;
+    }
+
+    public void ActivateDrow()
+    {
+        IsDrown = true;
+    }
+
+    public void DeactivateDrow()
+    {
+        IsDrown = false;
+    }
+
+    void FixedUpdate()
+    {
+        if (IsDrown)
+        {
+            float dist = Vector3.Distance(startPoint, transform.position);
+            if (dist < 0.25)
+            {
+                transform.Translate(transform.up * -0.1f * Time.deltaTime);
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LeaderBoardUIInfo : MonoBehaviour 
+{
+	public Text Name,time,rank;
+}

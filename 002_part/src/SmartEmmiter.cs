@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class SmartEmmiter : MonoBehaviour
+{
+    public abstract void ActivateEmiision();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StoreSectionUI : MonoBehaviour 
+{
+    public StoreSections sectionType;
+}
