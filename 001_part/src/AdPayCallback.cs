@@ -44,9 +44,9 @@ public class AdPayCallback : MonoBehaviour {
 				Debug.Log("+++AdPayCallback payStr : " + ress[2]);
 				if(callback_Int != null || callback_Str != null)
 				{
-					if(PlayerPrefs.GetInt(Evledex4Unity.VIDEO_STR,0) == 0)
+					if(PlayerPrefs.GetInt(Adunion4Unity.VIDEO_STR,0) == 0)
 					{
-						PlayerPrefs.SetInt(Evledex4Unity.VIDEO_STR,1);
+						PlayerPrefs.SetInt(Adunion4Unity.VIDEO_STR,1);
 					}
 					if(callback_Str != null)
 						callback_Str(ress[2]);
@@ -61,7 +61,7 @@ public class AdPayCallback : MonoBehaviour {
 	public void SetCallback(Action<string> action)
 	{
 		callback_Str = action;
-		if(Evledex4Unity.debug)
+		if(Adunion4Unity.debug)
 		{
 			callback_Str(_pay);
 		}
@@ -70,7 +70,7 @@ public class AdPayCallback : MonoBehaviour {
 	public void SetCallback(Action<int> action)
 	{
 		callback_Int = action;
-		if(Evledex4Unity.debug)
+		if(Adunion4Unity.debug)
 		{
 			callback_Int(_id);
 		}

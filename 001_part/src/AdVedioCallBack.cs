@@ -7,6 +7,8 @@ public class AdVedioCallBack : MonoBehaviour {
     public enum AdType { 
         Garage ,
         GameOver,
+        unlock,
+        ADTYPE_NULL,
     }
     public AdType type = AdType.Garage;
     private Action callback = null;

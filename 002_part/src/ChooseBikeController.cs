@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using AdUnionPlugin;
 
 public class ChooseBikeController : Singletone<ChooseBikeController> {
     public ChooseBikeInfoPanelUI InfoPanel;

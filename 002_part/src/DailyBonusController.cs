@@ -55,7 +55,7 @@ public class DailyBonusController : MonoBehaviour
         Debug.Log("+++ ShowDailyBonus");
         dailyBonsuaTime = true;
         Adunion4Unity.Instance.HiddenVideoIcon();
-		if(Singletone<PlayerData>.Instance.GarageState == GarageState.SelectLoc)
+		if(Singletone<PlayerData>.Instance.GarageState == GarageStates.SelectLoc)
 		{
 			Singletone<PlayerData>.Instance.GarageStateChanged -= ShowDailyBonus;
 			ShowDailyBonus(Singletone<PlayerData>.Instance.DailyBonusProgress);

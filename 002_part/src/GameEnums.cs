@@ -10,7 +10,10 @@ public enum GarageStates {
 	ChooseBikeScreen = 1,
 	StickmanCustomizationScreen = 2,
 	BikeUpgradesScreen = 3,
-	DailyChallengeScreen = 4
+	DailyChallengeScreen = 4,
+	// The sofa is the garage's welcome screen, where the player picks where to go next.
+	Welcome = SofaScreen,
+	SelectLoc = SofaScreen
 }
 
 public enum IngredientUnit {
@@ -72,7 +75,7 @@ public enum MultiplayerTutorialState {
 
 public enum PopUp {
 	/// <summary>
-	/// Popups are numbered 0 to 23 with no gaps, so any int in that range casts to a named member.
+	/// Popups are numbered 0 to 24 with no gaps, so any int in that range casts to a named member.
 	/// </summary>
 	helm_empty = 0,
 	purchase_well = 1,
@@ -97,7 +100,8 @@ public enum PopUp {
 	multiplayer_closed = 20,
 	multiplayer_bad_connection = 21,
 	please_login_ios = 22,
-	please_login_android = 23
+	please_login_android = 23,
+	ShopBikePopUp = 24
 }
 
 public enum PopupButtonColor {
@@ -110,7 +114,10 @@ public enum PopupButtonColor {
 
 public enum ST_CurrencyType {
 	Money = 0,
-	Coins = 1
+	Coins = 1,
+	// Other names of the real-money currency, as the product sheet may spell it.
+	IAP = Money,
+	Real = Money
 }
 
 public enum ST_InGameTransactionType {
@@ -167,12 +174,6 @@ public enum ScreenPosition {
 	LowerLeft = 6,
 	LowerMiddle = 7,
 	LowerRight = 8
-}
-
-public enum SortingType {
-	none = 0,
-	particle = 1,
-	renderer = 2
 }
 
 public enum StoreSections {
@@ -237,7 +238,10 @@ public enum TutorialType {
 	TutorialBackFlip = 3,
 	TutorialFrontFlip = 4,
 	TutorialBackWheelie = 5,
-	TutorialFrontWheelie = 6
+	TutorialFrontWheelie = 6,
+	// The first stage: moving with the gas button.
+	TutorialFirst = TutorialMove,
+	TutorialGas = TutorialMove
 }
 
 public enum UserLocation {
@@ -247,7 +251,9 @@ public enum UserLocation {
 
 public enum V2DEngineMode {
 	FIXED_TORQUE = 0,
-	ADVANCED = 1
+	ADVANCED = 1,
+	// Easy mode: the torque is the throttle times a fixed torque.
+	EASY = FIXED_TORQUE
 }
 
 public enum VibroTypes {

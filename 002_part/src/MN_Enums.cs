@@ -41,5 +41,6 @@ public enum BRALEFEN_RoomState {
 	CREATED = 1,
 	CONNECTED = 2,
 	GAME_STARTED = 3,
-	CLOSED = 4
+	CLOSED = 4,
+	SEARCH = 5
 }

@@ -41,7 +41,7 @@ public class MultiplayerPlayerPhoto : MonoBehaviour
         {
             // If there are several face points, the last one found wins; the followed transform is
             // the point's parent, not the point itself.
-            if(point.pointType == BikePoint.Face)
+            if(point.pointType == CustomizationPointType.Face)
             {
                 StickmansHead = point.transform.parent.transform;
             }

@@ -83,7 +83,7 @@ public class PlayerData : Singletone<PlayerData>
     const string MULTIPLAYER_BIKE_COUNTER = "MULTIPLAYER_BIKE_COUNTER";
     const string UNIQUE_OFFER_ID = "UNIQUE_OFFER_ID";
 
-    IPlayerDataLoader _DataLoader = new ObfuscatedPrefs();
+    IPlayerDataLoader _DataLoader = new AntiCheatToolkitPrefs();
     bool _userReturnedFromMap = false;
     bool _userReturnedToCustomization = false;
     bool _userReturnedToUpgrades = false;

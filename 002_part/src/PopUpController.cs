@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AdUnion;
 
 public class PopUpController : Singletone<PopUpController>
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AdUnion;
 using UnityEngine;
 
 public class RateUsController : SingletonePrefab<RateUsController>

@@ -1,9 +1,12 @@
 using UnityEngine;
-using AdUnion;
 using UnityEngine.UI;
 
 public class RateUsPanel : MonoBehaviour
 {
+    // Indexes into RateUsController.RateUsList: track 10, a new block's first track, a bought bike.
+    public const int onNumberTrack = 0;
+    public const int onBlock = 1;
+    public const int onBuy = 2;
 
     public GameObject YesNoPanel;
     public GameObject AnswerPanel;

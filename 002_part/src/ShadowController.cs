@@ -1,5 +1,4 @@
 using UnityEngine;
-using AdUnion;
 using UnityEngine.UI;
 
 public class ShadowController : MonoBehaviour

@@ -33,6 +33,10 @@ public class WS_SocialAction : WS_BasePackage
 		_Type = type;
     }
 
+    public WS_SocialAction (WS_SocialType network, WS_SocialActionType type) : this((int)network, (int)type) {}
+
+    public WS_SocialAction (SocialAction network, SocialEvent type) : this((int)network, (int)type) {}
+
     public override Dictionary<string, object> GenerateData () 
 	{
         Dictionary<string, object> data = new Dictionary<string, object>();	

@@ -1,9 +1,9 @@
 using UnityEngine;
 using System;
 
-public class Evledex4Unity
+public class Adunion4Unity
 {
-	private static Evledex4Unity mInstance;//单例对象
+	private static Adunion4Unity mInstance;//单例对象
 
 	//封装类
 	private AndroidJavaClass mAndroidAdClass;
@@ -51,13 +51,13 @@ public class Evledex4Unity
 
 	private bool enterGame = true;
 
-	public static Evledex4Unity Instance
+	public static Adunion4Unity Instance
 	{
 		get
 		{
 			if(mInstance == null)
 			{
-				mInstance = new Evledex4Unity();
+				mInstance = new Adunion4Unity();
 				mInstance.Init();
 			}
 			return mInstance;

@@ -1,0 +1,24 @@
+// Does Unity's part of the start: places the landing scene's LandingSceneController,
+// runs frames until the game has loaded its next scene, then prints the log and the scene's name.
+using System;
+using UnityEngine;
+
+class Program
+{
+	static int Main()
+	{
+		EngineHost.Place<LandingSceneController>();
+		for (int frame = 0; frame < 3000 && EngineHost.LoadedLevels.Count == 0; frame++)
+		{
+			EngineHost.Frame();
+			System.Threading.Thread.Sleep(2);
+		}
+		EngineHost.Frames(200);
+		Console.WriteLine("--- log ---");
+		foreach (string line in EngineHost.Log)
+			Console.WriteLine(line);
+		Console.WriteLine("--- scene: " + Application.loadedLevelName);
+		Console.WriteLine("bikes: " + BikesConfig.Instance.Bikes.Count + ", tracks: " + TracksConfig.Instance.Tracks.Count);
+		return EngineHost.LoadedLevels.Count > 0 ? 0 : 1;
+	}
+}

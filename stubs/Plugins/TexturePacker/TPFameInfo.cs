@@ -1,0 +1,4 @@
+// Stand-in for the TexturePacker-style frame record that TPFrameHolder takes.
+public class TPFameInfo
+{
+}
