@@ -20,7 +20,11 @@ namespace Game.Tests
 				if (server == null)
 				{
 					server = new GameServerStub();
-					server.Start(8799);
+					var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+					probe.Start();
+					int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+					probe.Stop();
+					server.Start(port);
 					ST_WebServer.ServerUrl = server.Url;
 				}
 				return server;
