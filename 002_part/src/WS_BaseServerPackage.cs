@@ -78,7 +78,7 @@ public class WS_BaseServerPackage
 		return (T)Convert.ChangeType(value, typeof(T));
 	}
 
-	private static object ToObject(JsonElement element)
+	public static object ToObject(JsonElement element)
 	{
 		switch (element.ValueKind)
 		{

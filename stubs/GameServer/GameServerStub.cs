@@ -206,44 +206,13 @@ namespace GameServer
 					package.SessionId = value.GetInt32();
 				}
 				package.Data = root.TryGetProperty("data", out value) && value.ValueKind == JsonValueKind.Object
-					? (Dictionary<string, object>)ToObject(value)
+					? (Dictionary<string, object>)WS_BaseServerPackage.ToObject(value)
 					: new Dictionary<string, object>();
 				return package;
 			}
 		}
 
 		// JSON as plain values: objects, lists, strings, long or double, bool, null.
-		private static object ToObject(JsonElement element)
-		{
-			switch (element.ValueKind)
-			{
-				case JsonValueKind.Object:
-					Dictionary<string, object> dict = new Dictionary<string, object>();
-					foreach (JsonProperty property in element.EnumerateObject())
-					{
-						dict[property.Name] = ToObject(property.Value);
-					}
-					return dict;
-				case JsonValueKind.Array:
-					return element.EnumerateArray().Select(ToObject).ToList();
-				case JsonValueKind.String:
-					return element.GetString();
-				case JsonValueKind.Number:
-					long l;
-					if (element.TryGetInt64(out l))
-					{
-						return l;
-					}
-					return element.GetDouble();
-				case JsonValueKind.True:
-					return true;
-				case JsonValueKind.False:
-					return false;
-				default:
-					return null;
-			}
-		}
-
 		private static object Field(Dictionary<string, object> data, string key)
 		{
 			object value;
