@@ -7,6 +7,7 @@ class Program
 {
 	static int Main()
 	{
+		EngineHost.EchoLog = false;
 		EngineHost.Place<LandingSceneController>();
 		for (int frame = 0; frame < 3000 && EngineHost.LoadedLevels.Count == 0; frame++)
 		{
@@ -18,7 +19,8 @@ class Program
 		foreach (string line in EngineHost.Log)
 			Console.WriteLine(line);
 		Console.WriteLine("--- scene: " + Application.loadedLevelName);
-		Console.WriteLine("bikes: " + BikesConfig.Instance.Bikes.Count + ", tracks: " + TracksConfig.Instance.Tracks.Count);
+		Console.WriteLine("bikes: " + BikesConfig.Instance.Bikes.Count + ", tracks: " + TracksConfig.Instance.Tracks.Count
+			+ ", notification_title: " + LocalizationController.instance.GetLocalizedString("notification_title"));
 		return EngineHost.LoadedLevels.Count > 0 ? 0 : 1;
 	}
 }
