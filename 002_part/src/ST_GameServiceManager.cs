@@ -32,6 +32,7 @@ public class ST_GameServiceManager : Singletone<ST_GameServiceManager> {
     
     public void Connect() {
         Debug.Log("+++ GameService Connect");
+        UM_GameServiceManager.instance.Connect();
     }
     public void Disconnect() {
         UM_GameServiceManager.instance.Disconnect();
