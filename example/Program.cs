@@ -8,6 +8,20 @@ class Program
 	static int Main()
 	{
 		EngineHost.EchoLog = false;
+		// The server stand-in may still be starting: wait up to a minute for it to listen.
+		Uri server = new Uri(ST_WebServer.ServerUrl);
+		for (int i = 0; i < 120; i++)
+		{
+			try
+			{
+				new System.Net.Sockets.TcpClient(server.Host, server.Port).Close();
+				break;
+			}
+			catch (System.Net.Sockets.SocketException)
+			{
+				System.Threading.Thread.Sleep(500);
+			}
+		}
 		EngineHost.Place<LandingSceneController>();
 		for (int frame = 0; frame < 3000 && EngineHost.LoadedLevels.Count == 0; frame++)
 		{

@@ -518,7 +518,7 @@ public class GameUIController : Singletone<GameUIController>
 	
 	void RateUs()
 	{
-		Debug.Log("+++ this.WinScreen.GetComponent<NewWinScreen>().RateIt();");
+		this.WinScreen.GetComponent<NewWinScreen>().RateIt();
 	}
 	
 	void EveryPlayPopUpHandler(int actionType)

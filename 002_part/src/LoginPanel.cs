@@ -60,6 +60,7 @@ public class LoginPanel : MonoBehaviour
 	private void AccountLogin()
 	{
 		Debug.Log("+++ AccountLogin");
+		Singletone<ST_GameServiceManager>.Instance.Connect();
 	}
 	
 	private void AccountLogout()

@@ -41,6 +41,7 @@ namespace GameServer
 		private Thread _Thread;
 		private int _LastSessionId;
 		private readonly List<ReceivedPackage> _Received = new List<ReceivedPackage>();
+		private readonly List<Dictionary<string, object>> _FriendResults = new List<Dictionary<string, object>>();
 
 		public string Url { get; private set; }
 
@@ -52,6 +53,17 @@ namespace GameServer
 				{
 					return _Received.ToArray();
 				}
+			}
+		}
+
+		/// <summary>
+		/// A player's time on a race, as that player's own races would have left it; UserFriends answers those of the sender's friends.
+		/// </summary>
+		public void AddFriendResult(string socialId, int raceId, long time)
+		{
+			lock (_FriendResults)
+			{
+				_FriendResults.Add(new Dictionary<string, object> { { "social_id", socialId }, { "race_id", raceId }, { "time", time } });
 			}
 		}
 
@@ -161,7 +173,11 @@ namespace GameServer
 					break;
 				case "UserFriends":
 					data.Add("type", Field(package.Data, "type"));
-					data.Add("friends", new List<object>());
+					List<object> ids = Field(package.Data, "friends_id") as List<object> ?? new List<object>();
+					lock (_FriendResults)
+					{
+						data.Add("friends", _FriendResults.Where(r => ids.Contains(r["social_id"])).Cast<object>().ToList());
+					}
 					break;
 			}
 			return data;

@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// Accounts and social: the game-service sign-in, the Facebook login, friends' progress, rate us.
+	public class AccountsSocialTests : GameTest
+	{
+		static void FreshSocial()
+		{
+			LandingStartTests.FreshProcess();
+			LandingStartTests.SetStatic(typeof(NonMonoSingleton<ST_Facebook>), "_instance", null);
+			LandingStartTests.SetStatic(typeof(ST_Facebook), "IsInitStarted", false);
+			LandingStartTests.SetStatic(typeof(ST_Facebook), "StartLoginAfterInit", false);
+			LandingStartTests.SetStatic(typeof(ST_WebServerManager), "_FacebookFriendsProgress", new List<ST_FriendProgress>());
+		}
+
+		[Fact]
+		public void SigningInThroughTheLoginPanelSendsLogin()
+		{
+			FreshSocial();
+			UM_GameServiceManager.instance.ToString();
+			EngineHost.Frame();
+			UM_GameServiceManager.instance.Disconnect();
+			ST_WebServerManager.Instance.Init();
+			ST_Facebook.Instance.Init();
+			LoginPanel panel = EngineHost.Place<LoginPanel>();
+			int before = Server.Received.Length;
+
+			panel.LoginButtonClickHandler();
+
+			Assert.True(ST_GameServiceManager.Instance.IsConnected);
+			Assert.Equal(UM_GameServiceManager.LocalPlayerName, panel.ButtonText.text);
+			Assert.True(RunUntil(() => Server.Received.Skip(before).Any(p => p.Id == "Login")));
+			var login = Server.Received.Skip(before).First(p => p.Id == "Login").Data;
+			Assert.Equal(2L, login["device_os"]);
+			Assert.Equal(UM_GameServiceManager.LocalPlayerId, login["social_id"]);
+			Assert.Equal((long)Screen.width, login["device_width"]);
+			Assert.False(string.IsNullOrEmpty(login["device_id"] as string));
+		}
+
+		[Fact]
+		public void FacebookLoginUnlocksTheFbLoginBike()
+		{
+			FreshSocial();
+			LandingStartTests.StartGame();
+			Assert.False(UnlockController.Instance.IsBikeUnlocked("burrito"));
+
+			EngineHost.Place<FacebookSettingsController>().ButtonHandler();
+
+			Assert.True(ST_Facebook.Instance.IsLoggedIn);
+			Assert.True(UnlockController.Instance.IsBikeUnlocked("burrito"));
+			Assert.True(PlayerData.Instance.FacebookWasLogined);
+		}
+
+		[Fact]
+		public void FriendsReplyFillsTheFriendsProgressOnATrack()
+		{
+			FreshSocial();
+			LandingStartTests.StartGame();
+			SPFacebook.instance.friendsList.Add(new FacebookUserInfo("fb_friend", "Friend"));
+			Server.AddFriendResult("fb_friend", 2, 31000);
+			Server.AddFriendResult("stranger", 2, 29000);
+			EngineHost.Place<MultiplayerTutorialUI>();
+			EngineHost.Place<GarageUIController>();
+			Assert.True(RunUntil(() => SessionManager.HasSessionId, 3000));
+
+			ST_Facebook.Instance.LogIn();
+
+			Assert.True(RunUntil(() => ST_WebServerManager.GetFirendsProgressOnTrack(2).Count > 0));
+			ST_FriendProgress friend = ST_WebServerManager.GetFirendsProgressOnTrack(2).Single();
+			Assert.Equal("fb_friend", friend.PlayerId);
+			Assert.Equal(31000L, friend.TrackTime);
+			Assert.Empty(ST_WebServerManager.GetFirendsProgressOnTrack(3));
+		}
+
+		static RateUsPanel[] PlaceRateUs()
+		{
+			RateUsPanel[] panels = { EngineHost.Place<RateUsPanel>(), EngineHost.Place<RateUsPanel>(), EngineHost.Place<RateUsPanel>() };
+			foreach (RateUsPanel panel in panels)
+			{
+				panel.gameObject.SetActive(false);
+				panel.YesNoPanel.AddComponent<Animation>();
+				panel.AnswerPanel.AddComponent<Animation>();
+				RateUsController.Instance.RateUsList.Add(panel.gameObject);
+			}
+			return panels;
+		}
+
+		[Fact]
+		public void RateUsOpensOnANewBlocksFirstTrackAndANoAnswerAsksForMail()
+		{
+			LandingStartTests.StartGame();
+			Application.LoadLevel("Track4");
+			RateUsPanel[] panels = PlaceRateUs();
+			NewWinScreen win = EngineHost.Place<NewWinScreen>();
+
+			win.RateIt();
+
+			Assert.True(panels[RateUsPanel.onBlock].gameObject.activeSelf);
+			Assert.False(panels[RateUsPanel.onNumberTrack].gameObject.activeSelf);
+			panels[RateUsPanel.onBlock].ButoonAnswerAction(false);
+			Assert.Equal("Support the developers", panels[RateUsPanel.onBlock].AnswerPanelText.text);
+			Assert.Equal("Send", panels[RateUsPanel.onBlock].AnswerPanelRightButtonText.text);
+			panels[RateUsPanel.onBlock].RightButtonClick();
+			Assert.False(PlayerData.Instance.IsAlreadyRated);
+			panels[RateUsPanel.onBlock].LeftButtonClick();
+			Assert.False(panels[RateUsPanel.onBlock].gameObject.activeSelf);
+
+			win.RateIt();
+			Assert.False(panels[RateUsPanel.onBlock].gameObject.activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
+}
