@@ -1,0 +1,132 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class CustomizationTests : GameTest
+	{
+		/// The server link as the garage has it: the configs (WS_GetConfig) and a session (WS_Login).
+		internal static void LoadConfigs()
+		{
+			Reply(new WS_GetConfig());
+			Reply(new WS_Login());
+		}
+
+		static void Reply(WS_BasePackage pack)
+		{
+			bool got = false;
+			Action<string> done = id => { if (id == pack.Id) got = true; };
+			ST_WebServerManager.PackageReceived += done;
+			pack.Send();
+			RunUntil(() => got);
+			ST_WebServerManager.PackageReceived -= done;
+		}
+
+		/// The garage's outfit screen as the scene holds it: the menu bike with its rider's head point,
+		/// the outfit panel, and the four section tabs over the item list.
+		StickmanCustomizationButtons[] PlaceOutfitScreen()
+		{
+			LoadConfigs();
+			EngineHost.Place<Camera>();
+			ChooseBikeController bikes = EngineHost.Place<ChooseBikeController>();
+			RunUntil(() => bikes.CurrentBike != null, 50);
+			new GameObject("Head", typeof(CustomizationPoint)).transform.SetParent(bikes.CurrentBike.transform);
+			EngineHost.Place<MultiplayerTutorialUI>();
+			EngineHost.Place<CustomizationUIController>().CustomizationButtons.AddComponent<Animation>();
+
+			GameObject tabs = new GameObject("Tabs");
+			tabs.SetActive(false);
+			StickmanCustomizationUIController ui = tabs.AddComponent<StickmanCustomizationUIController>();
+			ui.ContCre = EngineHost.Place<ContentCreator>();
+			foreach (CustomizationPart part in new[] { CustomizationPart.head, CustomizationPart.body, CustomizationPart.legs, CustomizationPart.special })
+			{
+				StickmanCustomizationButtons tab = EngineHost.Place<StickmanCustomizationButtons>();
+				tab.Section = part;
+				ui.Buttons.Add(tab);
+			}
+			tabs.SetActive(true);
+			this.tabs = tabs;
+			MoneyController.Instance.AddMoney(700, ST_MoneyRewardType.Cheat);
+			PlayerData.Instance.GarageState = GarageStates.StickmanCustomizationScreen;
+			CustomizationUIController.Instance.ShowUI();
+			EngineHost.Frame();
+			EngineHost.Exceptions.Clear(); // the bike screen's own faults, not this job's
+			return ui.Buttons.ToArray();
+		}
+
+		GameObject tabs;
+
+		/// The scene goes away: the tabs stop listening to the tab buttons' event.
+		public override void Dispose()
+		{
+			if (tabs != null) tabs.SetActive(false);
+			base.Dispose();
+		}
+
+		static string[] Items()
+		{
+			EngineHost.Frame();
+			return StickmanCustomizationUIController.Instance.ContCre.GetComponentsInChildren<CustomizationContent>().Select(c => c.ID).ToArray();
+		}
+
+		static CustomizationContent Item(string id)
+		{
+			return StickmanCustomizationUIController.Instance.ContCre.GetComponentsInChildren<CustomizationContent>().Single(c => c.ID == id);
+		}
+
+		[Fact]
+		public void BuyingAnItemTakesItsPriceWearsAndSavesIt()
+		{
+			PlaceOutfitScreen();
+
+			Item("Cap").OnClick();
+
+			Assert.Equal(200, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.True(UnlockController.Instance.IsCustomizationItemUnlocked("Cap"));
+			Assert.Equal("Cap", PlayerData.Instance.GetCurrentCustomization(CustomizationPart.head));
+			Assert.Equal("Cap(Clone)", ChooseBikeController.Instance.CurrentBike.transform.Find("Head").GetChild(0).name);
+			Assert.True(RunUntil(() => Received("InGameTransaction")));
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void TheWornItemSurvivesAReloadOfPlayerData()
+		{
+			PlaceOutfitScreen();
+			Item("Cap").OnClick();
+
+			EngineHost.Reset();
+
+			Assert.Equal("Cap", PlayerData.Instance.GetCurrentCustomization(CustomizationPart.head));
+			Assert.True(UnlockController.Instance.IsCustomizationItemUnlocked("Cap"));
+		}
+
+		[Fact]
+		public void TooFewCoinsLeaveTheItemUnbought()
+		{
+			PlaceOutfitScreen();
+
+			EngineHost.Send(Item("SkullHelmet").gameObject, "OnClick");
+
+			Assert.Equal(700, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.False(UnlockController.Instance.IsCustomizationItemUnlocked("SkullHelmet"));
+			Assert.Equal("DefaultHelmet", PlayerData.Instance.GetCurrentCustomization(CustomizationPart.head));
+		}
+
+		[Fact]
+		public void SwitchingSectionRebuildsTheListForThatSectionOnly()
+		{
+			StickmanCustomizationButtons[] sections = PlaceOutfitScreen();
+			Assert.Equal(new[] { "DefaultHelmet", "Cap", "SkullHelmet", "Graphite", "GreenStan" }, Items());
+
+			sections[1].OnClickButton();
+
+			Assert.Equal(new[] { "RedBody", "PitBikeBody", "SkullBody", "GreenBody" }, Items());
+			Assert.True(sections[1].IsChecked);
+			Assert.False(sections[0].IsChecked);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
+}
