@@ -40,7 +40,8 @@ public static class ResourcesManager
 
 	public static DiscountOfferPanel LoadDiscountOfferPanel()
 	{
-		return null;
+		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/DiscountOfferPanel" )) as GameObject;
+		return obj.GetComponent<DiscountOfferPanel>();
 	}
 
 	public static MultiplayerFriendPanel LoadMultiplayerFriendPanel()

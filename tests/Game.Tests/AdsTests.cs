@@ -1,0 +1,91 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class AdsTests : GameTest
+	{
+		static int Coins { get { return MoneyController.Instance.CurrentMoneyQuantity; } }
+
+		public override void Dispose()
+		{
+			UM_InAppPurchaseManager.Paid = false;
+			base.Dispose();
+		}
+
+		[Fact]
+		public void StoreVideoForCoinsPaysOnceAndReportsTheWatch()
+		{
+			StoreTests.StartGame();
+			Assert.True(RunUntil(() => Received("GetAdds")));
+			EngineHost.Frames(5);
+			int coins = Coins;
+
+			StoreUIController.Instance.OnButtonAdClick();
+			EngineHost.Frames(3);
+
+			Assert.Equal(coins + 300, Coins);
+			Assert.True(RunUntil(() => Received("AdsWatch")));
+		}
+
+		[Fact]
+		public void SdkHelmetVideoPaysThroughHandleResult()
+		{
+			StoreTests.StartGame();
+			int helmets = InventoryController.Instance.GetItemQuantity(ST_Item.Helmet);
+			StoreUIController.Instance.ShowStore(StoreSections.helmets);
+			EngineHost.Frame();
+
+			Input.touches.Add(new Touch { phase = TouchPhase.Began });
+			EngineHost.Frame();
+			Input.touches.Clear();
+			EngineHost.Frames(3);
+
+			Assert.Contains("+++AdVedioCallBack handleResult: 1,28", EngineHost.Log);
+			Assert.Equal(helmets + 3, InventoryController.Instance.GetItemQuantity(ST_Item.Helmet));
+		}
+
+		[Fact]
+		public void FailedVideoReportPaysNothing()
+		{
+			StoreTests.StartGame();
+			int helmets = InventoryController.Instance.GetItemQuantity(ST_Item.Helmet);
+			AdVedioCallBack.Instance.SetCallback(StoreUIController.Instance.VideoCallback_Helmet);
+
+			EngineHost.UnitySendMessage("AdVedioCallBack", "handleResult", "0,28");
+
+			Assert.Equal(helmets, InventoryController.Instance.GetItemQuantity(ST_Item.Helmet));
+		}
+
+		[Fact]
+		public void MediationProfileFollowsGetAddsAndFallsBackToDefault()
+		{
+			StoreTests.StartGame();
+
+			ST_WebServerManager.HandleResponce(new WS_BaseServerPackage(
+				"{\"id\":\"GetAdds\",\"data\":{\"adds\":{\"video\":[\"Vungle\"],\"interstitial\":[\"AdMob\"]}}}"));
+			Assert.Equal(new[] { M_VideoProvider.Vungle }, M_Settings.Instance.Profiles.Single().VideoProviders);
+
+			ST_WebServerManager.HandleResponce(new WS_BaseServerPackage("{\"id\":\"GetAdds\",\"failed\":true}"));
+			Assert.Equal(3, M_Settings.Instance.Profiles.Single().VideoProviders.Count);
+		}
+
+		[Fact]
+		public void PayCallbackReachesBillingOnlyOnSuccess()
+		{
+			StoreTests.StartGame();
+			int coins = Coins;
+			ST_BillingManager.Instance.Purchase("item_coin2");
+			EngineHost.Frames(3);
+			Assert.Equal(coins, Coins);
+			Assert.Equal(0, PlayerPrefs.GetInt(Adunion4Unity.VIDEO_STR, 0));
+
+			UM_InAppPurchaseManager.Paid = true;
+			ST_BillingManager.Instance.Purchase("item_coin2");
+			EngineHost.Frames(3);
+			Assert.Equal(coins + 15000, Coins);
+			Assert.Equal(1, PlayerPrefs.GetInt(Adunion4Unity.VIDEO_STR, 0));
+		}
+	}
+}

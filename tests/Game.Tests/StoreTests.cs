@@ -1,0 +1,136 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StoreTests : GameTest
+	{
+		/// The start as Unity runs it: the configs arrive from the server stand-in and the player logs in.
+		internal static void StartGame()
+		{
+			// Adunion4Unity lives for the whole app; a fresh engine needs a fresh bridge with its callback objects.
+			typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			EngineHost.Place<LandingSceneController>();
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000));
+			// What the garage's services send once they have connected.
+			new WS_Login().Send();
+			Assert.True(RunUntil(() => SessionManager.HasSessionId));
+		}
+
+		internal static ST_PoductUI Product(string id)
+		{
+			return UnityEngine.Object.FindObjectsOfType<ST_PoductUI>().First(p => p.produstId == id);
+		}
+
+		static int Coins { get { return MoneyController.Instance.CurrentMoneyQuantity; } }
+		static int Helmets { get { return InventoryController.Instance.GetItemQuantity(ST_Item.Helmet); } }
+
+		public override void Dispose()
+		{
+			UM_InAppPurchaseManager.Paid = false;
+			base.Dispose();
+		}
+
+		[Fact]
+		public void HelmetsAreBoughtWithCoins()
+		{
+			StartGame();
+			MoneyController.Instance.AddMoney(2000 - Coins, ST_MoneyRewardType.Cheat);
+			int helmets = Helmets;
+			StoreUIController store = StoreUIController.Instance;
+			store.ShowStore(StoreSections.helmets);
+			EngineHost.Frame();
+
+			Product("helmets_3").OnBuyClick();
+
+			Assert.Equal(helmets + 3, Helmets);
+			Assert.Equal(500, Coins);
+			Assert.Equal("500", store.MoneyText.text);
+			Assert.True(RunUntil(() => Received("InGameTransaction")));
+		}
+
+		[Fact]
+		public void TooFewCoinsAreRefusedAndTheStoreShowsCoins()
+		{
+			StartGame();
+			MoneyController.Instance.AddMoney(1000 - Coins, ST_MoneyRewardType.Cheat);
+			int helmets = Helmets;
+			StoreUIController store = StoreUIController.Instance;
+			store.ShowStore(StoreSections.helmets);
+			EngineHost.Frame();
+
+			Product("helmets_3").OnBuyClick();
+
+			Assert.Equal(helmets, Helmets);
+			Assert.Equal(1000, Coins);
+			Assert.Equal(StoreSections.coins, store.GetCurrentButton.Section);
+		}
+
+		[Fact]
+		public void CoinPackIsNotGrantedWhileBillingAnswersUnpaid()
+		{
+			StartGame();
+			int coins = Coins;
+			StoreUIController.Instance.ShowStore(StoreSections.coins);
+			EngineHost.Frame();
+
+			Product("item_coin1").OnBuyClick();
+
+			Assert.True(RunUntil(() => EngineHost.Log.Any(l => l.StartsWith("+++AdPayCallback handleResult: 0"))));
+			EngineHost.Frames(3);
+			Assert.Equal(coins, Coins);
+		}
+
+		[Fact]
+		public void PaidCoinPackIsGrantedOnce()
+		{
+			StartGame();
+			UM_InAppPurchaseManager.Paid = true;
+			int coins = Coins;
+			StoreUIController.Instance.ShowStore(StoreSections.coins);
+			EngineHost.Frame();
+
+			Product("item_coin1").OnBuyClick();
+
+			Assert.True(RunUntil(() => Coins == coins + 5000));
+			EngineHost.UnitySendMessage("PayCallback", "handleResult", "1,0,item_coin1");
+			EngineHost.Frames(3);
+			Assert.Equal(coins + 5000, Coins);
+		}
+
+		[Fact]
+		public void RefundFromLoginIsHandledAndConfirmed()
+		{
+			StartGame();
+			int coins = Coins;
+
+			ST_WebServerManager.HandleResponce(new WS_BaseServerPackage(
+				"{\"id\":\"Login\",\"data\":{\"session_id\":5,\"refunds\":[{\"id\":7,\"product_id\":\"item_coin1\",\"time_created\":0}]}}"));
+
+			Assert.Equal(coins + 5000, Coins);
+			Assert.True(RunUntil(() => Received("ConfirmRefunds")));
+			Assert.Equal("[7]", System.Text.Json.JsonSerializer.Serialize(Server.Received.Last(p => p.Id == "ConfirmRefunds").Data["ids"]));
+		}
+
+		[Fact]
+		public void OfferPastItsHoursIsNoLongerForSale()
+		{
+			StartGame();
+			PlayerData.Instance.DataLoader.SetInt("UNIQUE_OFFER_ID", 3);
+			DiscountOfferTemplate offer = DiscountOffersConfig.Instance.GetOfferByProductID("maddaddy_special");
+			offer.LastOfferTime = DateTime.Now.AddHours(-1);
+			StoreUIController.Instance.ShowStore(StoreSections.specials);
+			EngineHost.Frames(2);
+			ST_PoductUI product = Product("maddaddy_special");
+			Assert.Equal("-50%", product.GetComponentInChildren<DiscountOfferPanel>().OfferSizeText.text);
+
+			offer.LastOfferTime = DateTime.Now.AddHours(-offer.OfferHours - 1);
+			product.OnBuyClick();
+
+			Assert.Contains("+++ Purchase:maddaddy_special", EngineHost.Log);
+		}
+	}
+}
