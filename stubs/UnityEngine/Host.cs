@@ -61,6 +61,10 @@ namespace UnityEngine
 		/// <summary>Destroys every object and clears the engine's state (time, coroutines, scene, caches, log).</summary>
 		public static void Reset()
 		{
+			// As at the end of a play session: the scripts' OnDisable/OnDestroy run, so static events drop their handlers.
+			for (int round = 0; round < 5 && objects.Any(g => !g.destroyed); round++)
+				foreach (GameObject go in objects.ToArray())
+					if (!go.destroyed && go.transform.parent == null) Lifecycle.DestroyNow(go);
 			foreach (GameObject go in objects.ToArray())
 				foreach (Transform t in go.transform.AllInTree())
 				{
