@@ -1,7 +1,7 @@
 /*
  * A wheel's suspension: a body joined to the vehicle by suspensionJoint, free to slide Limit up
- * or down along its own up axis, with the tunables of its spring (Spring, Damper, maximumForce);
- * Stroke (2 * Limit) is its whole travel. Its wheel is a child. limitRenderer marks the fully
+ * or down along its own up axis (the joint's linear limit), with the tunables of its spring (Spring,
+ * Damper, maximumForce: the joint's y drive); Stroke (2 * Limit) is its whole travel. Its wheel is a child. limitRenderer marks the fully
  * compressed end, Limit above where the suspension starts (the middle of its travel), so the
  * distance between the two shows how far the suspension is compressed.
  */
@@ -10,11 +10,6 @@ using UnityEngine;
 public class Suspension2D : MonoBehaviour
 {
 	public Transform limitRenderer;
-
-	public float Spring;
-	public float Damper;
-	public float maximumForce;
-	public float Limit;
 
 	private ConfigurableJoint _suspensionJoint;
 
@@ -28,6 +23,30 @@ public class Suspension2D : MonoBehaviour
 			}
 			return _suspensionJoint;
 		}
+	}
+
+	public float Spring
+	{
+		get { return suspensionJoint.yDrive.positionSpring; }
+		set { JointDrive drive = suspensionJoint.yDrive; drive.positionSpring = value; suspensionJoint.yDrive = drive; }
+	}
+
+	public float Damper
+	{
+		get { return suspensionJoint.yDrive.positionDamper; }
+		set { JointDrive drive = suspensionJoint.yDrive; drive.positionDamper = value; suspensionJoint.yDrive = drive; }
+	}
+
+	public float maximumForce
+	{
+		get { return suspensionJoint.yDrive.maximumForce; }
+		set { JointDrive drive = suspensionJoint.yDrive; drive.maximumForce = value; suspensionJoint.yDrive = drive; }
+	}
+
+	public float Limit
+	{
+		get { return suspensionJoint.linearLimit.limit; }
+		set { SoftJointLimit limit = suspensionJoint.linearLimit; limit.limit = value; suspensionJoint.linearLimit = limit; }
 	}
 
 	public Wheel2D connectedWheel

@@ -101,6 +101,7 @@ public class Vehicle2D : EventDispatcher
 
 		if(engineMode ==V2DEngineMode.ADVANCED)
 		{
+			template.UpdateTemplateData(V2DTemplateData);
 			_currentGear =1;
 		}
     }

@@ -1,0 +1,192 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// What a bike prefab holds (body, suspensions, wheels, rider with a head) and the race scene around it.
+	static class TestRace
+	{
+		public static GameObject Vehicle<T>(Action<T> setUp) where T : Vehicle2D
+		{
+			GameObject root = new GameObject("Bike");
+			root.SetActive(false);
+			root.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+			Rigidbody body = root.AddComponent<Rigidbody>();
+			T vehicle = root.AddComponent<T>();
+			Vehicle2DParts parts = root.GetComponent<Vehicle2DParts>() ?? root.AddComponent<BikeParts>();
+			vehicle.COM = new GameObject("COM").transform;
+			vehicle.COM.parent = root.transform;
+			vehicle.torque = 40f;
+			vehicle.tiltPower = 30f;
+			Wheel(root, body, "ForwardWheel", SuspensionType.FORWARD, WheelType.FORWARD, false);
+			Wheel(root, body, "BackWheel", SuspensionType.BACK, WheelType.BACK, true);
+			setUp(vehicle);
+			return root;
+		}
+
+		/// Puts the built vehicle in the scene; its wheel list is what the prefab holds.
+		public static void Activate(GameObject root)
+		{
+			root.SetActive(true);
+			root.GetComponent<Vehicle2DParts>().Refresh();
+		}
+
+		static void Wheel(GameObject root, Rigidbody body, string name, SuspensionType suspensionType, WheelType wheelType, bool driven)
+		{
+			GameObject s = new GameObject(name + " Suspension");
+			s.transform.parent = root.transform;
+			Rigidbody suspensionBody = s.AddComponent<Rigidbody>();
+			s.AddComponent<ConfigurableJoint>().connectedBody = body;
+			s.AddComponent<Suspension>().type = suspensionType;
+			GameObject w = new GameObject(name);
+			w.transform.parent = s.transform;
+			w.AddComponent<Rigidbody>();
+			w.AddComponent<ConfigurableJoint>().connectedBody = suspensionBody;
+			w.AddComponent<SphereCollider>();
+			Wheel wheel = w.AddComponent<Wheel>();
+			wheel.type = wheelType;
+			wheel.IsConnectedToEngine = driven;
+		}
+
+		public static Player Bike()
+		{
+			GameObject root = Vehicle<BikeControl>(b => { });
+			Player player = root.AddComponent<Player>();
+			root.AddComponent<VehicleSound>();
+			GameObject riderObject = new GameObject("Rider");
+			riderObject.transform.parent = root.transform;
+			Rider rider = riderObject.AddComponent<Rider>();
+			rider.RigidBody = riderObject.AddComponent<Rigidbody>();
+			GameObject head = new GameObject("Head");
+			head.transform.parent = riderObject.transform;
+			head.AddComponent<SphereCollider>();
+			head.AddComponent<HeadController>();
+			player.bike = root.GetComponent<BikeControl>();
+			player.rider = rider;
+			Activate(root);
+			return player;
+		}
+
+		/// The race scene around a spawned bike: the race controller finds the bike and wires its controls.
+		/// It is disabled, so its own spawn (a bike prefab that is not written) does not replace this bike.
+		/// What the scene's other parts (other jobs) leave unfinished on their start is cleared from the log.
+		public static GamePlayController Scene(Player bike)
+		{
+			EngineHost.Place<Camera>().tag = "MainCamera";
+			// The track bar's own updates belong to another job; a crash only marks it.
+			EngineHost.Place<TrackBarUI>().enabled = false;
+			EngineHost.Place<GameUIController>();
+			GamePlayController gamePlay = Singletone<GamePlayController>.Instance;
+			gamePlay.enabled = false;
+			// The pre-race bike check closes itself before the ride.
+			UnityEngine.Object.DestroyImmediate(Singletone<BikeCheckUIController>.Instance.gameObject);
+			SAC_Singleton<TrickController>.instance.InitBike(bike.bike);
+			EngineHost.Exceptions.Clear();
+			return gamePlay;
+		}
+
+		public static void Touch(Wheel2D wheel, bool grounded)
+		{
+			EngineHost.Send(wheel.gameObject, grounded ? "OnCollisionEnter" : "OnCollisionExit", new Collision());
+		}
+
+		public static string Errors()
+		{
+			return string.Join("\n####", EngineHost.Exceptions.Select(e => e.ToString()));
+		}
+	}
+
+	public class BikeTests : GameTest
+	{
+		[Fact]
+		public void GasAndBrakeButtonsDriveTheRearWheel()
+		{
+			Player player = TestRace.Bike();
+			TestRace.Scene(player);
+			BikeParts parts = player.GetComponent<BikeParts>();
+			GameUIController ui = Singletone<GameUIController>.Instance;
+
+			ui.Gas();
+			EngineHost.Frame();
+			Assert.Equal(40f, player.bike.currentTorgue);
+			Assert.Equal(-40f * 0.02f, parts.backWheel.angularSpeed, 4);
+			Assert.Equal(0f, parts.forwardWheel.angularSpeed);
+
+			ui.Break();
+			EngineHost.Frame();
+			Assert.Equal(0f, player.bike.currentTorgue);
+			Assert.True(parts.backWheel.IsOnBreak);
+			Assert.Equal(RigidbodyConstraints.FreezeRotationZ, parts.forwardWheel.physics.constraints);
+
+			ui.ReelaseBreak();
+			Assert.False(parts.backWheel.IsOnBreak);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void AdvancedEngineTakesTorqueAndWheelSpeedFromTheTemplate()
+		{
+			GameObject root = TestRace.Vehicle<Vehicle2D>(v =>
+			{
+				v.engineMode = V2DEngineMode.ADVANCED;
+				v.template = new V2DTemplate();
+				v.V2DTemplateData = Resources.Load<TextAsset>("V2D/moto");
+			});
+			TestRace.Activate(root);
+			Vehicle2D vehicle = root.GetComponent<Vehicle2D>();
+			EngineHost.Frame();
+
+			vehicle.SetTorque(1f);
+			Assert.Equal(new[] { 3f, 2f, 1.5f }, vehicle.template.gears);
+			Assert.Equal(1, vehicle.currentGear);
+			Assert.Equal(vehicle.template.GetDriveForGear(1000, 1) / 300f, vehicle.currentTorgue, 4);
+			float maxWheelSpeed = 9000 * 2 * Mathf.PI / (3f * 3f * 60f) / 1.5f;
+			Assert.All(vehicle.parts.wheels, w => Assert.Equal(maxWheelSpeed, w.physics.maxAngularVelocity, 3));
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void TiltButtonsAndGyroLeanTheBike()
+		{
+			Player player = TestRace.Bike();
+			TestRace.Scene(player);
+			Rigidbody body = player.bike.physics;
+
+			Singletone<GameUIController>.Instance.TitlLeft();
+			EngineHost.Frame();
+			Assert.Equal(30f * 0.02f, body.angularVelocity.z, 4);
+			Singletone<GameUIController>.Instance.TitlLeftReleace();
+
+			body.angularVelocity = Vector3.zero;
+			Singletone<PlayerData>.Instance.ControlType = ControlType.gyro;
+			Input.acceleration = new Vector3(0f, 0.25f, 0f);
+			EngineHost.Frame();
+			Assert.Equal(15f * 0.02f, body.angularVelocity.z, 4);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void HeadHittingTheGroundKillsTheRider()
+		{
+			Player player = TestRace.Bike();
+			GamePlayController gamePlay = TestRace.Scene(player);
+
+			EngineHost.Send(player.GetComponentInChildren<HeadController>().gameObject, "OnCollisionEnter", new Collision());
+			Assert.True(gamePlay.IsDead);
+			Assert.Equal(0.3f, Time.timeScale, 4);
+		}
+
+		[Fact]
+		public void HelmetAbsorbsTheHeadHit()
+		{
+			Player player = TestRace.Bike();
+			GamePlayController gamePlay = TestRace.Scene(player);
+			player.rider.IsHelmetProtected = true;
+
+			EngineHost.Send(player.GetComponentInChildren<HeadController>().gameObject, "OnCollisionEnter", new Collision());
+			Assert.False(gamePlay.IsDead);
+		}
+	}
+}
