@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -79,12 +80,42 @@ namespace Game.Tests
 			EngineHost.Place<TrackBarUI>().enabled = false;
 			EngineHost.Place<GameUIController>();
 			GamePlayController gamePlay = Singletone<GamePlayController>.Instance;
+			// The sound pool still lists the sounds of an earlier test's scene.
+			ESoundManager.clear();
 			gamePlay.enabled = false;
 			// The pre-race bike check closes itself before the ride.
 			UnityEngine.Object.DestroyImmediate(Singletone<BikeCheckUIController>.Instance.gameObject);
 			SAC_Singleton<TrickController>.instance.InitBike(bike.bike);
+			Notifications();
 			EngineHost.Exceptions.Clear();
 			return gamePlay;
+		}
+
+		/// The notifications view (its prefab file holds only the controller): two sliding panels with a gradient text.
+		static void Notifications()
+		{
+			GameObject view = new GameObject("TricksNotificationController");
+			view.SetActive(false);
+			TricksNotificationController notifications = view.AddComponent<TricksNotificationController>();
+			notifications.NotificationsUICamera = view.AddComponent<Camera>();
+			notifications.InfoNotification = Panel<BaseNotificationsUI>(view);
+			notifications.TrickNotification = Panel<TrickNotificationsUI>(view);
+			notifications.TrickNotification.TrickParametersText = new GameObject("Parameters").AddComponent<Text>();
+			view.SetActive(true);
+		}
+
+		static T Panel<T>(GameObject view) where T : BaseNotificationsUI
+		{
+			GameObject panel = new GameObject(typeof(T).Name);
+			panel.transform.parent = view.transform;
+			panel.AddComponent<Animation>();
+			T ui = panel.AddComponent<T>();
+			ui.NotificationImage = panel.AddComponent<Image>();
+			GameObject text = new GameObject("Text");
+			text.transform.parent = panel.transform;
+			ui.NotificationText = text.AddComponent<Text>();
+			text.AddComponent<Gradient>();
+			return ui;
 		}
 
 		public static void Touch(Wheel2D wheel, bool grounded)
@@ -174,8 +205,8 @@ namespace Game.Tests
 			GamePlayController gamePlay = TestRace.Scene(player);
 
 			EngineHost.Send(player.GetComponentInChildren<HeadController>().gameObject, "OnCollisionEnter", new Collision());
-			Assert.True(gamePlay.IsDead);
-			Assert.Equal(0.3f, Time.timeScale, 4);
+			Assert.True(gamePlay.IsDead, TestRace.Errors());
+			Assert.True(Time.timeScale == 0.3f, TestRace.Errors());
 		}
 
 		[Fact]
