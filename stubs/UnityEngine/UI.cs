@@ -65,7 +65,7 @@ namespace UnityEngine.UI
 	{
 		string textValue = "";
 		public string text { get { return textValue; } set { textValue = value ?? ""; } }
-		public Font font { get; set; }
+		public Font font { get; set; } = new Font { name = "Arial" };
 		public int fontSize { get; set; } = 14;
 		public bool resizeTextForBestFit { get; set; }
 	}
