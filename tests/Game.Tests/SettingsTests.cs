@@ -1,0 +1,97 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// The settings panel: volumes, language, control scheme; each saved and applied on the next start.
+	public class SettingsTests : GameTest
+	{
+		[Fact]
+		public void SoundVolumeIsSavedAndAppliedToTheSoundManager()
+		{
+			LandingStartTests.SetStatic(typeof(ESoundManager), "_masterVolume", -1f);
+			LandingStartTests.SetStatic(typeof(ESoundManager), "_pool", null);
+			LandingStartTests.SetStatic(typeof(ESoundManager), "_active", null);
+			MusicSettingsController settings = EngineHost.Place<MusicSettingsController>();
+			Assert.Equal(0.7f, ESoundManager.masterVolume);
+
+			settings.SoundSlider.SliderValue = 0.4f;
+			settings.MusicSlider.SliderValue = 0.005f;
+
+			Assert.Equal(0.4f, PlayerData.Instance.SoundVolume);
+			Assert.Equal(0f, PlayerData.Instance.MusicVolume);
+			Assert.Equal(0.4f, ESoundManager.PlaySound(new AudioClip(), Vector3.zero).audio.volume);
+
+			EngineHost.Reset();
+			LandingStartTests.SetStatic(typeof(ESoundManager), "_masterVolume", -1f);
+			Assert.Equal(0.4f, ESoundManager.masterVolume);
+			Assert.Equal(0.4f, EngineHost.Place<MusicSettingsController>().SoundSlider.SliderValue);
+		}
+
+		static Text PlaceLabel(string token)
+		{
+			GameObject go = EngineHost.Place("Label", typeof(Text), typeof(LabelLocalizator));
+			Text text = go.GetComponent<Text>();
+			text.font = new Font { name = "AGENCYR" };
+			go.GetComponent<LabelLocalizator>().token = token;
+			return text;
+		}
+
+		[Fact]
+		public void SwitchingTheLanguageRelocalizesALabelAndIsKept()
+		{
+			LandingStartTests.StartGame();
+			Text label = PlaceLabel("rate_send");
+			LanguageController language = EngineHost.Place<LanguageController>();
+			language.Text.font = new Font { name = "VERDANAB" };
+			EngineHost.Frame();
+			Assert.Equal("Send", label.text);
+
+			language.ButtonRightClick();
+
+			Assert.Equal("Отправить", label.text);
+			Assert.Equal(LangCode.RU, PlayerData.Instance.SavedLangCode);
+			language.ButtonLeftClick();
+			Assert.Equal("Send", label.text);
+			language.ButtonRightClick();
+
+			Object.Destroy(label.gameObject);
+			EngineHost.Frame();
+			EngineHost.Reset();
+			label = PlaceLabel("rate_send");
+			EngineHost.Frame();
+			Assert.Equal("Отправить", label.text);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void AnUnknownKeyShowsTheKeyItself()
+		{
+			LandingStartTests.StartGame();
+			Text label = PlaceLabel("no_such_token");
+			EngineHost.Frame();
+			Assert.Equal("no_such_token", label.text);
+			Assert.Contains(EngineHost.Log, l => l.Contains("No Localization found for **no_such_token**"));
+		}
+
+		[Fact]
+		public void GyroChoiceIsSavedAndReadByTheRaceUi()
+		{
+			ControlsButtonController controls = EngineHost.Place<ControlsButtonController>();
+			controls.Gyro.gameObject.AddComponent<Image>();
+			controls.Buttons.gameObject.AddComponent<Image>();
+			EngineHost.Frame();
+			controls.SetGyroControl();
+			Assert.True(controls.GyroSensivity.activeSelf);
+
+			EngineHost.Reset();
+			Assert.Equal(ControlType.gyro, PlayerData.Instance.ControlType);
+			GameUIController ui = EngineHost.Place<GameUIController>();
+			Assert.False(ui.LeftTilt.activeSelf);
+			Assert.False(ui.RightTilt.activeSelf);
+			Assert.True(ui.BreakGyro.activeSelf);
+			Assert.False(ui.BreakButton.activeSelf);
+		}
+	}
+}
