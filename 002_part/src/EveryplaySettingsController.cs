@@ -26,6 +26,8 @@ public class EveryplaySettingsController : MonoBehaviour
 
     public void ChangeState()
     {
+        Singletone<PlayerData>.Instance.RePlayState = !Singletone<PlayerData>.Instance.RePlayState;
+        LocalizationUpdated();
     }
 
     void OnDestroy()

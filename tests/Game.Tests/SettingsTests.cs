@@ -93,5 +93,16 @@ namespace Game.Tests
 			Assert.True(ui.BreakGyro.activeSelf);
 			Assert.False(ui.BreakButton.activeSelf);
 		}
+
+		[Fact]
+		public void ReplayAndShadowTogglesAreSaved()
+		{
+			EngineHost.Place<EveryplaySettingsController>().ChangeState();
+			EngineHost.Place<ShadowController>().ChangeState();
+
+			EngineHost.Reset();
+			Assert.True(PlayerData.Instance.RePlayState);
+			Assert.False(PlayerData.Instance.GameShadowsState);
+		}
 	}
 }
