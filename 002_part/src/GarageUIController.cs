@@ -396,31 +396,37 @@ public class GarageUIController : Singletone<GarageUIController>
     public void ButtonFacebookClick()
     {
         Debug.Log("+++ ButtonFacebookClick");
+        GoFacebook();
     }
 
     public void ButtonTwitterClick()
     {
         Debug.Log("+++ ButtonTwitterClick");
+        GoTwitter();
     }
 
     public void ButtonGooglePlusClick()
     {
         Debug.Log("+++ ButtonGooglePlusClick");
+        GoGooglePlus();
     }
 
     public void ButtonInstagramClick()
     {
         Debug.Log("+++ ButtonInstagramClick");
+        GoInstagram();
     }
         
     public void ButtonCyreVexClick()
     {
         Debug.Log("+++ ButtonCyreVexClick");
+        GoCyreVex();
     }
 
     public void ButtonLorbeVoClick()
     {
         Debug.Log("+++ ButtonLorbeVoClick");
+        GoLorbeVo();
     }
 
     public void ClickMultiplayerButton()

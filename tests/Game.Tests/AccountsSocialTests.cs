@@ -9,6 +9,17 @@ namespace Game.Tests
 	/// Accounts and social: the game-service sign-in, the Facebook login, friends' progress, rate us.
 	public class AccountsSocialTests : GameTest
 	{
+		public AccountsSocialTests()
+		{
+			LandingStartTests.FreshProcess();
+		}
+
+		public override void Dispose()
+		{
+			LandingStartTests.FreshProcess();
+			base.Dispose();
+		}
+
 		static void FreshSocial()
 		{
 			LandingStartTests.FreshProcess();
@@ -75,6 +86,25 @@ namespace Game.Tests
 			Assert.Equal("fb_friend", friend.PlayerId);
 			Assert.Equal(31000L, friend.TrackTime);
 			Assert.Empty(ST_WebServerManager.GetFirendsProgressOnTrack(3));
+		}
+
+		[Fact]
+		public void FollowButtonReportsTheSocialActionAfterLogin()
+		{
+			FreshSocial();
+			EngineHost.Place<MultiplayerTutorialUI>();
+			GarageUIController garage = EngineHost.Place<GarageUIController>();
+			int before = Server.Received.Length;
+
+			garage.ButtonTwitterClick();
+
+			Assert.True(RunUntil(() => Server.Received.Skip(before).Any(p => p.Id == "SocialAction"), 3000));
+			var sent = Server.Received.Skip(before).ToList();
+			var action = sent.First(p => p.Id == "SocialAction");
+			int login = sent.FindIndex(p => p.Id == "Login");
+			Assert.True(login >= 0 && login < sent.IndexOf(action));
+			Assert.Equal((long)WS_SocialAction.N_TWITTER, action.Data["network"]);
+			Assert.Equal((long)WS_SocialAction.ACTION_VIEW, action.Data["type"]);
 		}
 
 		static RateUsPanel[] PlaceRateUs()

@@ -7,6 +7,17 @@ namespace Game.Tests
 	/// The settings panel: volumes, language, control scheme; each saved and applied on the next start.
 	public class SettingsTests : GameTest
 	{
+		public SettingsTests()
+		{
+			LandingStartTests.FreshProcess();
+		}
+
+		public override void Dispose()
+		{
+			LandingStartTests.FreshProcess();
+			base.Dispose();
+		}
+
 		[Fact]
 		public void SoundVolumeIsSavedAndAppliedToTheSoundManager()
 		{
