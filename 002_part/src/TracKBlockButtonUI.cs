@@ -1,5 +1,6 @@
 /*
- * A track block's button: the block ID it stands for and the block's picture.
+ * A track block's button: the block ID it stands for and the block's picture. A click makes the
+ * block the current one and opens its map (a locked block shows its lock there).
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,5 +14,12 @@ public class TracKBlockButtonUI : MonoBehaviour
 	public void SetImage(Sprite sprite)
 	{
 		BlockImage.sprite = sprite;
+	}
+
+	public void OnClick()
+	{
+		ESoundManager.PlaySound("Sound/UI/Button_push");
+		Singletone<PlayerData>.Instance.CurrentTrackBlock = ID;
+		SA_Singleton<BlackLevelLoader>.instance.LoadLevel(Scene.Map);
 	}
 }

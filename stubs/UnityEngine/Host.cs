@@ -129,6 +129,12 @@ namespace UnityEngine
 		/// <summary>Places a scene object with these components, serialized fields filled with placeholders, then Awake/OnEnable.</summary>
 		public static GameObject Place(string name, params Type[] components)
 		{
+			return Place(name, null, components);
+		}
+
+		/// <summary>Places a scene object as above; serialized sets the values the scene holds for it before Awake.</summary>
+		public static GameObject Place(string name, Action<GameObject> serialized, params Type[] components)
+		{
 			GameObject go;
 			building++;
 			try
@@ -136,6 +142,7 @@ namespace UnityEngine
 				go = new GameObject(name);
 				foreach (Type t in components) go.AddComponent(t);
 				foreach (Component c in go.components.ToArray()) Placeholders.Fill(c, 0);
+				if (serialized != null) serialized(go);
 			}
 			finally { building--; }
 			AdoptTree(go);

@@ -41,7 +41,7 @@ namespace Game.Tests
 		}
 
 		/// The bike reaches a point: its trigger fires.
-		static void Reach(GamePlayController game, string point)
+		internal static void Reach(GamePlayController game, string point)
 		{
 			GameObject go = GameObject.Find(point);
 			game.CurrentPlayer.bike.transform.position = go.transform.position;

@@ -1,0 +1,103 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class TrackBlockTests : GameTest
+	{
+		public TrackBlockTests()
+		{
+			foreach (string field in new[] { "_pool", "_active", "_poolGameObject" })
+				typeof(ESoundManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		}
+
+		[Fact]
+		public void EnoughStarsAfterARaceOpenTheNextBlock()
+		{
+			RaceTests.LoadConfigs();
+			TracksConfig.Instance.GetTrackTemplate("Track1").State = TrackState.Gold;
+			TracksConfig.Instance.GetTrackTemplate("Track2").State = TrackState.Silver;
+			GamePlayController game = RaceTests.PlaceTrack("Track3");
+			Assert.False(Singletone<UnlockController>.Instance.IsBlockUnlocked("desert"));
+
+			RaceTests.Reach(game, "Start");
+			EngineHost.Frames(100, 0.1f);
+			RaceTests.Reach(game, "Finish");
+
+			Assert.Equal(8, Singletone<PlayerData>.Instance.StarsCount);
+			Assert.True(Singletone<UnlockController>.Instance.IsBlockUnlocked("desert"));
+			Assert.Equal(1, PlayerPrefs.GetInt("TRACK_BLOCKdesert"));
+		}
+
+		[Fact]
+		public void BlockShortOfStarsStaysLockedUntilBoughtWithCoins()
+		{
+			RaceTests.LoadConfigs();
+			EngineHost.Place<Camera>();
+			BlockLockMapUI lockUI = EngineHost.Place("DesertLock", go => go.GetComponent<BlockLockMapUI>().blockId = "desert", typeof(BlockLockMapUI)).GetComponent<BlockLockMapUI>();
+			EngineHost.Frame();
+			Assert.Equal("0/6", lockUI.startCount.text);
+			Assert.Equal("5000", lockUI.unlockPrice.text);
+
+			EngineHost.Send(lockUI.gameObject, "UnlockBlock");
+			Assert.False(Singletone<UnlockController>.Instance.IsBlockUnlocked("desert"));
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<StoreUIController>());
+			Assert.True(lockUI.gameObject.activeSelf);
+
+			Singletone<MoneyController>.Instance.AddMoney(6000, ST_MoneyRewardType.Cheat);
+			lockUI.UnlockBlock();
+			Assert.True(Singletone<UnlockController>.Instance.IsBlockUnlocked("desert"));
+			Assert.Equal(1000, Singletone<MoneyController>.Instance.CurrentMoneyQuantity);
+			Assert.False(lockUI.gameObject.activeSelf);
+			Assert.False(lockUI.MapSection.activeSelf);
+		}
+
+		[Fact]
+		public void MapShowsStarsLocksClosedTracksAndRacesTheSelectedOne()
+		{
+			RaceTests.LoadConfigs();
+			TracksConfig.Instance.GetTrackTemplate("Track1").State = TrackState.Gold;
+			TracksConfig.Instance.GetTrackTemplate("Track2").State = TrackState.Played;
+			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track1";
+			// The plugin's settings asset holds a leaderboard for each track.
+			if (UltimateMobileSettings.Instance.Leaderboards.Count == 0)
+				foreach (TrackTemplate t in TracksConfig.Instance.Tracks.Values)
+					UltimateMobileSettings.Instance.Leaderboards.Add(new UM_Leaderboard(t.LeaderboardId));
+			EngineHost.Place<Camera>();
+			TrackBlocksUIController blocks = EngineHost.Place<TrackBlocksUIController>();
+			EngineHost.Frame();
+			TracKBlockButtonUI forest = blocks.Content.GetComponentsInChildren<TracKBlockButtonUI>()[0];
+			Assert.Equal(2, blocks.Content.GetComponentsInChildren<TracKBlockButtonUI>().Length);
+			EngineHost.SceneLoaded += scene =>
+			{
+				if (scene != "Map") return;
+				EngineHost.Place<Camera>();
+				EngineHost.Place("Map", go => go.GetComponent<MapUIController>().trackInfoPanel.gameObject.AddComponent<Animator>(), typeof(AudioSource), typeof(MapUIController));
+			};
+
+			forest.OnClick();
+			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<MapUIController>() != null, 300));
+			EngineHost.Frame();
+			Assert.Equal("forest", Singletone<PlayerData>.Instance.CurrentTrackBlock);
+			TrackPointUIController[] points = UnityEngine.Object.FindObjectsOfType<TrackPointUIController>();
+			TrackPointUIController track1 = Array.Find(points, p => p.TrackId == "Track1");
+			TrackPointUIController track2 = Array.Find(points, p => p.TrackId == "Track2");
+			TrackPointUIController track3 = Array.Find(points, p => p.TrackId == "Track3");
+			Assert.True(track1.star3.enabled);
+			Assert.False(track2.star1.enabled);
+			Assert.True(track3.defaultImage.enabled);
+			Assert.False(track3.activeImage.enabled);
+
+			MapUIController map = UnityEngine.Object.FindObjectOfType<MapUIController>();
+			track3.OnTrackPointClick();
+			Assert.Equal("Track1", map.SelectedPoint.TrackId);
+			track2.OnTrackPointClick();
+			Assert.Equal("Track2", map.SelectedPoint.TrackId);
+			Assert.Equal("track 2", map.trackInfoPanel.levelLabel.text.ToLower());
+
+			map.RaceButtonClick();
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Track2"), 300));
+		}
+	}
+}
