@@ -8,8 +8,7 @@ namespace Game.Tests
 	{
 		public DailyChallengeTests()
 		{
-			foreach (string field in new[] { "_pool", "_active", "_poolGameObject" })
-				typeof(ESoundManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			RaceTests.ResetSoundPool();
 		}
 
 		/// What a TrackDaily scene holds: the track's points and the game-play controller ticked for daily mode.

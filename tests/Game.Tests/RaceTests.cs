@@ -8,7 +8,12 @@ namespace Game.Tests
 	{
 		public RaceTests()
 		{
-			// The sound pool is static and outlives the objects of an earlier test.
+			ResetSoundPool();
+		}
+
+		/// The sound pool is static and outlives the objects of an earlier test.
+		internal static void ResetSoundPool()
+		{
 			foreach (string field in new[] { "_pool", "_active", "_poolGameObject" })
 				typeof(ESoundManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
@@ -81,6 +86,9 @@ namespace Game.Tests
 			Assert.Equal("+600", win.TotalRewardLabel.text);
 			Assert.Equal(TrackState.Played, TracksConfig.Instance.GetTrackTemplate("Track2").State);
 			Assert.True(RunUntil(() => Received(WS_TrackFinished.PackId) && Received(WS_MoneyReward.PackId)));
+
+			win.LoadNextLevel();
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Track2"), 300));
 			AssertOnlyBikeRigExceptions();
 		}
 

@@ -8,8 +8,7 @@ namespace Game.Tests
 	{
 		public TrackBlockTests()
 		{
-			foreach (string field in new[] { "_pool", "_active", "_poolGameObject" })
-				typeof(ESoundManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			RaceTests.ResetSoundPool();
 		}
 
 		[Fact]
@@ -28,6 +27,10 @@ namespace Game.Tests
 			Assert.Equal(8, Singletone<PlayerData>.Instance.StarsCount);
 			Assert.True(Singletone<UnlockController>.Instance.IsBlockUnlocked("desert"));
 			Assert.Equal(1, PlayerPrefs.GetInt("TRACK_BLOCKdesert"));
+
+			// The "next block unlocked" popup's play button starts the block's first track.
+			UnityEngine.Object.FindObjectOfType<PopUpUI>().OnButtonClick(-1);
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Track4"), 300));
 		}
 
 		[Fact]
