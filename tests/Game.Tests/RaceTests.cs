@@ -207,6 +207,10 @@ namespace Game.Tests
 			Assert.False(ui.IsPaused);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Equal(10f, RaceTimer.Instance.GetCurrentGlobalTime(), 1);
+
+			// The menu's map button leaves the track.
+			ui.GoMainMenu();
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Map"), 300));
 			AssertOnlyBikeRigExceptions();
 		}
 	}

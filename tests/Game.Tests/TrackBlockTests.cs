@@ -102,5 +102,34 @@ namespace Game.Tests
 			map.RaceButtonClick();
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Track2"), 300));
 		}
+
+		[Fact]
+		public void MapShowsTheTracksLeaderboardWithThePlayersRecord()
+		{
+			RaceTests.LoadConfigs();
+			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track1";
+			if (UltimateMobileSettings.Instance.Leaderboards.Count == 0)
+				foreach (TrackTemplate t in TracksConfig.Instance.Tracks.Values)
+					UltimateMobileSettings.Instance.Leaderboards.Add(new UM_Leaderboard(t.LeaderboardId));
+			// What a finish under 20 s submits.
+			Singletone<ST_GameServiceManager>.Instance.SubmitResult(TracksConfig.Instance.GetTrackTemplate("Track1"), 20000);
+
+			EngineHost.Place<Camera>();
+			PlayerInfoUIController[] rows = new PlayerInfoUIController[6];
+			for (int i = 0; i < rows.Length; i++)
+				rows[i] = EngineHost.Place<PlayerInfoUIController>();
+			EngineHost.Place("Map", go =>
+			{
+				MapUIController map = go.GetComponent<MapUIController>();
+				map.trackInfoPanel.gameObject.AddComponent<Animator>();
+				map._playerInfoUIControllers = rows;
+			}, typeof(AudioSource), typeof(MapUIController));
+			RunUntil(() => rows[0].playerTime.text.Length > 0, 100);
+
+			Assert.Equal(UM_GameServiceManager.Instance.Player.Name.Substring(0, Math.Min(8, UM_GameServiceManager.Instance.Player.Name.Length)), rows[0].playerName.text.Replace("...", ""));
+			Assert.Equal("00:20:0", rows[0].playerTime.text);
+			Assert.Equal("1", rows[0].playerPosition.text);
+			Assert.False(rows[1].gameObject.activeSelf);
+		}
 	}
 }
