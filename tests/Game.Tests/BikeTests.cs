@@ -51,11 +51,31 @@ namespace Game.Tests
 			wheel.IsConnectedToEngine = driven;
 		}
 
+		/// The configs from the server, and the track's scene loaded.
+		static void Track()
+		{
+			bool loaded = false;
+			Action<string> received = id => loaded |= id == WS_GetConfig.PackId;
+			ST_WebServerManager.PackageReceived += received;
+			new WS_GetConfig().Send();
+			for (int i = 0; i < 2000 && !loaded; i++)
+			{
+				EngineHost.Frame();
+				System.Threading.Thread.Sleep(1);
+			}
+			ST_WebServerManager.PackageReceived -= received;
+			Application.LoadLevel("Track1");
+			EngineHost.Frame();
+		}
+
 		public static Player Bike()
 		{
+			Track();
 			GameObject root = Vehicle<BikeControl>(b => { });
 			Player player = root.AddComponent<Player>();
-			root.AddComponent<VehicleSound>();
+			VehicleSound sound = root.AddComponent<VehicleSound>();
+			sound.dieSounds = new[] { Resources.Load<AudioClip>("Sound/Bike/Die") };
+			sound.LadingSounds = new[] { Resources.Load<AudioClip>("Sound/Bike/Landing") };
 			GameObject riderObject = new GameObject("Rider");
 			riderObject.transform.parent = root.transform;
 			Rider rider = riderObject.AddComponent<Rider>();
@@ -78,7 +98,11 @@ namespace Game.Tests
 			EngineHost.Place<Camera>().tag = "MainCamera";
 			// The track bar's own updates belong to another job; a crash only marks it.
 			EngineHost.Place<TrackBarUI>().enabled = false;
-			EngineHost.Place<GameUIController>();
+			GameUIController ui = EngineHost.Place<GameUIController>();
+			// The race UI view: the die panel's animations and the trick label.
+			foreach (GameObject animated in new[] { ui.DiePanelAnim, ui.UpGradient, ui.DownGradient })
+				animated.AddComponent<Animation>();
+			EngineHost.Place("TrickLabel", typeof(Text), typeof(Animation), typeof(TrickLabel));
 			GamePlayController gamePlay = Singletone<GamePlayController>.Instance;
 			// The sound pool still lists the sounds of an earlier test's scene.
 			ESoundManager.clear();
@@ -205,8 +229,9 @@ namespace Game.Tests
 			GamePlayController gamePlay = TestRace.Scene(player);
 
 			EngineHost.Send(player.GetComponentInChildren<HeadController>().gameObject, "OnCollisionEnter", new Collision());
-			Assert.True(gamePlay.IsDead, TestRace.Errors());
-			Assert.True(Time.timeScale == 0.3f, TestRace.Errors());
+			Assert.True(gamePlay.IsDead);
+			Assert.Equal(0.3f, Time.timeScale, 4);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		[Fact]

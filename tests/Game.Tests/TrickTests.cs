@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,22 +11,11 @@ namespace Game.Tests
 		TrickLabel label;
 		float angle;
 
-		static void LoadConfigs()
-		{
-			bool loaded = false;
-			Action<string> received = id => loaded |= id == WS_GetConfig.PackId;
-			ST_WebServerManager.PackageReceived += received;
-			new WS_GetConfig().Send();
-			RunUntil(() => loaded);
-			ST_WebServerManager.PackageReceived -= received;
-		}
-
 		void Ride()
 		{
-			LoadConfigs();
 			player = TestRace.Bike();
-			label = EngineHost.Place("TrickLabel", typeof(Text), typeof(Animation), typeof(TrickLabel)).GetComponent<TrickLabel>();
 			gamePlay = TestRace.Scene(player);
+			label = UnityEngine.Object.FindObjectOfType<TrickLabel>();
 			Land();
 		}
 
