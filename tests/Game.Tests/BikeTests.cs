@@ -73,7 +73,7 @@ namespace Game.Tests
 			Track();
 			GameObject root = Vehicle<BikeControl>(b => { });
 			Player player = root.AddComponent<Player>();
-			VehicleSound sound = root.AddComponent<VehicleSound>();
+			MotoSoundManager sound = root.AddComponent<MotoSoundManager>();
 			sound.dieSounds = new[] { Resources.Load<AudioClip>("Sound/Bike/Die") };
 			sound.LadingSounds = new[] { Resources.Load<AudioClip>("Sound/Bike/Landing") };
 			GameObject riderObject = new GameObject("Rider");
@@ -168,6 +168,11 @@ namespace Game.Tests
 			Assert.Equal(40f, player.bike.currentTorgue);
 			Assert.Equal(-40f * 0.02f, parts.backWheel.angularSpeed, 4);
 			Assert.Equal(0f, parts.forwardWheel.angularSpeed);
+
+			EngineHost.Frames(15);
+			float volume = Singletone<PlayerData>.Instance.SoundVolume;
+			Assert.True(volume > 0f);
+			Assert.Equal(volume, player.transform.Find("ERun").GetComponent<AudioSource>().volume, 4);
 
 			ui.Break();
 			EngineHost.Frame();
