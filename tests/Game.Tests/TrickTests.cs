@@ -55,10 +55,16 @@ namespace Game.Tests
 		public void FullBackRotationLandedCountsABackFlip()
 		{
 			Ride();
+			// The race is on (the start line's job), so its clock runs.
+			gamePlay.IsRaceStarted = true;
+			RaceTimer timer = RaceTimer.Instance;
 			Turn(360f);
+			float raceTime = timer.GetCurrentGlobalTime();
+			Assert.True(raceTime > 1f);
 			Land();
 
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+			Assert.Equal(raceTime + 0.02f - 0.2f, timer.GetCurrentGlobalTime(), 3);
 			Assert.Equal(1, TrickController.instance.GetTricksAmount);
 			Assert.Equal(Localized("backflip"), label.NameLabel.text);
 			Assert.EndsWith(" :x1 +$100", label.GetComponent<Text>().text);
