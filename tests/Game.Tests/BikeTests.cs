@@ -208,6 +208,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WheelsTakeTheirGripAndSuspensionTravelFromThePrefabData()
+		{
+			GameObject root = TestRace.Vehicle<BikeControl>(v =>
+			{
+				Transform suspension = v.transform.Find("BackWheel Suspension");
+				suspension.GetComponent<ConfigurableJoint>().linearLimit = new SoftJointLimit { limit = 0.3f };
+				suspension.Find("BackWheel").GetComponent<Wheel>().grip = 0.7f;
+			});
+			TestRace.Activate(root);
+			Wheel wheel = root.GetComponent<BikeParts>().backWheel;
+
+			Assert.Equal(0.6f, wheel.suspension.Stroke, 4);
+			Assert.Equal(0.3f, wheel.suspension.limitRenderer.position.y, 4);
+			Assert.Equal(50, wheel.suspensionCompressionPercentage);
+			Assert.Equal(0.7f, wheel.wheelCollider.material.dynamicFriction);
+			Assert.Equal(PhysicMaterialCombine.Maximum, wheel.wheelCollider.material.frictionCombine);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
 		public void TiltButtonsAndGyroLeanTheBike()
 		{
 			Player player = TestRace.Bike();
