@@ -1,9 +1,10 @@
 /*
  * A wheel's suspension: a body joined to the vehicle by suspensionJoint, free to slide Limit up
- * or down along its own up axis (the joint's linear limit), with the tunables of its spring (Spring,
- * Damper, maximumForce: the joint's y drive); Stroke (2 * Limit) is its whole travel. Its wheel is a child. limitRenderer marks the fully
- * compressed end, Limit above where the suspension starts (the middle of its travel), so the
- * distance between the two shows how far the suspension is compressed.
+ * or down along its own up axis (the joint's linear limit), with the tunables of its spring
+ * (Spring, Damper, maximumForce: the joint's y drive); Stroke (2 * Limit) is its whole travel.
+ * Its wheel is a child. limitRenderer marks the fully compressed end, Limit above where the
+ * suspension starts (the middle of its travel), so the distance between the two shows how far
+ * the suspension is compressed.
  */
 using UnityEngine;
 
