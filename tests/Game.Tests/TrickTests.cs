@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,22 +11,11 @@ namespace Game.Tests
 		TrickLabel label;
 		float angle;
 
-		static void LoadConfigs()
-		{
-			bool loaded = false;
-			Action<string> received = id => loaded |= id == WS_GetConfig.PackId;
-			ST_WebServerManager.PackageReceived += received;
-			new WS_GetConfig().Send();
-			RunUntil(() => loaded);
-			ST_WebServerManager.PackageReceived -= received;
-		}
-
 		void Ride()
 		{
-			LoadConfigs();
 			player = TestRace.Bike();
-			label = EngineHost.Place("TrickLabel", typeof(Text), typeof(Animation), typeof(TrickLabel)).GetComponent<TrickLabel>();
 			gamePlay = TestRace.Scene(player);
+			label = UnityEngine.Object.FindObjectOfType<TrickLabel>();
 			Land();
 		}
 
@@ -67,10 +55,16 @@ namespace Game.Tests
 		public void FullBackRotationLandedCountsABackFlip()
 		{
 			Ride();
+			// The race is on (the start line's job), so its clock runs.
+			gamePlay.IsRaceStarted = true;
+			RaceTimer timer = RaceTimer.Instance;
 			Turn(360f);
+			float raceTime = timer.GetCurrentGlobalTime();
+			Assert.True(raceTime > 1f);
 			Land();
 
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+			Assert.Equal(raceTime + 0.02f - 0.2f, timer.GetCurrentGlobalTime(), 3);
 			Assert.Equal(1, TrickController.instance.GetTricksAmount);
 			Assert.Equal(Localized("backflip"), label.NameLabel.text);
 			Assert.EndsWith(" :x1 +$100", label.GetComponent<Text>().text);
