@@ -47,7 +47,6 @@ namespace Game.Tests
 				ui.Buttons.Add(tab);
 			}
 			tabs.SetActive(true);
-			this.tabs = tabs;
 			MoneyController.Instance.AddMoney(700, ST_MoneyRewardType.Cheat);
 			PlayerData.Instance.GarageState = GarageStates.StickmanCustomizationScreen;
 			CustomizationUIController.Instance.ShowUI();
@@ -56,12 +55,11 @@ namespace Game.Tests
 			return ui.Buttons.ToArray();
 		}
 
-		GameObject tabs;
-
-		/// The scene goes away: the tabs stop listening to the tab buttons' event.
+		/// The scene goes away, so its objects stop listening to the static events.
 		public override void Dispose()
 		{
-			if (tabs != null) tabs.SetActive(false);
+			Application.LoadLevel("Map");
+			EngineHost.Frame();
 			base.Dispose();
 		}
 
