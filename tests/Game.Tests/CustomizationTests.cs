@@ -55,11 +55,20 @@ namespace Game.Tests
 			return ui.Buttons.ToArray();
 		}
 
-		/// The scene goes away, so its objects stop listening to the static events.
+		/// The scene goes away, so its objects stop listening to the static events (twice: a teardown
+		/// may make a singleton anew).
+		internal static void LeaveScene()
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				Application.LoadLevel("Map");
+				EngineHost.Frame();
+			}
+		}
+
 		public override void Dispose()
 		{
-			Application.LoadLevel("Map");
-			EngineHost.Frame();
+			LeaveScene();
 			base.Dispose();
 		}
 

@@ -14,14 +14,22 @@ namespace Game.Tests
 		{
 			CustomizationTests.LoadConfigs();
 			EngineHost.Place<GarageTVController>();
+			EngineHost.Place<MultiplayerTutorialUI>();
+			EngineHost.Place("Main Camera", typeof(Camera), typeof(BlurEffect));
 			lottery = LotteryController.Instance;
 			lottery.SpinWheelLabel.AddComponent<UnityEngine.UI.Text>();
 			EngineHost.Send(lottery.gameObject, "Awake");
 			for (int i = 0; i <= 8; i++) lottery.AngleList.Add(i * 45f);
 			lottery.animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 			EngineHost.Frame();
-			lottery.ShowLottery();
+			EngineHost.Place<GarageUIController>().ButtonLotteryClick();
 			EngineHost.Frame();
+		}
+
+		public override void Dispose()
+		{
+			CustomizationTests.LeaveScene();
+			base.Dispose();
 		}
 
 		/// The player drags the wheel by some degrees in some frames and lets go; the wheel spins to a stop.
