@@ -47,7 +47,6 @@ namespace Game.Tests
 				ui.Buttons.Add(tab);
 			}
 			tabs.SetActive(true);
-			this.tabs = tabs;
 			MoneyController.Instance.AddMoney(700, ST_MoneyRewardType.Cheat);
 			PlayerData.Instance.GarageState = GarageStates.StickmanCustomizationScreen;
 			CustomizationUIController.Instance.ShowUI();
@@ -56,12 +55,20 @@ namespace Game.Tests
 			return ui.Buttons.ToArray();
 		}
 
-		GameObject tabs;
+		/// The scene goes away, so its objects stop listening to the static events (twice: a teardown
+		/// may make a singleton anew).
+		internal static void LeaveScene()
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				Application.LoadLevel("Map");
+				EngineHost.Frame();
+			}
+		}
 
-		/// The scene goes away: the tabs stop listening to the tab buttons' event.
 		public override void Dispose()
 		{
-			if (tabs != null) tabs.SetActive(false);
+			LeaveScene();
 			base.Dispose();
 		}
 
