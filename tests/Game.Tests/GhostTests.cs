@@ -6,6 +6,86 @@ namespace Game.Tests
 {
 	public class GhostTests : GameTest
 	{
+		public GhostTests()
+		{
+			MultiplayerDuelTests.ResetSoundPool();
+		}
+
+		/// The bike reaches a point of the track scene: its trigger fires.
+		static void Reach(GamePlayController game, string point)
+		{
+			GameObject go = GameObject.Find(point);
+			game.CurrentPlayer.bike.transform.position = go.transform.position;
+			EngineHost.Send(go, "OnTriggerEnter", game.CurrentPlayer.bike.GetComponent<Collider>());
+		}
+
+		/// A race on Track1 from its start to its finish in the given seconds.
+		static GamePlayController Race(float seconds)
+		{
+			GamePlayController game = RaceTests.PlaceTrack("Track1");
+			Reach(game, "Start");
+			EngineHost.Frames((int)System.Math.Round(seconds / 0.1f), 0.1f);
+			Reach(game, "Finish");
+			return game;
+		}
+
+		static GhostReplayData Record()
+		{
+			return GhostReplayData.GetGhostDataOnTrack(TracksConfig.Instance.GetTrackTemplate("Track1"));
+		}
+
+		[Fact]
+		public void FinishedRaceSavesItsRecordAndOnlyABetterTimeReplacesIt()
+		{
+			RaceTests.LoadConfigs();
+			Race(30f);
+			GhostReplayData first = Record();
+			Assert.Equal("doomboom", first.BikeId);
+			Assert.Equal(30f, first.FinishTime, 1);
+			Assert.Equal(0f, first.RawData[0].Time);
+			Assert.Equal(29.5f, first.RawData[59].Time, 1);
+
+			Race(40f);
+			Assert.Equal(30f, Record().FinishTime, 1);
+			Race(20f);
+			Assert.Equal(20f, Record().FinishTime, 1);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Ghost"));
+		}
+
+		[Fact]
+		public void GhostRidesBetweenTheSamplesAtTheRaceTimersTime()
+		{
+			RaceTests.LoadConfigs();
+			Player rider = (Object.Instantiate(Resources.Load("Bikes/Final/doomboom")) as GameObject).GetComponent<Player>();
+			GhostReplayData record = new GhostReplayData();
+			record.SetBikeID("doomboom");
+			record.SetTrack("Track1");
+			record.SetFinishTime(2f);
+			List<GhostDataBundle> samples = new List<GhostDataBundle>();
+			for (int i = 0; i <= 4; i++)
+			{
+				rider.bike.transform.position = new Vector3(10f * i, i, 0f);
+				samples.Add(new GhostDataBundle(rider, 0.5f * i));
+			}
+			record.AddDataBundle(samples);
+			record.SaveLocalRecord();
+			Object.Destroy(rider.gameObject);
+
+			GamePlayController game = RaceTests.PlaceTrack("Track1");
+			EngineHost.Frames(3);
+			GhostPlayer ghost = Object.FindObjectOfType<GhostPlayer>();
+			Assert.Equal(Vector3.zero, ghost.bikeObject.transform.position);
+			Reach(game, "Start");
+			EngineHost.Frames(7, 0.1f);
+			EngineHost.Frame(0f);
+			float t = RaceTimer.Instance.GetCurrentGlobalTime();
+			Assert.InRange(t, 0.5f, 1f);
+			Vector3 expected = Vector3.Lerp(new Vector3(10f, 1f, 0f), new Vector3(20f, 2f, 0f), (t - 0.5f) / 0.5f);
+			Assert.Equal(expected.x, ghost.bikeObject.transform.position.x, 3);
+			Assert.Equal(expected.y, ghost.bikeObject.transform.position.y, 3);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Ghost"));
+		}
+
 		/// The configs, through the start.
 		static void LoadConfigs()
 		{
