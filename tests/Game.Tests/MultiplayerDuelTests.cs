@@ -18,11 +18,18 @@ namespace Game.Tests
 				typeof(ESoundManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
 
+		static void StartGame()
+		{
+			if (EngineHost.LoadedLevels.Count > 0)
+				return;
+			EngineHost.Place<LandingSceneController>();
+			RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000);
+		}
+
 		/// The start (configs, sign-in), then the garage's multiplayer menu and its pot window.
 		static MultiplayerPotWindow OpenPotWindow()
 		{
-			EngineHost.Place<LandingSceneController>();
-			RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000);
+			StartGame();
 			EngineHost.Place<Camera>().tag = "MainCamera";
 			SingletonePrefab<MultiplayerUIController>.Instance.ShowMultiplayer();
 			MultiplayerPotWindow window = EngineHost.Place<MultiplayerPotWindow>();
@@ -65,6 +72,90 @@ namespace Game.Tests
 			Assert.Equal(matches, TBM.Matchmaker.Matches.Count);
 			Assert.False(PlayerData.Instance.MultiplayerGame);
 			Assert.Single(EngineHost.LoadedLevels);
+		}
+
+		/// The bike reaches a point of the track scene: its trigger fires.
+		static void Reach(GamePlayController game, string point)
+		{
+			GameObject go = GameObject.Find(point);
+			game.CurrentPlayer.bike.transform.position = go.transform.position;
+			EngineHost.Send(go, "OnTriggerEnter", game.CurrentPlayer.bike.GetComponent<Collider>());
+		}
+
+		/// The duel's track scene (the level the game loaded), raced in the given seconds, then the win screen's finish button.
+		static MultiplayerWinScreen RaceTheDuel(float seconds)
+		{
+			GamePlayController game = RaceTests.PlaceTrack(Application.loadedLevelName);
+			EngineHost.Frames(3);
+			Reach(game, "Start");
+			EngineHost.Frames((int)System.Math.Round(seconds / 0.1f), 0.1f);
+			Reach(game, "Finish");
+			MultiplayerWinScreen screen = GameUIController.Instance.MultiplayerWinScreen.GetComponent<MultiplayerWinScreen>();
+			screen.HandleFinishButtonclick();
+			RunUntil(() => Application.loadedLevelName == "Garage", 300);
+			return screen;
+		}
+
+		[Fact]
+		public void FinishingTheRaceSubmitsTheTimeAndPassesTheTurn()
+		{
+			MultiplayerPotWindow window = OpenPotWindow();
+			MoneyController.Instance.AddMoney(1000, ST_MoneyRewardType.Cheat);
+			window.SetWindow("Rival", MultiplayerMatchSource.random);
+			EngineHost.Send(window.gameObject, "ButtonPlayHandler");
+			RunUntil(() => EngineHost.LoadedLevels.Count > 1, 200);
+			UM_TBM_Match match = TBM.Matchmaker.Matches.Last();
+
+			RaceTheDuel(30f);
+
+			Assert.False(match.IsLocalPlayerTurn);
+			Assert.Equal(UM_TBM_MatchStatus.Active, match.Status);
+			MultiplayerReplayData sent = Assert.Single(new ST_TBM_MatchData(match).ParticipantsData);
+			Assert.Equal(match.LocalParticipant.Playerid, sent.ParticipantID);
+			Assert.Equal(300, sent.Pot);
+			Assert.Equal(30f, sent.FinishTime, 1);
+			Assert.NotEmpty(sent.RawData);
+		}
+
+		/// The opponent has raced the duel first (the multiplayer tutorial's ghost, 45 s on Track1) and the player opens it from the duel list.
+		static UM_TBM_Match RaceAfterTheOpponent(float seconds)
+		{
+			StartGame();
+			MoneyController.Instance.AddMoney(1000, ST_MoneyRewardType.Cheat);
+			TBM.Matchmaker.FindMatch(2, 2, null);
+			UM_TBM_Match match = TBM.Matchmaker.Matches.Last();
+			ST_TBM_MatchData opponent = new ST_TBM_MatchData(match);
+			opponent.SetReplay(new MultiplayerReplayData(match.Competitor.Playerid, 300, new GhostReplayData(ResourcesManager.LoadText("MultiplayerTutorial").bytes)));
+			match.TakeTurn(opponent.GetBytes(), match.LocalParticipant);
+
+			MultiplayerPotWindow window = OpenPotWindow();
+			window.SetWindow(match, MultiplayerMatchSource.activematch);
+			EngineHost.Send(window.gameObject, "ButtonPlayHandler");
+			RunUntil(() => Application.loadedLevelName == "Track1", 200);
+			RaceTheDuel(seconds);
+			EngineHost.Place<MultiplayerDuelPanel>().InitWithMatch(match);
+			return match;
+		}
+
+		[Fact]
+		public void FasterThanTheOpponentWinsThePotAndCountsAWin()
+		{
+			UM_TBM_Match match = RaceAfterTheOpponent(30f);
+			Assert.Equal(UM_TBM_Outcome.Won, match.LocalParticipant.Outcome);
+			Assert.Equal(1000 - 300 + 600, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.Equal(1, PlayerData.Instance.MultiplpayerWins);
+			Assert.Equal(1, PlayerData.Instance.MultiplpayerCurrentWinStreak);
+			Assert.Equal(0, PlayerData.Instance.MultiplpayerLosses);
+		}
+
+		[Fact]
+		public void SlowerThanTheOpponentCountsALoss()
+		{
+			UM_TBM_Match match = RaceAfterTheOpponent(60f);
+			Assert.Equal(UM_TBM_Outcome.Lost, match.LocalParticipant.Outcome);
+			Assert.Equal(1000 - 300, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.Equal(0, PlayerData.Instance.MultiplpayerWins);
+			Assert.Equal(1, PlayerData.Instance.MultiplpayerLosses);
 		}
 	}
 }
