@@ -126,6 +126,22 @@ namespace UnityEngine
 			return Place(typeof(T).Name, typeof(T)).GetComponent<T>();
 		}
 
+		/// <summary>Places a scene object holding T with the values the scene sets in the Inspector (given before Awake/OnEnable run).</summary>
+		public static T Place<T>(Action<T> inspector) where T : Component
+		{
+			T c;
+			building++;
+			try
+			{
+				c = new GameObject(typeof(T).Name).AddComponent<T>();
+				Placeholders.Fill(c, 0);
+				inspector(c);
+			}
+			finally { building--; }
+			AdoptTree(c.gameObject);
+			return c;
+		}
+
 		/// <summary>Places a scene object with these components, serialized fields filled with placeholders, then Awake/OnEnable.</summary>
 		public static GameObject Place(string name, params Type[] components)
 		{

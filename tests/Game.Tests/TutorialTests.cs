@@ -1,0 +1,91 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class TutorialTests : GameTest
+	{
+		public TutorialTests()
+		{
+			MultiplayerDuelTests.ResetSoundPool();
+		}
+
+		static BasePointTriger Point<T>(string name, float x) where T : BasePointTriger
+		{
+			GameObject go = EngineHost.Place(name, typeof(BoxCollider), typeof(T));
+			go.transform.position = new Vector3(x, 0f, 0f);
+			return go.GetComponent<T>();
+		}
+
+		/// The bike reaches a point of the tutorial scene: its trigger fires.
+		static void Reach(BasePointTriger point)
+		{
+			Player player = GamePlayController.Instance.CurrentPlayer;
+			player.bike.transform.position = point.transform.position;
+			EngineHost.Send(point.gameObject, "OnTriggerEnter", player.bike.GetComponent<Collider>());
+		}
+
+		/// What the Tutorial1 scene holds: the camera, the spawn point, the move checkpoints, the tilt checkpoint and
+		/// the finish, the game-play controller in tutorial mode and the tutor.
+		static TutorController PlaceTutorial()
+		{
+			Application.LoadLevel("Tutorial1");
+			EngineHost.Frame();
+			new GameObject("SpawnPoint");
+			EngineHost.Place<GamePlayController>(g => g.IsTutorialMode = true);
+			GamePlayCamera camera = EngineHost.Place("Main Camera", typeof(Camera), typeof(GamePlayCamera)).GetComponent<GamePlayCamera>();
+			camera.tag = "MainCamera";
+			BasePointTriger[] moves = { Point<CheckPointTriger>("Move1", 20f), Point<CheckPointTriger>("Move2", 40f) };
+			BasePointTriger[] tilts = { Point<CheckPointTriger>("Tilt", 60f), Point<FinishPointTriger>("Finish", 100f) };
+			GameObject start = EngineHost.Place("StartPoint", typeof(MeshRenderer));
+			TutorController tutor = EngineHost.Place<TutorController>(t =>
+			{
+				t.mainCamera = camera.GetComponent<Camera>();
+				t.startPoint = start;
+				t.checkPoints = moves;
+				t.tiltCheckPoints = tilts;
+			});
+			// The TutorUI prefab's stage panels and progress toggles.
+			TutorUIController ui = Object.FindObjectOfType<TutorUIController>();
+			ui.bundles = new[] { EngineHost.Place<TutorUIBundle>(), EngineHost.Place<TutorUIBundle>(b => b.type = TutorialType.TutorialTilt) };
+			ui.toggles = new[] { EngineHost.Place<Toggle>(), EngineHost.Place<Toggle>() };
+			RunUntil(() => GamePlayController.Instance.CurrentPlayer != null, 50);
+			return tutor;
+		}
+
+		[Fact]
+		public void TutorialShowsEachStepAndEndsInTheGarageWithItsHelmets()
+		{
+			RaceTests.LoadConfigs();
+			PlaceTutorial();
+			TutorUIController ui = Object.FindObjectOfType<TutorUIController>();
+			RunUntil(() => ui.tasksPanel.activeSelf, 500);
+			Assert.True(ui.tasksPanel.activeSelf);
+			Assert.StartsWith("fastmax", GamePlayController.Instance.CurrentPlayer.name);
+
+			Reach(Object.FindObjectsOfType<CheckPointTriger>().First(p => p.name == "Move1"));
+			Assert.True(ui.toggles[0].isOn);
+			Assert.False(ui.toggles[1].isOn);
+			Reach(Object.FindObjectsOfType<CheckPointTriger>().First(p => p.name == "Move2"));
+			Assert.Equal(TutorialType.TutorialTilt, PlayerData.Instance.TutorType);
+			RunUntil(() => ui.finishHintPanel.activeSelf, 500);
+			Assert.True(ui.finishHintPanel.activeSelf);
+
+			int helmets = InventoryController.Instance.GetItemQuantity(ST_Item.Helmet);
+			Reach(Object.FindObjectOfType<FinishPointTriger>());
+			Assert.True(PlayerData.Instance.TutorialEnded);
+			Assert.Equal(helmets + 3, InventoryController.Instance.GetItemQuantity(ST_Item.Helmet));
+			RunUntil(() => Application.loadedLevelName == "Garage", 500);
+			Assert.Equal("Garage", Application.loadedLevelName);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Tutor"));
+
+			// A second start of the game goes straight to the garage.
+			EngineHost.LoadedLevels.Clear();
+			EngineHost.Place<LandingSceneController>();
+			RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000);
+			Assert.Equal("Garage", Application.loadedLevelName);
+		}
+	}
+}
