@@ -86,6 +86,24 @@ namespace Game.Tests
 			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Ghost"));
 		}
 
+		[Fact]
+		public void MultiplayerTutorialDuelRacesTheShippedGhost()
+		{
+			RaceTests.LoadConfigs();
+			PlayerData.Instance.TutorialMultiplayerState = MultiplayerTutorialState.InProgress;
+			PlayerData.Instance.MultiplayerGame = true;
+			GamePlayController game = RaceTests.PlaceTrack("Track1");
+			EngineHost.Frames(3);
+			Assert.True(game.IsNetworkRace);
+			GhostPlayer ghost = Object.FindObjectOfType<GhostPlayer>();
+			Assert.Equal(91, ghost.DataBundleList.Count);
+			Reach(game, "Start");
+			EngineHost.Frames(10, 0.1f);
+			EngineHost.Frame(0f);
+			Assert.Equal(5f * RaceTimer.Instance.GetCurrentGlobalTime(), ghost.bikeObject.transform.position.x, 3);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Ghost"));
+		}
+
 		/// The configs, through the start.
 		static void LoadConfigs()
 		{

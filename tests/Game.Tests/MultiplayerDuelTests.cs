@@ -118,7 +118,7 @@ namespace Game.Tests
 		}
 
 		/// The opponent has raced the duel first (the multiplayer tutorial's ghost, 45 s on Track1) and the player opens it from the duel list.
-		static UM_TBM_Match RaceAfterTheOpponent(float seconds)
+		static UM_TBM_Match RaceAfterTheOpponent(float seconds, out MultiplayerWinScreen screen)
 		{
 			StartGame();
 			MoneyController.Instance.AddMoney(1000, ST_MoneyRewardType.Cheat);
@@ -132,7 +132,7 @@ namespace Game.Tests
 			window.SetWindow(match, MultiplayerMatchSource.activematch);
 			EngineHost.Send(window.gameObject, "ButtonPlayHandler");
 			RunUntil(() => Application.loadedLevelName == "Track1", 200);
-			RaceTheDuel(seconds);
+			screen = RaceTheDuel(seconds);
 			EngineHost.Place<MultiplayerDuelPanel>().InitWithMatch(match);
 			return match;
 		}
@@ -140,7 +140,10 @@ namespace Game.Tests
 		[Fact]
 		public void FasterThanTheOpponentWinsThePotAndCountsAWin()
 		{
-			UM_TBM_Match match = RaceAfterTheOpponent(30f);
+			MultiplayerWinScreen screen;
+			UM_TBM_Match match = RaceAfterTheOpponent(30f, out screen);
+			Assert.Equal("30:00", screen.PlayerLeftTime.text);
+			Assert.Equal("45:00", screen.PlayerRightTime.text);
 			Assert.Equal(UM_TBM_Outcome.Won, match.LocalParticipant.Outcome);
 			Assert.Equal(1000 - 300 + 600, MoneyController.Instance.CurrentMoneyQuantity);
 			Assert.Equal(1, PlayerData.Instance.MultiplpayerWins);
@@ -151,7 +154,8 @@ namespace Game.Tests
 		[Fact]
 		public void SlowerThanTheOpponentCountsALoss()
 		{
-			UM_TBM_Match match = RaceAfterTheOpponent(60f);
+			MultiplayerWinScreen screen;
+			UM_TBM_Match match = RaceAfterTheOpponent(60f, out screen);
 			Assert.Equal(UM_TBM_Outcome.Lost, match.LocalParticipant.Outcome);
 			Assert.Equal(1000 - 300, MoneyController.Instance.CurrentMoneyQuantity);
 			Assert.Equal(0, PlayerData.Instance.MultiplpayerWins);
