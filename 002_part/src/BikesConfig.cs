@@ -124,7 +124,7 @@ public class BikesConfig : NonMonoSingleton<BikesConfig> {
 					int   offroad = statWL.GetValue<int>(row, c.col + 4);
 					int   acceleration = statWL.GetValue<int>(row, c.col + 5);
 					int   armor = statWL.GetValue<int>(row, c.col + 6);
-					int   upgradePrice = statWL.GetValue<int>(row, c.col + 6);
+					int   upgradePrice = statWL.GetValue<int>(row, c.col + 7);
 
 
 					current.AddStat (level, speed, jump_height, offroad, acceleration, armor, upgradePrice);

@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// The garage scene as the host holds it, and the server link the garage's jobs use.
+	public abstract class GarageTest : GameTest
+	{
+		readonly int packagesBefore = Server.Received.Length;
+
+		/// Whether the game sent, during this test, a coin transaction for the bike with this outcome.
+		protected bool SentTransaction(string bikeId, bool succeeded)
+		{
+			return RunUntil(() => Server.Received.Skip(packagesBefore).Any(p => p.Id == "InGameTransaction"
+				&& (long)p.Data["IsSucceed"] == (succeeded ? 1 : 0)
+				&& bikeId.Equals(((System.Collections.Generic.Dictionary<string, object>)p.Data["params"])["BikeId"])), 500);
+		}
+
+		/// Leaves the scene as a scene load does, so that its objects unsubscribe from the game's static events; the static sound pool goes as with the game's process.
+		public override void Dispose()
+		{
+			Application.LoadLevel("Empty");
+			EngineHost.Frame();
+			ESoundManager.pool.Clear();
+			ESoundManager.active.Clear();
+			base.Dispose();
+		}
+
+		/// The configs as the start loads them (WS_GetConfig and its reply handled), and a session (WS_Login) for the packages that need one.
+		internal static void LoadConfigs()
+		{
+			if (!SessionManager.HasSessionId)
+			{
+				new WS_Login().Send();
+				RunUntil(() => SessionManager.HasSessionId);
+			}
+			bool got = false;
+			Action<string> done = id => { if (id == "GetConfig") got = true; };
+			ST_WebServerManager.PackageReceived += done;
+			new WS_GetConfig().Send();
+			RunUntil(() => got);
+			ST_WebServerManager.PackageReceived -= done;
+		}
+
+		/// The popup's button rows as its prefab holds them (a prefab file names components only).
+		internal static PopUpUI PopUpView;
+		internal static PopUpUI PlacePopUp()
+		{
+			PopUpController.Instance.ToString();
+			PopUpUI view = UnityEngine.Object.FindObjectOfType<PopUpUI>();
+			foreach (var row in new[] { view.Buttons1List, view.Buttons2List, view.Buttons2FacebookList, view.Buttons3List })
+				for (int i = 0; i < 3; i++)
+					row.Add(EngineHost.Place("Button", typeof(Image), typeof(Text), typeof(PopUpButtonUI)).GetComponent<PopUpButtonUI>());
+			return PopUpView = view;
+		}
+
+		/// The store prefab's section pages and tab buttons, one each a section (a prefab file names the root's components only).
+		internal static void CompleteStorePrefab()
+		{
+			GameObject store = Resources.Load("Prefabs/StoreUIController") as GameObject;
+			foreach (StoreSections section in Enum.GetValues(typeof(StoreSections)))
+			{
+				GameObject page = Resources.Load<GameObject>("Prefabs/StoreUIController/" + section);
+				page.transform.SetParent(store.transform);
+				page.AddComponent<StoreSectionUI>().sectionType = section;
+				StoreCheckButton tab = page.AddComponent<StoreCheckButton>();
+				tab.Section = section;
+				tab.CheckedSprite = Resources.Load<GameObject>("Prefabs/StoreUIController/Checked");
+				tab.UncheckedSprite = Resources.Load<GameObject>("Prefabs/StoreUIController/Unchecked");
+			}
+		}
+
+		/// The garage's bike screen as the scene holds it, run until the menu bike has spawned.
+		internal static ChooseBikeController PlaceBikeScreen()
+		{
+			LoadConfigs();
+			EngineHost.Place("Main Camera", typeof(Camera), typeof(BlurEffect), typeof(Animation), typeof(AnimationEvent)).tag = "MainCamera";
+			PlacePopUp();
+			CompleteStorePrefab();
+			EngineHost.Place<MultiplayerTutorialUI>();
+			ChooseBikeController screen = EngineHost.Place<ChooseBikeController>();
+			screen.LockText.AddComponent<Text>().font = Resources.Load<Font>("Fonts/Label");
+			screen.LockText.AddComponent<LabelLocalizator>();
+			ChooseBikeConfigsUI stats = screen.InfoPanel.BikeConfigsUI;
+			stats.TopSpeed = StatBar();
+			stats.Grip = StatBar();
+			stats.Acceleration = StatBar();
+			stats.Stability = StatBar();
+			ChooseBikeInfoPanelUI info = screen.InfoPanel;
+			Animated(info.ButtonPlay, info.StatsAnimaitonObject, info.AdButtonAnimaitonObject, info.SetBikeAnimaitonObject, info.AlternativeButtonsAnimaitonObject, info.CustomizationAnimaitonObject);
+			RunUntil(() => screen.CurrentBike != null, 50);
+			return screen;
+		}
+
+		/// No script failed on the way; the spawned bike's BikeControl.Start needs the wheels of the bike's real prefab, which the plain prefab file does not hold.
+		internal static void NoScriptErrors()
+		{
+			Assert.DoesNotContain(EngineHost.Exceptions, e => !e.StackTrace.Contains("BikeControl.Start"));
+		}
+
+		/// A stat bar as the scene holds it: two sliders from 0 to 100.
+		protected static BikeStatsUIController StatBar()
+		{
+			BikeStatsUIController bar = EngineHost.Place<BikeStatsUIController>();
+			bar.mainSlider.maxValue = 100;
+			bar.upgradeSlider.maxValue = 100;
+			return bar;
+		}
+
+		/// The scene's animated panels hold an Animation.
+		protected static void Animated(params GameObject[] panels)
+		{
+			foreach (GameObject panel in panels)
+				panel.AddComponent<Animation>();
+		}
+
+		/// The camera's clip has played to its end: its animation event, as Unity sends it.
+		protected static void CameraMoveEnds()
+		{
+			EngineHost.Send(Camera.main.gameObject, "OnAnimationEnd");
+		}
+
+		/// A click on the screen's arrow (wired to a private handler), then the frames the new bike takes to spawn.
+		protected static void Page(ChooseBikeController screen, string arrow)
+		{
+			EngineHost.Send(screen.gameObject, arrow);
+			EngineHost.Frames(3);
+		}
+	}
+}
