@@ -1,0 +1,119 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class GarageHubTests : GarageTest
+	{
+		/// The comics prefab's strips, one each a Comics value (a prefab file names the root's components only).
+		static void CompleteComicsPrefab()
+		{
+			ComicsUIController comics = (Resources.Load("Prefabs/ComicsUIController") as GameObject).GetComponent<ComicsUIController>();
+			foreach (Comics name in System.Enum.GetValues(typeof(Comics)))
+			{
+				GameObject strip = Resources.Load<GameObject>("Prefabs/ComicsUIController/" + name);
+				strip.transform.SetParent(comics.transform);
+				strip.SetActive(false);
+				ComicsSingle single = strip.AddComponent<ComicsSingle>();
+				single.ComicsName = name;
+				single.TapToText = single.InfoText = strip.AddComponent<Text>();
+				single.TapLabelObject = Resources.Load<GameObject>("Prefabs/ComicsUIController/TapLabel");
+				comics.ComicsList.Add(single);
+			}
+		}
+
+		/// The garage scene: the bike and upgrade screens, the welcome panel, top panel and back button, then its controller.
+		static GarageUIController PlaceHub()
+		{
+			PlaceBikeScreen();
+			CompleteComicsPrefab();
+			UpgradesUIController upgrades = EngineHost.Place<UpgradesUIController>();
+			Animated(upgrades.UpgradeStatsPanel, upgrades.UpgradeIndicatorPanel);
+			upgrades.topSpeedBar = StatBar();
+			upgrades.gripBar = StatBar();
+			upgrades.accelerationBar = StatBar();
+			upgrades.stabilityBar = StatBar();
+			GarageUIController garage = EngineHost.Place<GarageUIController>();
+			garage.WelcomePanel.AnimatedObjects.Add(EngineHost.Place("Sofa", typeof(Animation)));
+			EngineHost.Frames(3);
+			return garage;
+		}
+
+		/// A hub button, then the camera's move to its end.
+		static void Click(System.Action button)
+		{
+			button();
+			CameraMoveEnds();
+		}
+
+		[Fact]
+		public void EachHubButtonMovesToItsScreenAndBackReturnsToTheSofa()
+		{
+			GarageUIController garage = PlaceHub();
+			Assert.Equal(GarageStates.SofaScreen, PlayerData.Instance.GarageState);
+			Assert.False(garage.ButtonBack.LeftButton.activeSelf);
+
+			Click(garage.ButtonGarageInWelcomeClick);
+			Assert.Equal(GarageStates.ChooseBikeScreen, PlayerData.Instance.GarageState);
+			Assert.True(ChooseBikeController.Instance.ChooseBikeWorldCanvas.enabled);
+			Assert.True(garage.ButtonBack.LeftButton.activeSelf);
+
+			Click(garage.OnUpgradeButtonClick);
+			Assert.Equal(GarageStates.BikeUpgradesScreen, PlayerData.Instance.GarageState);
+			Assert.False(ChooseBikeController.Instance.ChooseBikeWorldCanvas.enabled);
+
+			Click(garage.ButtonBackClick);
+			Assert.Equal(GarageStates.ChooseBikeScreen, PlayerData.Instance.GarageState);
+			Assert.True(ChooseBikeController.Instance.ChooseBikeWorldCanvas.enabled);
+
+			Click(garage.ButtonBackClick);
+			Assert.Equal(GarageStates.SofaScreen, PlayerData.Instance.GarageState);
+			Assert.False(garage.ButtonBack.LeftButton.activeSelf);
+
+			NoScriptErrors();
+
+			garage.ButtonGoOnMap();
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("TrackBlocks"), 500));
+		}
+
+		[Fact]
+		public void ComingBackFromARaceOpensTheScreenThePlayerLeft()
+		{
+			PlayerData.Instance.UserReturnedToUpgrades = true;
+			GarageUIController garage = PlaceHub();
+			Assert.Equal(GarageStates.BikeUpgradesScreen, PlayerData.Instance.GarageState);
+			Assert.False(PlayerData.Instance.UserReturnedToUpgrades);
+			Assert.True(garage.ButtonBack.LeftButton.activeSelf);
+			CameraMoveEnds();
+
+			Click(garage.ButtonBackClick);
+			Assert.Equal(GarageStates.ChooseBikeScreen, PlayerData.Instance.GarageState);
+			NoScriptErrors();
+		}
+
+		[Fact]
+		public void ComingBackFromTheMapOpensTheBikeScreen()
+		{
+			PlayerData.Instance.UserReturnedToChooseBike = true;
+			PlaceHub();
+			Assert.Equal(GarageStates.ChooseBikeScreen, PlayerData.Instance.GarageState);
+			Assert.False(PlayerData.Instance.UserReturnedToChooseBike);
+			Assert.True(ChooseBikeController.Instance.ChooseBikeWorldCanvas.enabled);
+			NoScriptErrors();
+		}
+
+		[Fact]
+		public void TheTopPanelShowsTheCoinsAfterAChange()
+		{
+			PlaceHub();
+			MoneyLabelUI label = EngineHost.Place<MoneyLabelUI>();
+			EngineHost.Frame();
+			Assert.Equal("0", label.MoneyText.text);
+
+			MoneyController.Instance.AddMoney(250, ST_MoneyRewardType.Cheat);
+			Assert.Equal("250", label.MoneyText.text);
+			NoScriptErrors();
+		}
+	}
+}
