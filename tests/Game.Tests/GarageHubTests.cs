@@ -1,33 +1,14 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
 	public class GarageHubTests : GarageTest
 	{
-		/// The comics prefab's strips, one each a Comics value (a prefab file names the root's components only).
-		static void CompleteComicsPrefab()
-		{
-			ComicsUIController comics = (Resources.Load("Prefabs/ComicsUIController") as GameObject).GetComponent<ComicsUIController>();
-			foreach (Comics name in System.Enum.GetValues(typeof(Comics)))
-			{
-				GameObject strip = Resources.Load<GameObject>("Prefabs/ComicsUIController/" + name);
-				strip.transform.SetParent(comics.transform);
-				strip.SetActive(false);
-				ComicsSingle single = strip.AddComponent<ComicsSingle>();
-				single.ComicsName = name;
-				single.TapToText = single.InfoText = strip.AddComponent<Text>();
-				single.TapLabelObject = Resources.Load<GameObject>("Prefabs/ComicsUIController/TapLabel");
-				comics.ComicsList.Add(single);
-			}
-		}
-
 		/// The garage scene: the bike and upgrade screens, the welcome panel, top panel and back button, then its controller.
 		static GarageUIController PlaceHub()
 		{
 			PlaceBikeScreen();
-			CompleteComicsPrefab();
 			UpgradesUIController upgrades = EngineHost.Place<UpgradesUIController>();
 			Animated(upgrades.UpgradeStatsPanel, upgrades.UpgradeIndicatorPanel);
 			upgrades.topSpeedBar = StatBar();
@@ -114,6 +95,21 @@ namespace Game.Tests
 			MoneyController.Instance.AddMoney(250, ST_MoneyRewardType.Cheat);
 			Assert.Equal("250", label.MoneyText.text);
 			NoScriptErrors();
+		}
+
+		[Fact]
+		public void LeavingTheUpgradesAfterTheNeedUpgradeTutorialRidesTrack3()
+		{
+			PlayerData.Instance.NeedUpgradePopUpShowed = true;
+			PlayerData.Instance.UserReturnedToUpgrades = true;
+			GarageUIController garage = PlaceHub();
+			Assert.True(UpgradesUIController.Instance.LookAtImage.gameObject.activeSelf);
+			CameraMoveEnds();
+
+			garage.ButtonBackClick();
+
+			Assert.True(PlayerData.Instance.NeedUpgradeInfoFinished);
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Track3"), 500));
 		}
 	}
 }
