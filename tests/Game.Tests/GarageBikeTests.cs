@@ -18,6 +18,9 @@ namespace Game.Tests
 			Assert.Equal("maddaddy", PlayerData.Instance.MenuBikeId);
 			Assert.True(screen.BuyButton.activeSelf);
 			Assert.Equal("1500", screen.PriceText.text);
+			Assert.Equal("Mad Daddy", screen.InfoPanel.BikeConfigsUI.Name.text);
+			Assert.Equal(30f, screen.InfoPanel.BikeConfigsUI.TopSpeed.upgradeSlider.value);
+			Assert.Equal(20f, screen.InfoPanel.BikeConfigsUI.TopSpeed.mainSlider.value);
 
 			screen.BuyBikeByCoins();
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -110,6 +111,20 @@ namespace Game.Tests
 
 			Assert.True(PlayerData.Instance.NeedUpgradeInfoFinished);
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Track3"), 500));
+		}
+
+		[Fact]
+		public void TheGarageSpeechBubblesShowTheBubbleSheetLines()
+		{
+			PlaceHub();
+			BubbleGarageController bubble = EngineHost.Place<BubbleGarageController>();
+			Animated(bubble.AnimationObject);
+			EngineHost.Frames(2);
+
+			string[] lines = { "bubble_garage_1", "bubble_garage_2", "bubble_garage_3" };
+			Assert.Contains(bubble.BubbleText.text, lines.Select(LocalizationController.instance.GetLocalizedString));
+			Assert.DoesNotContain(bubble.BubbleText.text, lines);
+			NoScriptErrors();
 		}
 	}
 }
