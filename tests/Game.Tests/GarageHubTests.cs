@@ -126,5 +126,22 @@ namespace Game.Tests
 			Assert.DoesNotContain(bubble.BubbleText.text, lines);
 			NoScriptErrors();
 		}
+
+		[Fact]
+		public void TheDailyChallengeScreenOpensAndBackReturnsToTheSofa()
+		{
+			GarageUIController garage = PlaceHub();
+			EngineHost.Place<DailyChallengeController>();
+			EngineHost.Frame();
+
+			garage.ShowDailyChallengeSreen();
+			Assert.Equal(GarageStates.DailyChallengeScreen, PlayerData.Instance.GarageState);
+			Assert.False(garage.TopPanel.gameObject.activeSelf);
+
+			garage.ButtonBackClick();
+			Assert.Equal(GarageStates.SofaScreen, PlayerData.Instance.GarageState);
+			Assert.True(garage.TopPanel.gameObject.activeSelf);
+			NoScriptErrors();
+		}
 	}
 }
