@@ -99,6 +99,12 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 	{
 		StoreCheckButton.WasCheckedEvent += new Action<StoreCheckButton>(this.UpdateButtons);
 	}
+
+	private void OnDestroy()
+	{
+		StoreCheckButton.WasCheckedEvent -= new Action<StoreCheckButton>(this.UpdateButtons);
+		MoneyController.MoneyChanged -= new Action<int>(this.HandleMoneyChanged);
+	}
 	
 	private void FixedUpdate()
 	{

@@ -27,6 +27,7 @@ namespace Game.Tests
 
 			Assert.Equal(coins + 300, Coins);
 			Assert.True(RunUntil(() => Received("AdsWatch")));
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
@@ -44,6 +45,7 @@ namespace Game.Tests
 
 			Assert.Contains("+++AdVedioCallBack handleResult: 1,28", EngineHost.Log);
 			Assert.Equal(helmets + 3, InventoryController.Instance.GetItemQuantity(ST_Item.Helmet));
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]

@@ -11,8 +11,11 @@ namespace Game.Tests
 		/// The start as Unity runs it: the configs arrive from the server stand-in and the player logs in.
 		internal static void StartGame()
 		{
-			// Adunion4Unity lives for the whole app; a fresh engine needs a fresh bridge with its callback objects.
+			// The bridge and the sound pool live for the whole app; a fresh engine needs fresh ones.
 			typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			typeof(ESoundManager).GetField("_pool", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			typeof(ESoundManager).GetField("_active", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			typeof(StoreCheckButton).GetField("WasCheckedEvent", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Action<StoreCheckButton>(b => { }));
 			EngineHost.Place<LandingSceneController>();
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000));
 			// What the garage's services send once they have connected.
@@ -35,6 +38,41 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void StoreOpensAndSwitchesSectionsByItsButtons()
+		{
+			StartGame();
+			StoreUIController left = StoreUIController.Instance;
+			left.ShowStoreCoins();
+			EngineHost.Frame();
+			Application.LoadLevel("Garage");
+			EngineHost.Frame();
+			bool shown = false;
+			Action onShow = () => shown = true;
+			StoreUIController.ActionStoreShow += onShow;
+			StoreUIController store = StoreUIController.Instance;
+			store.ShowStoreCoins();
+			EngineHost.Frame();
+			StoreUIController.ActionStoreShow -= onShow;
+			Assert.True(shown && store.IsOnScreen);
+
+			store.GetComponentsInChildren<StoreCheckButton>(true).First(b => b.Section == StoreSections.specials).OnClickButton();
+
+			Assert.Equal(StoreSections.specials, store.GetCurrentButton.Section);
+			Assert.True(store.GetCurrentButton.IsChecked);
+			Assert.Equal(StoreSections.coins, left.GetCurrentButton.Section);
+			StoreSectionUI[] sections = store.GetComponentsInChildren<StoreSectionUI>(true);
+			Assert.True(sections.First(s => s.sectionType == StoreSections.specials).gameObject.activeSelf);
+			Assert.False(sections.First(s => s.sectionType == StoreSections.coins).gameObject.activeSelf);
+			Assert.Equal(3, FindObjectsOfTypeInStore<ST_PoductUI>(store).Count(p => p.produstId.EndsWith("_special")));
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		static T[] FindObjectsOfTypeInStore<T>(StoreUIController store) where T : Component
+		{
+			return store.GetComponentsInChildren<T>(true);
+		}
+
+		[Fact]
 		public void HelmetsAreBoughtWithCoins()
 		{
 			StartGame();
@@ -50,6 +88,7 @@ namespace Game.Tests
 			Assert.Equal(500, Coins);
 			Assert.Equal("500", store.MoneyText.text);
 			Assert.True(RunUntil(() => Received("InGameTransaction")));
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
@@ -99,6 +138,7 @@ namespace Game.Tests
 			EngineHost.UnitySendMessage("PayCallback", "handleResult", "1,0,item_coin1");
 			EngineHost.Frames(3);
 			Assert.Equal(coins + 5000, Coins);
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
@@ -131,6 +171,7 @@ namespace Game.Tests
 			product.OnBuyClick();
 
 			Assert.Contains("+++ Purchase:maddaddy_special", EngineHost.Log);
+			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
 }
