@@ -49,6 +49,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GarageCoinIconVideoPaysOnceThroughHandleResult()
+		{
+			StoreTests.StartGame();
+			EngineHost.Place<ChooseBikeController>();
+			EngineHost.Frame();
+			Adunion4Unity.Instance.ShowCoinIcon(50, 1);
+			int coins = Coins;
+
+			Input.touches.Add(new Touch { phase = TouchPhase.Began });
+			EngineHost.Frame();
+			Input.touches.Clear();
+			EngineHost.Frames(3);
+
+			Assert.Contains("+++AdVedioCallBack handleResult: 1,27", EngineHost.Log);
+			Assert.Equal(coins + 1500, Coins);
+		}
+
+		[Fact]
 		public void FailedVideoReportPaysNothing()
 		{
 			StoreTests.StartGame();
@@ -74,20 +92,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PayCallbackReachesBillingOnlyOnSuccess()
+		public void PayCallbackReachesBillingAndTurnsAdsOffOnlyOnSuccess()
 		{
 			StoreTests.StartGame();
 			int coins = Coins;
 			ST_BillingManager.Instance.Purchase("item_coin2");
 			EngineHost.Frames(3);
+			Adunion4Unity.Instance.ShowFullScreenAd("12");
 			Assert.Equal(coins, Coins);
-			Assert.Equal(0, PlayerPrefs.GetInt(Adunion4Unity.VIDEO_STR, 0));
+			Assert.Contains("+++ ShowFullScreenAd: 12", EngineHost.Log);
 
 			UM_InAppPurchaseManager.Paid = true;
 			ST_BillingManager.Instance.Purchase("item_coin2");
 			EngineHost.Frames(3);
+			EngineHost.Log.Clear();
+			Adunion4Unity.Instance.ShowFullScreenAd("12");
 			Assert.Equal(coins + 15000, Coins);
-			Assert.Equal(1, PlayerPrefs.GetInt(Adunion4Unity.VIDEO_STR, 0));
+			Assert.DoesNotContain("+++ ShowFullScreenAd: 12", EngineHost.Log);
 		}
 	}
 }
