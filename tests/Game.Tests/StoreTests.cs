@@ -142,6 +142,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PaidSpecialGrantsItsBundle()
+		{
+			StartGame();
+			UM_InAppPurchaseManager.Paid = true;
+			int coins = Coins;
+			StoreUIController.Instance.ShowStore(StoreSections.specials);
+			EngineHost.Frames(2);
+
+			Product("maddaddy_special").OnBuyClick();
+
+			Assert.True(RunUntil(() => Coins == coins + 10000));
+			Assert.True(UnlockController.Instance.IsBikeUnlocked("maddaddy"));
+			Assert.Equal(5, PlayerData.Instance.GetBikeLevel("maddaddy"));
+			Assert.True(UnlockController.Instance.IsCustomizationItemUnlocked("PitBikeBody"));
+		}
+
+		[Fact]
 		public void RefundFromLoginIsHandledAndConfirmed()
 		{
 			StartGame();
