@@ -7,6 +7,21 @@ class Program
 {
 	static int Main()
 	{
+		EngineHost.EchoLog = false;
+		// The server stand-in may still be starting: wait up to a minute for it to listen.
+		Uri server = new Uri(ST_WebServer.ServerUrl);
+		for (int i = 0; i < 120; i++)
+		{
+			try
+			{
+				new System.Net.Sockets.TcpClient(server.Host, server.Port).Close();
+				break;
+			}
+			catch (System.Net.Sockets.SocketException)
+			{
+				System.Threading.Thread.Sleep(500);
+			}
+		}
 		EngineHost.Place<LandingSceneController>();
 		for (int frame = 0; frame < 3000 && EngineHost.LoadedLevels.Count == 0; frame++)
 		{
@@ -18,7 +33,8 @@ class Program
 		foreach (string line in EngineHost.Log)
 			Console.WriteLine(line);
 		Console.WriteLine("--- scene: " + Application.loadedLevelName);
-		Console.WriteLine("bikes: " + BikesConfig.Instance.Bikes.Count + ", tracks: " + TracksConfig.Instance.Tracks.Count);
+		Console.WriteLine("bikes: " + BikesConfig.Instance.Bikes.Count + ", tracks: " + TracksConfig.Instance.Tracks.Count
+			+ ", notification_title: " + LocalizationController.instance.GetLocalizedString("notification_title"));
 		return EngineHost.LoadedLevels.Count > 0 ? 0 : 1;
 	}
 }
