@@ -12,6 +12,7 @@ namespace Game.Tests
 		{
 			UM_InAppPurchaseManager.Paid = false;
 			base.Dispose();
+			StoreTests.FreshApp();
 		}
 
 		[Fact]

@@ -9,13 +9,18 @@ namespace Game.Tests
 	public class StoreTests : GameTest
 	{
 		/// The start as Unity runs it: the configs arrive from the server stand-in and the player logs in.
-		internal static void StartGame()
+		/// The bridge, the sound pool and the section buttons' event live for the whole app; a fresh engine needs fresh ones.
+		internal static void FreshApp()
 		{
-			// The bridge and the sound pool live for the whole app; a fresh engine needs fresh ones.
 			typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			typeof(ESoundManager).GetField("_pool", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			typeof(ESoundManager).GetField("_active", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			typeof(StoreCheckButton).GetField("WasCheckedEvent", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Action<StoreCheckButton>(b => { }));
+		}
+
+		internal static void StartGame()
+		{
+			FreshApp();
 			EngineHost.Place<LandingSceneController>();
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000));
 			// What the garage's services send once they have connected.
@@ -35,6 +40,7 @@ namespace Game.Tests
 		{
 			UM_InAppPurchaseManager.Paid = false;
 			base.Dispose();
+			FreshApp();
 		}
 
 		[Fact]
@@ -56,6 +62,7 @@ namespace Game.Tests
 			Assert.True(shown && store.IsOnScreen);
 
 			store.GetComponentsInChildren<StoreCheckButton>(true).First(b => b.Section == StoreSections.specials).OnClickButton();
+			EngineHost.Frame();
 
 			Assert.Equal(StoreSections.specials, store.GetCurrentButton.Section);
 			Assert.True(store.GetCurrentButton.IsChecked);
@@ -145,10 +152,10 @@ namespace Game.Tests
 		public void PaidSpecialGrantsItsBundle()
 		{
 			StartGame();
-			UM_InAppPurchaseManager.Paid = true;
 			int coins = Coins;
 			StoreUIController.Instance.ShowStore(StoreSections.specials);
 			EngineHost.Frames(2);
+			UM_InAppPurchaseManager.Paid = true;
 
 			Product("maddaddy_special").OnBuyClick();
 
