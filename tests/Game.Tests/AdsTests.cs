@@ -12,6 +12,7 @@ namespace Game.Tests
 		{
 			UM_InAppPurchaseManager.Paid = false;
 			base.Dispose();
+			StoreTests.FreshApp();
 		}
 
 		[Fact]
@@ -27,6 +28,7 @@ namespace Game.Tests
 
 			Assert.Equal(coins + 300, Coins);
 			Assert.True(RunUntil(() => Received("AdsWatch")));
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
@@ -44,6 +46,25 @@ namespace Game.Tests
 
 			Assert.Contains("+++AdVedioCallBack handleResult: 1,28", EngineHost.Log);
 			Assert.Equal(helmets + 3, InventoryController.Instance.GetItemQuantity(ST_Item.Helmet));
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void GarageCoinIconVideoPaysOnceThroughHandleResult()
+		{
+			StoreTests.StartGame();
+			EngineHost.Place<ChooseBikeController>();
+			EngineHost.Frame();
+			Adunion4Unity.Instance.ShowCoinIcon(50, 1);
+			int coins = Coins;
+
+			Input.touches.Add(new Touch { phase = TouchPhase.Began });
+			EngineHost.Frame();
+			Input.touches.Clear();
+			EngineHost.Frames(3);
+
+			Assert.Contains("+++AdVedioCallBack handleResult: 1,27", EngineHost.Log);
+			Assert.Equal(coins + 1500, Coins);
 		}
 
 		[Fact]
@@ -72,20 +93,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PayCallbackReachesBillingOnlyOnSuccess()
+		public void PayCallbackReachesBillingAndTurnsAdsOffOnlyOnSuccess()
 		{
 			StoreTests.StartGame();
 			int coins = Coins;
 			ST_BillingManager.Instance.Purchase("item_coin2");
 			EngineHost.Frames(3);
+			Adunion4Unity.Instance.ShowFullScreenAd("12");
 			Assert.Equal(coins, Coins);
-			Assert.Equal(0, PlayerPrefs.GetInt(Adunion4Unity.VIDEO_STR, 0));
+			Assert.Contains("+++ ShowFullScreenAd: 12", EngineHost.Log);
 
 			UM_InAppPurchaseManager.Paid = true;
 			ST_BillingManager.Instance.Purchase("item_coin2");
 			EngineHost.Frames(3);
+			EngineHost.Log.Clear();
+			Adunion4Unity.Instance.ShowFullScreenAd("12");
 			Assert.Equal(coins + 15000, Coins);
-			Assert.Equal(1, PlayerPrefs.GetInt(Adunion4Unity.VIDEO_STR, 0));
+			Assert.DoesNotContain("+++ ShowFullScreenAd: 12", EngineHost.Log);
 		}
 	}
 }
