@@ -90,19 +90,15 @@ namespace Game.Tests
 			return player;
 		}
 
-		/// The race scene around a spawned bike: the race controller finds the bike and wires its controls.
+		/// The race scene around a spawned bike: the race controller finds the bike and wires its controls, and loads the race UI from its prefab.
 		/// It is disabled, so its own spawn (a bike prefab that is not written) does not replace this bike.
 		/// What the scene's other parts (other jobs) leave unfinished on their start is cleared from the log.
 		public static GamePlayController Scene(Player bike)
 		{
 			EngineHost.Place<Camera>().tag = "MainCamera";
-			// The track bar's own updates belong to another job; a crash only marks it.
-			EngineHost.Place<TrackBarUI>().enabled = false;
-			GameUIController ui = EngineHost.Place<GameUIController>();
-			// The race UI view: the die panel's animations and the trick label.
-			foreach (GameObject animated in new[] { ui.DiePanelAnim, ui.UpGradient, ui.DownGradient })
-				animated.AddComponent<Animation>();
-			EngineHost.Place("TrickLabel", typeof(Text), typeof(Animation), typeof(TrickLabel));
+			// The track's start and finish, which the race UI's track bar measures.
+			EngineHost.Place("Start", typeof(BoxCollider), typeof(StartPointTriger));
+			EngineHost.Place("Finish", typeof(BoxCollider), typeof(FinishPointTriger)).transform.position = new Vector3(100f, 0f, 0f);
 			GamePlayController gamePlay = Singletone<GamePlayController>.Instance;
 			// The sound pool still lists the sounds of an earlier test's scene.
 			ESoundManager.clear();
@@ -110,36 +106,8 @@ namespace Game.Tests
 			// The pre-race bike check closes itself before the ride.
 			UnityEngine.Object.DestroyImmediate(Singletone<BikeCheckUIController>.Instance.gameObject);
 			SAC_Singleton<TrickController>.instance.InitBike(bike.bike);
-			Notifications();
 			EngineHost.Exceptions.Clear();
 			return gamePlay;
-		}
-
-		/// The notifications view (its prefab file holds only the controller): two sliding panels with a gradient text.
-		static void Notifications()
-		{
-			GameObject view = new GameObject("TricksNotificationController");
-			view.SetActive(false);
-			TricksNotificationController notifications = view.AddComponent<TricksNotificationController>();
-			notifications.NotificationsUICamera = view.AddComponent<Camera>();
-			notifications.InfoNotification = Panel<BaseNotificationsUI>(view);
-			notifications.TrickNotification = Panel<TrickNotificationsUI>(view);
-			notifications.TrickNotification.TrickParametersText = new GameObject("Parameters").AddComponent<Text>();
-			view.SetActive(true);
-		}
-
-		static T Panel<T>(GameObject view) where T : BaseNotificationsUI
-		{
-			GameObject panel = new GameObject(typeof(T).Name);
-			panel.transform.parent = view.transform;
-			panel.AddComponent<Animation>();
-			T ui = panel.AddComponent<T>();
-			ui.NotificationImage = panel.AddComponent<Image>();
-			GameObject text = new GameObject("Text");
-			text.transform.parent = panel.transform;
-			ui.NotificationText = text.AddComponent<Text>();
-			text.AddComponent<Gradient>();
-			return ui;
 		}
 
 		public static void Touch(Wheel2D wheel, bool grounded)
