@@ -36,6 +36,7 @@ namespace Game.Tests
 			EngineHost.Reset();
 			EngineHost.EchoLog = false;
 			PlayerPrefs.DeleteAll();
+			LandingStartTests.FreshProcess();
 			ESoundManager.clear();	// the sound pool is static: a fresh start has none of the last test's sounds
 			Server.ToString();
 		}

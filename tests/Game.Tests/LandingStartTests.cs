@@ -45,6 +45,9 @@ namespace Game.Tests
 			SetStatic(typeof(ST_WebServerManager), "_IsInitialized", false);
 			SetStatic(typeof(ST_WebServerManager), "InitializedServicesCount", 0);
 			SetStatic(typeof(SessionManager), "_HasSessionId", false);
+			SetStatic(typeof(ST_Facebook), "IsInitStarted", false);
+			SetStatic(typeof(ST_Facebook), "StartLoginAfterInit", false);
+			SetStatic(typeof(NonMonoSingleton<ST_Facebook>), "_instance", null);	// it listens to the Facebook plugin object, which a fresh start makes anew
 		}
 
 		internal static string StartGame()
