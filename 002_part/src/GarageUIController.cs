@@ -432,6 +432,7 @@ public class GarageUIController : Singletone<GarageUIController>
     public void ClickMultiplayerButton()
     {
         Debug.Log("+++ ClickMultiplayerButton");
+        MultiplayerUIController.Instance.ShowMultiplayer();
     }
 
     public void ClickMultiplayerLock()

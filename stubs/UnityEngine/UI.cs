@@ -116,11 +116,27 @@ namespace UnityEngine.UI
 		}
 	}
 
+	[RequireComponent(typeof(RectTransform))]
 	public class ScrollRect : UIBehaviour
 	{
 		[Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 		Vector2 normalized = new Vector2(0f, 1f);
-		public RectTransform content { get; set; }
+		RectTransform contentValue;
+		/// <summary>The scroll's content; a blank child, as the scene would hold, where none is set.</summary>
+		public RectTransform content
+		{
+			get
+			{
+				if (contentValue == null)
+				{
+					GameObject go = new GameObject("Content");
+					contentValue = go.AddComponent<RectTransform>();
+					contentValue.SetParent(transform, false);
+				}
+				return contentValue;
+			}
+			set { contentValue = value; }
+		}
 		public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 		public float verticalNormalizedPosition
 		{

@@ -57,6 +57,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GarageButtonOpensTheMenuAndANewDuelStartsAMatch()
+		{
+			StartGame();
+			EngineHost.Place<Camera>().tag = "MainCamera";
+			EngineHost.Place<MultiplayerTutorialUI>();
+			TBM.Matchmaker.FindMatch(2, 2, null);
+			EngineHost.Place<GarageUIController>().ClickMultiplayerButton();
+			EngineHost.Frame();
+			MultiplayerUIController menu = MultiplayerUIController.Instance;
+			MultiplayerSectionUI[] sections = menu.GetComponentsInChildren<MultiplayerSectionUI>(true);
+			System.Func<MultiplayerSections> open = () => sections.Single(s => s.gameObject.activeSelf).Section;
+			Assert.Equal(MultiplayerSections.NewGame, open());
+
+			menu.GetComponentsInChildren<MultiplayerCheckButton>(true).Single(b => b.Section == MultiplayerSections.Duels).OnClickButton();
+			EngineHost.Frame();
+			Assert.Equal(MultiplayerSections.Duels, open());
+			Assert.Equal(TBM.Matchmaker.Matches.Count, menu.GetComponentsInChildren<MultiplayerDuelPanel>().Length);
+			menu.GetComponentsInChildren<MultiplayerCheckButton>(true).Single(b => b.Section == MultiplayerSections.NewGame).OnClickButton();
+			MoneyController.Instance.AddMoney(1000, ST_MoneyRewardType.Cheat);
+			menu.GetComponentInChildren<MultiplayerNewGame>().ButtonRandomHandler();
+			Assert.Equal(MultiplayerSections.PotPanel, open());
+			menu.GetComponentInChildren<MultiplayerPotWindow>().ButtonPlayHandler();
+			RunUntil(() => EngineHost.LoadedLevels.Count > 1, 200);
+
+			Assert.True(TBM.Matchmaker.Matches.Last().IsLocalPlayerTurn);
+			Assert.StartsWith("Track", Application.loadedLevelName);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
 		public void PotLargerThanTheCoinsIsRefused()
 		{
 			MultiplayerPotWindow window = OpenPotWindow();
