@@ -63,6 +63,7 @@ namespace Game.Tests
 			EngineHost.Place<Camera>().tag = "MainCamera";
 			EngineHost.Place<MultiplayerTutorialUI>();
 			TBM.Matchmaker.FindMatch(2, 2, null);
+			UM_GameServiceManager.Instance.AddFriend("friend_1", "Friend");
 			EngineHost.Place<GarageUIController>().ClickMultiplayerButton();
 			EngineHost.Frame();
 			MultiplayerUIController menu = MultiplayerUIController.Instance;
@@ -74,6 +75,9 @@ namespace Game.Tests
 			EngineHost.Frame();
 			Assert.Equal(MultiplayerSections.Duels, open());
 			Assert.Equal(TBM.Matchmaker.Matches.Count, menu.GetComponentsInChildren<MultiplayerDuelPanel>().Length);
+			menu.GetComponentsInChildren<MultiplayerCheckButton>(true).Single(b => b.Section == MultiplayerSections.Friends).OnClickButton();
+			Assert.Equal(MultiplayerSections.Friends, open());
+			Assert.Equal("Friend", menu.GetComponentInChildren<MultiplayerFriendPanel>().PlayerName.text);
 			menu.GetComponentsInChildren<MultiplayerCheckButton>(true).Single(b => b.Section == MultiplayerSections.NewGame).OnClickButton();
 			MoneyController.Instance.AddMoney(1000, ST_MoneyRewardType.Cheat);
 			menu.GetComponentInChildren<MultiplayerNewGame>().ButtonRandomHandler();
