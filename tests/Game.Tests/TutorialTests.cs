@@ -87,5 +87,32 @@ namespace Game.Tests
 			RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000);
 			Assert.Equal("Garage", Application.loadedLevelName);
 		}
+
+		[Fact]
+		public void TheUpgradeStopShowsItsComicAndPopUpAndItsButtonOpensTheGarageUpgradesWithCoins()
+		{
+			RaceTests.LoadConfigs();
+			PopUpUI popUp = GarageTest.PlacePopUp();
+			GamePlayController game = RaceTests.PlaceTrack("Track2");
+			EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
+			EngineHost.Frame();
+			RaceTests.Reach(game, "Start");
+			RaceTests.Reach(game, "NeedUpgrade");
+			EngineHost.Frames(60, 0.1f);
+
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(PlayerData.Instance.NeedUpgradePopUpShowed);
+			Assert.True(ComicsUIController.Instance.Background.activeSelf);
+			Assert.True(popUp.gameObject.activeSelf);
+			int coins = MoneyController.Instance.CurrentMoneyQuantity;
+			popUp.OnButtonClick(0);
+
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(coins + 900, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.True(PlayerData.Instance.UserReturnedToUpgrades);
+			Assert.False(PlayerData.Instance.NeedUpgradeInfoFinished);
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Garage"), 300));
+			Assert.DoesNotContain(EngineHost.Exceptions, e => !e.StackTrace.Contains("BikeControl.Start") && !e.StackTrace.Contains("TrickController.Update"));
+		}
 	}
 }
