@@ -114,5 +114,31 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Garage"), 300));
 			Assert.DoesNotContain(EngineHost.Exceptions, e => !e.StackTrace.Contains("BikeControl.Start") && !e.StackTrace.Contains("TrickController.Update"));
 		}
+
+		[Fact]
+		public void AStagesTutorPointShowsItsStepOnceWithTheGamePausedMeanwhile()
+		{
+			RaceTests.LoadConfigs();
+			GamePlayController game = RaceTests.PlaceTrack("Track2");
+			EngineHost.Place("Climb", typeof(BoxCollider), typeof(TutorPointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
+			EngineHost.Frame();
+			TutorUIController ui = Object.FindObjectOfType<TutorUIController>();
+			TutorUIBundle climb = ui.bundles.First(b => b.type == TutorialType.TutorialClimb);
+			bool ended = false;
+			ui.OnTutorAnimEnd += () => ended = true;
+
+			RaceTests.Reach(game, "Climb");
+			Assert.True(PlayerData.Instance.IsTutorPointReached(TutorialType.TutorialClimb));
+			Assert.True(RunUntil(() => climb.gameObject.activeSelf, 50));
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(RunUntil(() => ended, 300));
+			Assert.False(climb.gameObject.activeSelf);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Tutor"));
+
+			// The next ride of a stage skips the point already reached.
+			GameObject again = EngineHost.Place("Climb", typeof(BoxCollider), typeof(TutorPointTrigger));
+			Assert.False(again.activeSelf);
+		}
 	}
 }
