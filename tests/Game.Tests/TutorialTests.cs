@@ -140,5 +140,26 @@ namespace Game.Tests
 			GameObject again = EngineHost.Place("Climb", typeof(BoxCollider), typeof(TutorPointTrigger));
 			Assert.False(again.activeSelf);
 		}
+
+		[Fact]
+		public void DuringTheMultiplayerTutorialTheGarageSofaPointsAtTheMultiplayerButton()
+		{
+			RaceTests.LoadConfigs();
+			UM_GameServiceManager.instance.Connect();
+			MultiplayerTutorialUI pointers = EngineHost.Place<MultiplayerTutorialUI>();
+			// The step that the garage's checker takes once eleven tracks are open (the track sheet holds six).
+			MultiplayerTutorialController.GoNextStep();
+			MultiplayerGarageChecker checker = EngineHost.Place<MultiplayerGarageChecker>(c => c.LockPanel.SetActive(false));
+			EngineHost.Frame();
+
+			Assert.True(MultiplayerTutorialController.IsTutorInProgress());
+			Assert.False(checker.LockPanel.activeSelf);
+			PlayerData.Instance.GarageState = GarageStates.SofaScreen;
+			Assert.True(pointers.MultikPointer.activeSelf);
+			Assert.False(pointers.DuelPointer.activeSelf);
+			PlayerData.Instance.GarageState = GarageStates.ChooseBikeScreen;
+			Assert.False(pointers.MultikPointer.activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }
