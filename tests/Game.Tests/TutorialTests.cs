@@ -161,5 +161,22 @@ namespace Game.Tests
 			Assert.False(pointers.MultikPointer.activeSelf);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		[Fact]
+		public void OnceTheUpgradePopUpWasShownTheStopIsGoneAndThePlatformStandsInItsOtherPlace()
+		{
+			RaceTests.LoadConfigs();
+			PlayerData.Instance.NeedUpgradePopUpShowed = true;
+			RaceTests.PlaceTrack("Track2");
+			GameObject stop = EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger));
+			EngineHost.Frame();
+
+			Assert.True(stop == null);
+			Assert.True(PlayerData.Instance.NeedUpgradeInfoFinished);
+			GameObject platform = EngineHost.Place("Platform", typeof(FirstUpgradeTutorPlatform));
+			platform.transform.localPosition = new Vector3(1f, 2f, 3f);
+			EngineHost.Frame();
+			Assert.Equal(new Vector3(9.5f, 42.6f, 3f), platform.transform.localPosition);
+		}
 	}
 }
