@@ -87,5 +87,96 @@ namespace Game.Tests
 			RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000);
 			Assert.Equal("Garage", Application.loadedLevelName);
 		}
+
+		[Fact]
+		public void TheUpgradeStopShowsItsComicAndPopUpAndItsButtonOpensTheGarageUpgradesWithCoins()
+		{
+			RaceTests.LoadConfigs();
+			PopUpUI popUp = GarageTest.PlacePopUp();
+			GamePlayController game = RaceTests.PlaceTrack("Track2");
+			EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
+			EngineHost.Frame();
+			RaceTests.Reach(game, "Start");
+			RaceTests.Reach(game, "NeedUpgrade");
+			EngineHost.Frames(60, 0.1f);
+
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(PlayerData.Instance.NeedUpgradePopUpShowed);
+			Assert.True(ComicsUIController.Instance.Background.activeSelf);
+			Assert.True(popUp.gameObject.activeSelf);
+			int coins = MoneyController.Instance.CurrentMoneyQuantity;
+			popUp.OnButtonClick(0);
+
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(coins + 900, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.True(PlayerData.Instance.UserReturnedToUpgrades);
+			Assert.False(PlayerData.Instance.NeedUpgradeInfoFinished);
+			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Garage"), 300));
+			Assert.DoesNotContain(EngineHost.Exceptions, e => !e.StackTrace.Contains("BikeControl.Start") && !e.StackTrace.Contains("TrickController.Update"));
+		}
+
+		[Fact]
+		public void AStagesTutorPointShowsItsStepOnceWithTheGamePausedMeanwhile()
+		{
+			RaceTests.LoadConfigs();
+			GamePlayController game = RaceTests.PlaceTrack("Track2");
+			EngineHost.Place("Climb", typeof(BoxCollider), typeof(TutorPointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
+			EngineHost.Frame();
+			TutorUIController ui = Object.FindObjectOfType<TutorUIController>();
+			TutorUIBundle climb = ui.bundles.First(b => b.type == TutorialType.TutorialClimb);
+			bool ended = false;
+			ui.OnTutorAnimEnd += () => ended = true;
+
+			RaceTests.Reach(game, "Climb");
+			Assert.True(PlayerData.Instance.IsTutorPointReached(TutorialType.TutorialClimb));
+			Assert.True(RunUntil(() => climb.gameObject.activeSelf, 50));
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(RunUntil(() => ended, 300));
+			Assert.False(climb.gameObject.activeSelf);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Tutor"));
+
+			// The next ride of a stage skips the point already reached.
+			GameObject again = EngineHost.Place("Climb", typeof(BoxCollider), typeof(TutorPointTrigger));
+			Assert.False(again.activeSelf);
+		}
+
+		[Fact]
+		public void DuringTheMultiplayerTutorialTheGarageSofaPointsAtTheMultiplayerButton()
+		{
+			RaceTests.LoadConfigs();
+			UM_GameServiceManager.instance.Connect();
+			MultiplayerTutorialUI pointers = EngineHost.Place<MultiplayerTutorialUI>();
+			// The step that the garage's checker takes once eleven tracks are open (the track sheet holds six).
+			MultiplayerTutorialController.GoNextStep();
+			MultiplayerGarageChecker checker = EngineHost.Place<MultiplayerGarageChecker>(c => c.LockPanel.SetActive(false));
+			EngineHost.Frame();
+
+			Assert.True(MultiplayerTutorialController.IsTutorInProgress());
+			Assert.False(checker.LockPanel.activeSelf);
+			PlayerData.Instance.GarageState = GarageStates.SofaScreen;
+			Assert.True(pointers.MultikPointer.activeSelf);
+			Assert.False(pointers.DuelPointer.activeSelf);
+			PlayerData.Instance.GarageState = GarageStates.ChooseBikeScreen;
+			Assert.False(pointers.MultikPointer.activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void OnceTheUpgradePopUpWasShownTheStopIsGoneAndThePlatformStandsInItsOtherPlace()
+		{
+			RaceTests.LoadConfigs();
+			PlayerData.Instance.NeedUpgradePopUpShowed = true;
+			RaceTests.PlaceTrack("Track2");
+			GameObject stop = EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger));
+			EngineHost.Frame();
+
+			Assert.True(stop == null);
+			Assert.True(PlayerData.Instance.NeedUpgradeInfoFinished);
+			GameObject platform = EngineHost.Place("Platform", typeof(FirstUpgradeTutorPlatform));
+			platform.transform.localPosition = new Vector3(1f, 2f, 3f);
+			EngineHost.Frame();
+			Assert.Equal(new Vector3(9.5f, 42.6f, 3f), platform.transform.localPosition);
+		}
 	}
 }
