@@ -28,7 +28,7 @@ public class OffersController : MonoBehaviour
                     if (!offer.IsOffereAvaliableForBuy() && !Singletone<UnlockController>.Instance.IsItemForOfferUnlock(offer.ProductId))
                     {
                         offer.LastOfferTime = DateTime.Now;                        
-                        CurrentOffer = null;                        
+                        CurrentOffer = offer;                        
                         break;
                     }
                 }
