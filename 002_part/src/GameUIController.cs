@@ -732,22 +732,30 @@ public class GameUIController : Singletone<GameUIController>
 	void GoFacebookWinScreen()
 	{
 		Debug.Log("+++ GoFacebookWinScreen");
+		social_type = share_type.FACEBOOK;
+		Singletone<ScreenShotMaker>.Instance.GetScreenshot(true);
 	}
 	
 	void GoTwitterWinScreen()
 	{
 		Debug.Log("+++ GoTwitterWinScreen");
+		social_type = share_type.TWITTER;
+		Singletone<ScreenShotMaker>.Instance.GetScreenshot(true);
 	}
 
 	
 	void GoGooglePlusWinScreen()
 	{
 		Debug.Log("+++ GoGooglePlusWinScreen");
+		social_type = share_type.GPLUS;
+		Singletone<ScreenShotMaker>.Instance.GetScreenshot(true);
 	}	
 	
 	void GoInstagramWinScreen()
 	{
 		Debug.Log("+++ GoInstagramWinScreen");
+		social_type = share_type.INSTA;
+		Singletone<ScreenShotMaker>.Instance.GetScreenshot(true);
 	}	
 
     #region DAILY CHALLENGE

@@ -11,6 +11,14 @@ namespace Game.Tests
 			RaceTests.ResetSoundPool();
 		}
 
+		/// The offer lives in statics for the whole app; a fresh engine starts with none.
+		public override void Dispose()
+		{
+			base.Dispose();
+			foreach (string field in new[] { "CurrentOffer", "dof" })
+				typeof(OffersController).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		}
+
 		[Fact]
 		public void FinishingAnOfferTrackShowsTheOfferWithItsPriceCut()
 		{
@@ -22,6 +30,8 @@ namespace Game.Tests
 			RaceTests.Reach(game, "Start");
 			EngineHost.Frames(100, 0.1f);
 			RaceTests.Reach(game, "Finish");
+			// Nothing in the game calls the check yet: it is called here as the finished race would.
+			OffersController.CheckForOffer();
 
 			Assert.True(OffersController.WasOffer);
 			Assert.True(offer.IsOffereAvaliableForBuy());

@@ -1,0 +1,32 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class WinScreenShareTests : GameTest
+	{
+		public WinScreenShareTests()
+		{
+			RaceTests.ResetSoundPool();
+		}
+
+		[Fact]
+		public void WinScreenShareButtonSendsTheShareToTheServer()
+		{
+			RaceTests.LoadConfigs();
+			GamePlayController game = RaceTests.PlaceTrack("Track1");
+			RaceTests.Reach(game, "Start");
+			EngineHost.Frames(200, 0.1f);
+			RaceTests.Reach(game, "Finish");
+
+			Singletone<GameUIController>.Instance.ShareTwitterWinScreenButtonClick();
+			EngineHost.Frames(10, 0.1f);
+
+			Assert.True(RunUntil(() => Received(WS_SocialAction.PackId)));
+			var data = Server.Received.Last(p => p.Id == WS_SocialAction.PackId).Data;
+			Assert.Equal("3,1", data["network"] + "," + data["type"]);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("ScreenShotMaker") || e.StackTrace.Contains("WinScreenShotMaker"));
+		}
+	}
+}
