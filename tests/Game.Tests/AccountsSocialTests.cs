@@ -9,30 +9,9 @@ namespace Game.Tests
 	/// Accounts and social: the game-service sign-in, the Facebook login, friends' progress, rate us.
 	public class AccountsSocialTests : GameTest
 	{
-		public AccountsSocialTests()
-		{
-			LandingStartTests.FreshProcess();
-		}
-
-		public override void Dispose()
-		{
-			LandingStartTests.FreshProcess();
-			base.Dispose();
-		}
-
-		static void FreshSocial()
-		{
-			LandingStartTests.FreshProcess();
-			LandingStartTests.SetStatic(typeof(NonMonoSingleton<ST_Facebook>), "_instance", null);
-			LandingStartTests.SetStatic(typeof(ST_Facebook), "IsInitStarted", false);
-			LandingStartTests.SetStatic(typeof(ST_Facebook), "StartLoginAfterInit", false);
-			LandingStartTests.SetStatic(typeof(ST_WebServerManager), "_FacebookFriendsProgress", new List<ST_FriendProgress>());
-		}
-
 		[Fact]
 		public void SigningInThroughTheLoginPanelSendsLogin()
 		{
-			FreshSocial();
 			UM_GameServiceManager.instance.ToString();
 			EngineHost.Frame();
 			UM_GameServiceManager.instance.Disconnect();
@@ -56,7 +35,6 @@ namespace Game.Tests
 		[Fact]
 		public void FacebookLoginUnlocksTheFbLoginBike()
 		{
-			FreshSocial();
 			LandingStartTests.StartGame();
 			Assert.False(UnlockController.Instance.IsBikeUnlocked("burrito"));
 
@@ -70,7 +48,6 @@ namespace Game.Tests
 		[Fact]
 		public void FriendsReplyFillsTheFriendsProgressOnATrack()
 		{
-			FreshSocial();
 			LandingStartTests.StartGame();
 			SPFacebook.instance.friendsList.Add(new FacebookUserInfo("fb_friend", "Friend"));
 			Server.AddFriendResult("fb_friend", 2, 31000);
@@ -91,7 +68,6 @@ namespace Game.Tests
 		[Fact]
 		public void FollowButtonReportsTheSocialActionAfterLogin()
 		{
-			FreshSocial();
 			EngineHost.Place<MultiplayerTutorialUI>();
 			GarageUIController garage = EngineHost.Place<GarageUIController>();
 			int before = Server.Received.Length;

@@ -12,7 +12,6 @@ namespace Game.Tests
 		{
 			UM_InAppPurchaseManager.Paid = false;
 			base.Dispose();
-			StoreTests.FreshApp();
 		}
 
 		[Fact]

@@ -100,8 +100,6 @@ namespace Game.Tests
 			EngineHost.Place("Start", typeof(BoxCollider), typeof(StartPointTriger));
 			EngineHost.Place("Finish", typeof(BoxCollider), typeof(FinishPointTriger)).transform.position = new Vector3(100f, 0f, 0f);
 			GamePlayController gamePlay = Singletone<GamePlayController>.Instance;
-			// The sound pool still lists the sounds of an earlier test's scene.
-			ESoundManager.clear();
 			gamePlay.enabled = false;
 			// The pre-race bike check closes itself before the ride.
 			UnityEngine.Object.DestroyImmediate(Singletone<BikeCheckUIController>.Instance.gameObject);

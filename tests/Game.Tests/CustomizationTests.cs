@@ -7,23 +7,6 @@ namespace Game.Tests
 {
 	public class CustomizationTests : GameTest
 	{
-		/// The server link as the garage has it: the configs (WS_GetConfig) and a session (WS_Login).
-		internal static void LoadConfigs()
-		{
-			Reply(new WS_GetConfig());
-			Reply(new WS_Login());
-		}
-
-		static void Reply(WS_BasePackage pack)
-		{
-			bool got = false;
-			Action<string> done = id => { if (id == pack.Id) got = true; };
-			ST_WebServerManager.PackageReceived += done;
-			pack.Send();
-			RunUntil(() => got);
-			ST_WebServerManager.PackageReceived -= done;
-		}
-
 		/// The garage's outfit screen as the scene holds it: the menu bike with its rider's head point,
 		/// the outfit panel, and the four section tabs over the item list.
 		StickmanCustomizationButtons[] PlaceOutfitScreen()

@@ -36,7 +36,7 @@ namespace Game.Tests
 
 		public DailyBonusTests()
 		{
-			CustomizationTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			EngineHost.Place<MultiplayerTutorialUI>();
 		}
 

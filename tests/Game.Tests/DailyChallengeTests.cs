@@ -6,11 +6,6 @@ namespace Game.Tests
 {
 	public class DailyChallengeTests : GameTest
 	{
-		public DailyChallengeTests()
-		{
-			RaceTests.ResetSoundPool();
-		}
-
 		/// What a TrackDaily scene holds: the track's points and the game-play controller ticked for daily mode.
 		static void PlaceDailyTrackOnLoad()
 		{
@@ -39,7 +34,7 @@ namespace Game.Tests
 		[Fact]
 		public void WinningTheDayPaysTheRewardAndStartsTheWait()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			GamePlayController game = RaceButton();
 			Assert.Equal("TrackDaily1", Application.loadedLevelName);
 			Assert.True(game.IsDailyMode);
@@ -60,7 +55,7 @@ namespace Game.Tests
 		[Fact]
 		public void LastEffortLostStopsTheRaceAndCoinsRestoreIt()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			Singletone<PlayerData>.Instance.DailyChallengeProgressEfforts = 1;
 			Singletone<MoneyController>.Instance.AddMoney(250, ST_MoneyRewardType.Cheat);
 			GamePlayController game = RaceButton();
@@ -90,7 +85,7 @@ namespace Game.Tests
 		[Fact]
 		public void NextChallengeStaysClosedUntilTheWaitEnds()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			Singletone<PlayerData>.Instance.DailyChallengeProgress = 1;
 			Singletone<PlayerData>.Instance.LastChallengeDate = DateTime.Now.AddMinutes(-60);
 			EngineHost.Place<Camera>();
@@ -101,7 +96,7 @@ namespace Game.Tests
 
 			EngineHost.Reset();
 			PlayerPrefs.DeleteAll();
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			Singletone<PlayerData>.Instance.DailyChallengeProgress = 1;
 			Singletone<PlayerData>.Instance.LastChallengeDate = DateTime.Now.AddMinutes(-1441);
 			garage = EngineHost.Place<DailyChallengeController>();

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -36,14 +38,62 @@ namespace Game.Tests
 			EngineHost.Reset();
 			EngineHost.EchoLog = false;
 			PlayerPrefs.DeleteAll();
-			LandingStartTests.FreshProcess();
-			ESoundManager.clear();	// the sound pool is static: a fresh start has none of the last test's sounds
+			FreshProcess();
 			Server.ToString();
 		}
 
 		public virtual void Dispose()
 		{
 			EngineHost.Reset();
+		}
+
+		/// Sets a static field of the game back to its value at a process start (each test is a fresh start of the game).
+		internal static void SetStatic(Type type, string field, object value)
+		{
+			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
+		}
+
+		/// Drops the handlers that objects of earlier tests left on the static events of these types, keeping each event's initial empty handler.
+		static void DropStaleHandlers(params Type[] types)
+		{
+			foreach (Type type in types)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+				{
+					Delegate handlers = field.GetValue(null) as Delegate;
+					if (handlers != null)
+						field.SetValue(null, handlers.GetInvocationList()[0]);
+				}
+		}
+
+		/// The game's process-wide state as a fresh start of the game has it.
+		internal static void FreshProcess()
+		{
+			DropStaleHandlers(typeof(ST_GameServiceManager), typeof(ST_Facebook), typeof(UM_GameServiceManager), typeof(LocalizationController), typeof(ST_WebServerManager));
+			SetStatic(typeof(GarageUIController), "IsFirstGarageSceneLaunch", true);
+			SetStatic(typeof(ST_WebServerManager), "_IsInitialized", false);
+			SetStatic(typeof(ST_WebServerManager), "InitializedServicesCount", 0);
+			SetStatic(typeof(ST_WebServerManager), "_FacebookFriendsProgress", new List<ST_FriendProgress>());
+			SetStatic(typeof(SessionManager), "_HasSessionId", false);
+			SetStatic(typeof(ST_Facebook), "IsInitStarted", false);
+			SetStatic(typeof(ST_Facebook), "StartLoginAfterInit", false);
+			SetStatic(typeof(NonMonoSingleton<ST_Facebook>), "_instance", null);	// it listens to the Facebook plugin object, which a fresh start makes anew
+			foreach (string field in new[] { "_pool", "_active", "_poolGameObject" })
+				SetStatic(typeof(ESoundManager), field, null);	// the sound pool outlives the objects of an earlier test
+			SetStatic(typeof(ESoundManager), "_masterVolume", -1f);
+			SetStatic(typeof(Adunion4Unity), "mInstance", null);	// the ad and pay bridge lives for the whole app
+			SetStatic(typeof(StoreCheckButton), "WasCheckedEvent", new Action<StoreCheckButton>(b => { }));
+		}
+
+		/// Asks the server stand-in for the config sheets and logs in, and waits until the game has read both replies.
+		internal static void LoadConfigs()
+		{
+			bool config = false, login = false;
+			Action<string> handler = id => { config |= id == "GetConfig"; login |= id == "Login"; };
+			ST_WebServerManager.PackageReceived += handler;
+			new WS_GetConfig().Send();
+			new WS_Login().Send();
+			RunUntil(() => config && login);
+			ST_WebServerManager.PackageReceived -= handler;
 		}
 
 		/// Runs frames until the condition holds (the server answers on another thread).

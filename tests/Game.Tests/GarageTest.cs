@@ -19,30 +19,12 @@ namespace Game.Tests
 				&& bikeId.Equals(((System.Collections.Generic.Dictionary<string, object>)p.Data["params"])["BikeId"])));
 		}
 
-		/// Leaves the scene as a scene load does, so that its objects unsubscribe from the game's static events; the static sound pool goes as with the game's process.
+		/// Leaves the scene as a scene load does, so that its objects unsubscribe from the game's static events.
 		public override void Dispose()
 		{
 			Application.LoadLevel("Empty");
 			EngineHost.Frame();
-			ESoundManager.pool.Clear();
-			ESoundManager.active.Clear();
 			base.Dispose();
-		}
-
-		/// The configs as the start loads them (WS_GetConfig and its reply handled), and a session (WS_Login) for the packages that need one.
-		internal static void LoadConfigs()
-		{
-			if (!SessionManager.HasSessionId)
-			{
-				new WS_Login().Send();
-				RunUntil(() => SessionManager.HasSessionId);
-			}
-			bool got = false;
-			Action<string> done = id => { if (id == "GetConfig") got = true; };
-			ST_WebServerManager.PackageReceived += done;
-			new WS_GetConfig().Send();
-			RunUntil(() => got);
-			ST_WebServerManager.PackageReceived -= done;
 		}
 
 		/// The popup's button rows as its prefab holds them (a prefab file names components only).

@@ -6,11 +6,6 @@ namespace Game.Tests
 {
 	public class GhostTests : GameTest
 	{
-		public GhostTests()
-		{
-			MultiplayerDuelTests.ResetSoundPool();
-		}
-
 		/// The bike reaches a point of the track scene: its trigger fires.
 		static void Reach(GamePlayController game, string point)
 		{
@@ -37,7 +32,7 @@ namespace Game.Tests
 		[Fact]
 		public void FinishedRaceSavesItsRecordAndOnlyABetterTimeReplacesIt()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			Race(30f);
 			GhostReplayData first = Record();
 			Assert.Equal("doomboom", first.BikeId);
@@ -55,7 +50,7 @@ namespace Game.Tests
 		[Fact]
 		public void GhostRidesBetweenTheSamplesAtTheRaceTimersTime()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			Player rider = (Object.Instantiate(Resources.Load("Bikes/Final/doomboom")) as GameObject).GetComponent<Player>();
 			GhostReplayData record = new GhostReplayData();
 			record.SetBikeID("doomboom");
@@ -89,7 +84,7 @@ namespace Game.Tests
 		[Fact]
 		public void MultiplayerTutorialDuelRacesTheShippedGhost()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			PlayerData.Instance.TutorialMultiplayerState = MultiplayerTutorialState.InProgress;
 			PlayerData.Instance.MultiplayerGame = true;
 			GamePlayController game = RaceTests.PlaceTrack("Track1");

@@ -9,47 +9,6 @@ namespace Game.Tests
 	/// The start beyond StartTests: the returning player, the server-down path and the session queue.
 	public class LandingStartTests : GameTest
 	{
-		public LandingStartTests()
-		{
-			FreshProcess();
-		}
-
-		public override void Dispose()
-		{
-			FreshProcess();
-			base.Dispose();
-		}
-
-		/// Sets a static field of the game back to its value at a process start (each test is a fresh start of the game).
-		internal static void SetStatic(Type type, string field, object value)
-		{
-			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
-		}
-
-		/// Drops the handlers that objects of earlier tests left on the static events of these types, keeping each event's initial empty handler.
-		static void DropStaleHandlers(params Type[] types)
-		{
-			foreach (Type type in types)
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
-				{
-					Delegate handlers = field.GetValue(null) as Delegate;
-					if (handlers != null)
-						field.SetValue(null, handlers.GetInvocationList()[0]);
-				}
-		}
-
-		internal static void FreshProcess()
-		{
-			DropStaleHandlers(typeof(ST_GameServiceManager), typeof(ST_Facebook), typeof(UM_GameServiceManager), typeof(LocalizationController), typeof(ST_WebServerManager));
-			SetStatic(typeof(GarageUIController), "IsFirstGarageSceneLaunch", true);
-			SetStatic(typeof(ST_WebServerManager), "_IsInitialized", false);
-			SetStatic(typeof(ST_WebServerManager), "InitializedServicesCount", 0);
-			SetStatic(typeof(SessionManager), "_HasSessionId", false);
-			SetStatic(typeof(ST_Facebook), "IsInitStarted", false);
-			SetStatic(typeof(ST_Facebook), "StartLoginAfterInit", false);
-			SetStatic(typeof(NonMonoSingleton<ST_Facebook>), "_instance", null);	// it listens to the Facebook plugin object, which a fresh start makes anew
-		}
-
 		internal static string StartGame()
 		{
 			EngineHost.Place<LandingSceneController>();
@@ -118,7 +77,6 @@ namespace Game.Tests
 		[Fact]
 		public void PackageNeedingASessionWaitsForLogin()
 		{
-			FreshProcess();
 			int before = Server.Received.Length;
 			EngineHost.Place<MultiplayerTutorialUI>();
 			EngineHost.Place<GarageUIController>();

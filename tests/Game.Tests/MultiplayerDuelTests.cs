@@ -6,18 +6,6 @@ namespace Game.Tests
 {
 	public class MultiplayerDuelTests : GameTest
 	{
-		public MultiplayerDuelTests()
-		{
-			ResetSoundPool();
-		}
-
-		/// The sound pool is static and outlives the objects of an earlier test.
-		internal static void ResetSoundPool()
-		{
-			foreach (string field in new[] { "_pool", "_active", "_poolGameObject" })
-				typeof(ESoundManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		}
-
 		static void StartGame()
 		{
 			if (EngineHost.LoadedLevels.Count > 0)

@@ -6,30 +6,6 @@ namespace Game.Tests
 {
 	public class RaceTests : GameTest
 	{
-		public RaceTests()
-		{
-			ResetSoundPool();
-		}
-
-		/// The sound pool is static and outlives the objects of an earlier test.
-		internal static void ResetSoundPool()
-		{
-			foreach (string field in new[] { "_pool", "_active", "_poolGameObject" })
-				typeof(ESoundManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		}
-
-		/// Asks the server stand-in for the config sheets and logs in, and waits until the game has read both replies.
-		internal static void LoadConfigs()
-		{
-			bool config = false, login = false;
-			Action<string> handler = id => { config |= id == "GetConfig"; login |= id == "Login"; };
-			ST_WebServerManager.PackageReceived += handler;
-			new WS_GetConfig().Send();
-			new WS_Login().Send();
-			RunUntil(() => config && login);
-			ST_WebServerManager.PackageReceived -= handler;
-		}
-
 		/// What a track scene holds: the spawn point, the start, a checkpoint and the finish, then the game-play controller; runs until the bike has spawned.
 		internal static GamePlayController PlaceTrack(string trackId)
 		{

@@ -7,23 +7,9 @@ namespace Game.Tests
 	/// The settings panel: volumes, language, control scheme; each saved and applied on the next start.
 	public class SettingsTests : GameTest
 	{
-		public SettingsTests()
-		{
-			LandingStartTests.FreshProcess();
-		}
-
-		public override void Dispose()
-		{
-			LandingStartTests.FreshProcess();
-			base.Dispose();
-		}
-
 		[Fact]
 		public void SoundVolumeIsSavedAndAppliedToTheSoundManager()
 		{
-			LandingStartTests.SetStatic(typeof(ESoundManager), "_masterVolume", -1f);
-			LandingStartTests.SetStatic(typeof(ESoundManager), "_pool", null);
-			LandingStartTests.SetStatic(typeof(ESoundManager), "_active", null);
 			MusicSettingsController settings = EngineHost.Place<MusicSettingsController>();
 			Assert.Equal(0.7f, ESoundManager.masterVolume);
 
@@ -35,7 +21,7 @@ namespace Game.Tests
 			Assert.Equal(0.4f, ESoundManager.PlaySound(new AudioClip(), Vector3.zero).audio.volume);
 
 			EngineHost.Reset();
-			LandingStartTests.SetStatic(typeof(ESoundManager), "_masterVolume", -1f);
+			SetStatic(typeof(ESoundManager), "_masterVolume", -1f);
 			Assert.Equal(0.4f, ESoundManager.masterVolume);
 			Assert.Equal(0.4f, EngineHost.Place<MusicSettingsController>().SoundSlider.SliderValue);
 		}

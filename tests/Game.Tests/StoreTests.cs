@@ -9,18 +9,8 @@ namespace Game.Tests
 	public class StoreTests : GameTest
 	{
 		/// The start as Unity runs it: the configs arrive from the server stand-in and the player logs in.
-		/// The bridge, the sound pool and the section buttons' event live for the whole app; a fresh engine needs fresh ones.
-		internal static void FreshApp()
-		{
-			typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			typeof(ESoundManager).GetField("_pool", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			typeof(ESoundManager).GetField("_active", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			typeof(StoreCheckButton).GetField("WasCheckedEvent", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Action<StoreCheckButton>(b => { }));
-		}
-
 		internal static void StartGame()
 		{
-			FreshApp();
 			EngineHost.Place<LandingSceneController>();
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000));
 			// What the garage's services send once they have connected.
@@ -40,7 +30,6 @@ namespace Game.Tests
 		{
 			UM_InAppPurchaseManager.Paid = false;
 			base.Dispose();
-			FreshApp();
 		}
 
 		[Fact]

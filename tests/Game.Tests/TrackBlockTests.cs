@@ -6,15 +6,10 @@ namespace Game.Tests
 {
 	public class TrackBlockTests : GameTest
 	{
-		public TrackBlockTests()
-		{
-			RaceTests.ResetSoundPool();
-		}
-
 		[Fact]
 		public void EnoughStarsAfterARaceOpenTheNextBlock()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			TracksConfig.Instance.GetTrackTemplate("Track1").State = TrackState.Gold;
 			TracksConfig.Instance.GetTrackTemplate("Track2").State = TrackState.Silver;
 			GamePlayController game = RaceTests.PlaceTrack("Track3");
@@ -36,7 +31,7 @@ namespace Game.Tests
 		[Fact]
 		public void BlockShortOfStarsStaysLockedUntilBoughtWithCoins()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			EngineHost.Place<Camera>();
 			BlockLockMapUI lockUI = EngineHost.Place("DesertLock", go => go.GetComponent<BlockLockMapUI>().blockId = "desert", typeof(BlockLockMapUI)).GetComponent<BlockLockMapUI>();
 			EngineHost.Frame();
@@ -59,7 +54,7 @@ namespace Game.Tests
 		[Fact]
 		public void MapShowsStarsLocksClosedTracksAndRacesTheSelectedOne()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			TracksConfig.Instance.GetTrackTemplate("Track1").State = TrackState.Gold;
 			TracksConfig.Instance.GetTrackTemplate("Track2").State = TrackState.Played;
 			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track1";
@@ -106,7 +101,7 @@ namespace Game.Tests
 		[Fact]
 		public void MapShowsTheTracksLeaderboardWithThePlayersRecord()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track1";
 			if (UltimateMobileSettings.Instance.Leaderboards.Count == 0)
 				foreach (TrackTemplate t in TracksConfig.Instance.Tracks.Values)

@@ -7,11 +7,6 @@ namespace Game.Tests
 {
 	public class TutorialTests : GameTest
 	{
-		public TutorialTests()
-		{
-			MultiplayerDuelTests.ResetSoundPool();
-		}
-
 		static BasePointTriger Point<T>(string name, float x) where T : BasePointTriger
 		{
 			GameObject go = EngineHost.Place(name, typeof(BoxCollider), typeof(T));
@@ -58,7 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialShowsEachStepAndEndsInTheGarageWithItsHelmets()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			PlaceTutorial();
 			TutorUIController ui = Object.FindObjectOfType<TutorUIController>();
 			RunUntil(() => ui.tasksPanel.activeSelf, 500);
@@ -91,7 +86,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheUpgradeStopShowsItsComicAndPopUpAndItsButtonOpensTheGarageUpgradesWithCoins()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			PopUpUI popUp = GarageTest.PlacePopUp();
 			GamePlayController game = RaceTests.PlaceTrack("Track2");
 			EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
@@ -118,7 +113,7 @@ namespace Game.Tests
 		[Fact]
 		public void AStagesTutorPointShowsItsStepOnceWithTheGamePausedMeanwhile()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			GamePlayController game = RaceTests.PlaceTrack("Track2");
 			EngineHost.Place("Climb", typeof(BoxCollider), typeof(TutorPointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
 			EngineHost.Frame();
@@ -144,7 +139,7 @@ namespace Game.Tests
 		[Fact]
 		public void DuringTheMultiplayerTutorialTheGarageSofaPointsAtTheMultiplayerButton()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			UM_GameServiceManager.instance.Connect();
 			MultiplayerTutorialUI pointers = EngineHost.Place<MultiplayerTutorialUI>();
 			// The step that the garage's checker takes once eleven tracks are open (the track sheet holds six).
@@ -165,7 +160,7 @@ namespace Game.Tests
 		[Fact]
 		public void OnceTheUpgradePopUpWasShownTheStopIsGoneAndThePlatformStandsInItsOtherPlace()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			PlayerData.Instance.NeedUpgradePopUpShowed = true;
 			RaceTests.PlaceTrack("Track2");
 			GameObject stop = EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger));

@@ -6,15 +6,10 @@ namespace Game.Tests
 {
 	public class WinScreenShareTests : GameTest
 	{
-		public WinScreenShareTests()
-		{
-			RaceTests.ResetSoundPool();
-		}
-
 		[Fact]
 		public void WinScreenShareButtonSendsTheShareToTheServer()
 		{
-			RaceTests.LoadConfigs();
+			GameTest.LoadConfigs();
 			GamePlayController game = RaceTests.PlaceTrack("Track1");
 			RaceTests.Reach(game, "Start");
 			EngineHost.Frames(200, 0.1f);
