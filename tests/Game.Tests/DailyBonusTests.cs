@@ -36,7 +36,7 @@ namespace Game.Tests
 
 		public DailyBonusTests()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			EngineHost.Place<MultiplayerTutorialUI>();
 		}
 

@@ -34,7 +34,7 @@ namespace Game.Tests
 		[Fact]
 		public void WinningTheDayPaysTheRewardAndStartsTheWait()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			GamePlayController game = RaceButton();
 			Assert.Equal("TrackDaily1", Application.loadedLevelName);
 			Assert.True(game.IsDailyMode);
@@ -55,7 +55,7 @@ namespace Game.Tests
 		[Fact]
 		public void LastEffortLostStopsTheRaceAndCoinsRestoreIt()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			Singletone<PlayerData>.Instance.DailyChallengeProgressEfforts = 1;
 			Singletone<MoneyController>.Instance.AddMoney(250, ST_MoneyRewardType.Cheat);
 			GamePlayController game = RaceButton();
@@ -85,7 +85,7 @@ namespace Game.Tests
 		[Fact]
 		public void NextChallengeStaysClosedUntilTheWaitEnds()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			Singletone<PlayerData>.Instance.DailyChallengeProgress = 1;
 			Singletone<PlayerData>.Instance.LastChallengeDate = DateTime.Now.AddMinutes(-60);
 			EngineHost.Place<Camera>();
@@ -96,7 +96,7 @@ namespace Game.Tests
 
 			EngineHost.Reset();
 			PlayerPrefs.DeleteAll();
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			Singletone<PlayerData>.Instance.DailyChallengeProgress = 1;
 			Singletone<PlayerData>.Instance.LastChallengeDate = DateTime.Now.AddMinutes(-1441);
 			garage = EngineHost.Place<DailyChallengeController>();

@@ -12,7 +12,7 @@ namespace Game.Tests
 		/// a spin that slows to its end, the wheel shown from the garage's lottery button.
 		public LotteryTests()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			EngineHost.Place<GarageTVController>();
 			EngineHost.Place<MultiplayerTutorialUI>();
 			EngineHost.Place("Main Camera", typeof(Camera), typeof(BlurEffect));

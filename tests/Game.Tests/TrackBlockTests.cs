@@ -9,7 +9,7 @@ namespace Game.Tests
 		[Fact]
 		public void EnoughStarsAfterARaceOpenTheNextBlock()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			TracksConfig.Instance.GetTrackTemplate("Track1").State = TrackState.Gold;
 			TracksConfig.Instance.GetTrackTemplate("Track2").State = TrackState.Silver;
 			GamePlayController game = RaceTests.PlaceTrack("Track3");
@@ -31,7 +31,7 @@ namespace Game.Tests
 		[Fact]
 		public void BlockShortOfStarsStaysLockedUntilBoughtWithCoins()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			EngineHost.Place<Camera>();
 			BlockLockMapUI lockUI = EngineHost.Place("DesertLock", go => go.GetComponent<BlockLockMapUI>().blockId = "desert", typeof(BlockLockMapUI)).GetComponent<BlockLockMapUI>();
 			EngineHost.Frame();
@@ -54,7 +54,7 @@ namespace Game.Tests
 		[Fact]
 		public void MapShowsStarsLocksClosedTracksAndRacesTheSelectedOne()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			TracksConfig.Instance.GetTrackTemplate("Track1").State = TrackState.Gold;
 			TracksConfig.Instance.GetTrackTemplate("Track2").State = TrackState.Played;
 			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track1";
@@ -101,7 +101,7 @@ namespace Game.Tests
 		[Fact]
 		public void MapShowsTheTracksLeaderboardWithThePlayersRecord()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track1";
 			if (UltimateMobileSettings.Instance.Leaderboards.Count == 0)
 				foreach (TrackTemplate t in TracksConfig.Instance.Tracks.Values)

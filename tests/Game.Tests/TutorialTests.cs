@@ -53,7 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialShowsEachStepAndEndsInTheGarageWithItsHelmets()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			PlaceTutorial();
 			TutorUIController ui = Object.FindObjectOfType<TutorUIController>();
 			RunUntil(() => ui.tasksPanel.activeSelf, 500);
@@ -86,7 +86,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheUpgradeStopShowsItsComicAndPopUpAndItsButtonOpensTheGarageUpgradesWithCoins()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			PopUpUI popUp = GarageTest.PlacePopUp();
 			GamePlayController game = RaceTests.PlaceTrack("Track2");
 			EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
@@ -113,7 +113,7 @@ namespace Game.Tests
 		[Fact]
 		public void AStagesTutorPointShowsItsStepOnceWithTheGamePausedMeanwhile()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			GamePlayController game = RaceTests.PlaceTrack("Track2");
 			EngineHost.Place("Climb", typeof(BoxCollider), typeof(TutorPointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
 			EngineHost.Frame();
@@ -139,7 +139,7 @@ namespace Game.Tests
 		[Fact]
 		public void DuringTheMultiplayerTutorialTheGarageSofaPointsAtTheMultiplayerButton()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			UM_GameServiceManager.instance.Connect();
 			MultiplayerTutorialUI pointers = EngineHost.Place<MultiplayerTutorialUI>();
 			// The step that the garage's checker takes once eleven tracks are open (the track sheet holds six).
@@ -160,7 +160,7 @@ namespace Game.Tests
 		[Fact]
 		public void OnceTheUpgradePopUpWasShownTheStopIsGoneAndThePlatformStandsInItsOtherPlace()
 		{
-			GameTest.LoadConfigs();
+			LoadConfigs();
 			PlayerData.Instance.NeedUpgradePopUpShowed = true;
 			RaceTests.PlaceTrack("Track2");
 			GameObject stop = EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger));

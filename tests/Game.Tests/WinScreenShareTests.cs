@@ -9,7 +9,8 @@ namespace Game.Tests
 		[Fact]
 		public void WinScreenShareButtonSendsTheShareToTheServer()
 		{
-			GameTest.LoadConfigs();
+			int before = Server.Received.Length;
+			LoadConfigs();
 			GamePlayController game = RaceTests.PlaceTrack("Track1");
 			RaceTests.Reach(game, "Start");
 			EngineHost.Frames(200, 0.1f);
@@ -18,8 +19,8 @@ namespace Game.Tests
 			Singletone<GameUIController>.Instance.ShareTwitterWinScreenButtonClick();
 			EngineHost.Frames(10, 0.1f);
 
-			Assert.True(RunUntil(() => Received(WS_SocialAction.PackId)));
-			var data = Server.Received.Last(p => p.Id == WS_SocialAction.PackId).Data;
+			Assert.True(RunUntil(() => Server.Received.Skip(before).Any(p => p.Id == WS_SocialAction.PackId)));
+			var data = Server.Received.Skip(before).Last(p => p.Id == WS_SocialAction.PackId).Data;
 			Assert.Equal("3,1", data["network"] + "," + data["type"]);
 			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("ScreenShotMaker") || e.StackTrace.Contains("WinScreenShotMaker"));
 		}
