@@ -496,6 +496,7 @@ public class GamePlayController : Singletone<GamePlayController>
 				Singletone<ST_GameServiceManager>.Instance.SubmitResult(NonMonoSingleton<TracksConfig>.Instance.CurrentTrack, RaceTimer.Instance.GetCurrentGlobalTimeInMilliSec());
 			}
 		}
+		OffersController.CheckForOffer();
 		this.ShowIntersticial();
 		this.OnLevelFinishedAction();
 	}

@@ -82,6 +82,8 @@ namespace Game.Tests
 			SetStatic(typeof(ESoundManager), "_masterVolume", -1f);
 			SetStatic(typeof(Adunion4Unity), "mInstance", null);	// the ad and pay bridge lives for the whole app
 			SetStatic(typeof(StoreCheckButton), "WasCheckedEvent", new Action<StoreCheckButton>(b => { }));
+			SetStatic(typeof(OffersController), "CurrentOffer", null);
+			SetStatic(typeof(OffersController), "dof", null);
 		}
 
 		/// Asks the server stand-in for the config sheets and logs in, and waits until the game has read both replies.

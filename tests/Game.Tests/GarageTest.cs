@@ -16,7 +16,7 @@ namespace Game.Tests
 		{
 			return RunUntil(() => Server.Received.Skip(packagesBefore).Any(p => p.Id == "InGameTransaction"
 				&& (long)p.Data["IsSucceed"] == (succeeded ? 1 : 0)
-				&& bikeId.Equals(((System.Collections.Generic.Dictionary<string, object>)p.Data["params"])["BikeId"])));
+				&& ((System.Collections.Generic.Dictionary<string, object>)p.Data["params"]).TryGetValue("BikeId", out object id) && bikeId.Equals(id)));
 		}
 
 		/// Leaves the scene as a scene load does, so that its objects unsubscribe from the game's static events.
