@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 public class BRALEFEN_Android_BluetoothProxy
 {
@@ -6,6 +7,9 @@ public class BRALEFEN_Android_BluetoothProxy
 
 	private static void CallActivityFunction(string methodName,params object[] args)
 	{
+		using (AndroidJavaClass bluetoothManager = new AndroidJavaClass (CLASS_NAME)) {
+			bluetoothManager.CallStatic (methodName, args);
+		}
 	}
 
 	#region Client Functions

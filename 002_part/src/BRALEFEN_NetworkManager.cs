@@ -269,6 +269,7 @@ public class BRALEFEN_NetworkManager : BRALEFEN_Singleton<BRALEFEN_NetworkManage
 	private void DefineInterface(BRALEFEN_ConnectionType type) {
 		switch (type) {
 		case BRALEFEN_ConnectionType.Bluetooth:
+			this.NetworkInterface = BRALEFEN_Android_BluetoothInterface.instance;
 			break;
 		case BRALEFEN_ConnectionType.WiFi:
 			this.NetworkInterface = BRALEFEN_WiFi.instance;

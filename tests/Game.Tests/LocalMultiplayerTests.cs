@@ -94,5 +94,55 @@ namespace Game.Tests
 			Assert.Empty(manager.CurrentRoom.Players);
 			Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
 		}
+	
+
+		[Fact]
+		public void BluetoothRoomTakesAJoiningPhoneAndDataGoesBothWays()
+		{
+			BRALEFEN_NetworkManager manager = BRALEFEN_NetworkManager.instance;
+			manager.SetPlayerInfo("Host");
+			manager.CreateRoom(BRALEFEN_ConnectionType.Bluetooth, 2);
+			List<BRALEFEN_NetworkPackage> hostGot = new List<BRALEFEN_NetworkPackage>();
+			manager.BRALEFEN_DataReceivedAction += p => hostGot.Add(p);
+
+			BluetoothPeer guest = BluetoothPeer.InRange("Guest", "AA:BB:CC:DD:EE:FF", false);
+			guest.Join();
+			guest.Send(new BRALEFEN_PlayerConnectedPackage(new BRALEFEN_PlayerTemplate(guest.address, "Guest", new byte[0])).GetBytes());
+			BRALEFEN_NetworkPackage move = new BRALEFEN_NetworkPackage(5);
+			move.WriteValue(12.5f);
+			guest.Send(move.GetBytes());
+			BRALEFEN_NetworkPackage answer = new BRALEFEN_NetworkPackage(6);
+			answer.WriteValue("ok");
+			manager.SendDataToAll(answer, BRALEFEN_DataType.Reliable);
+
+			Assert.Empty(EngineHost.Exceptions);
+			Assert.Equal(new[] { "Host", "Guest" }, manager.CurrentRoom.Players.Select(p => p.name));
+			Assert.Equal(BRALEFEN_RoomState.GAME_STARTED, manager.CurrentRoom.State);
+			Assert.Equal(12.5f, Assert.Single(hostGot).ReadValue<float>());
+			Assert.Equal(new[] { BRALEFEN_ServiceIds.ROOM_UPDATE, 6 }, guest.Received.Select(b => new BRALEFEN_NetworkPackage(b).Id));
+		}
+
+		[Fact]
+		public void JoiningABluetoothRoomAnnouncesThisPhoneToTheHostAndDisconnectingLeavesIt()
+		{
+			BluetoothPeer host = BluetoothPeer.InRange("Host", "AA:BB:CC:DD:EE:FF", true);
+			BRALEFEN_NetworkManager manager = BRALEFEN_NetworkManager.instance;
+			manager.SetPlayerInfo("Guest");
+			manager.JoinRoom(BRALEFEN_ConnectionType.Bluetooth);
+
+			Assert.Empty(EngineHost.Exceptions);
+			Assert.Equal(BluetoothPeer.OwnAddress, manager.PlayerId);
+			BRALEFEN_NetworkPackage hello = new BRALEFEN_NetworkPackage(Assert.Single(host.Received));
+			Assert.Equal(BRALEFEN_ServiceIds.PLAYER_CONNECTED, hello.Id);
+			Assert.Equal(BluetoothPeer.OwnAddress, hello.ReadValue<string>());
+			Assert.Equal("Guest", hello.ReadValue<string>());
+
+			bool disconnected = false;
+			manager.BRALEFEN_DisconnectedAction += () => disconnected = true;
+			manager.Disconnect();
+			Assert.Empty(EngineHost.Exceptions);
+			Assert.True(disconnected);
+			Assert.False(host.connected);
+		}
 	}
 }
