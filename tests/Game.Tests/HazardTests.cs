@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -124,6 +126,248 @@ namespace Game.Tests
 
 			EngineHost.Send(trigger, "OnTriggerEnter", BackWheel);
 			Assert.Equal(1f, Time.timeScale);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+	
+		/// A track object built as the scene holds it: inactive while its parts are put in, then started.
+		static GameObject Build(string name, Action<GameObject> parts)
+		{
+			GameObject go = new GameObject(name);
+			go.SetActive(false);
+			parts(go);
+			go.SetActive(true);
+			return go;
+		}
+
+		static GameObject Child(GameObject parent, string name, params Type[] components)
+		{
+			GameObject go = new GameObject(name, components);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
+		/// The race scene's bike prefab holds no rig: only the bike's own rig code may fail.
+		static void AssertOnlyBikeRigExceptions()
+		{
+			Assert.All(EngineHost.Exceptions, e => Assert.Matches("BikeControl.Start|TrickController.Update", e.StackTrace));
+		}
+
+		[Fact]
+		public void RockFallsOnItsTriggerAndRestartPutsTheTracksBodiesBack()
+		{
+			GameTest.LoadConfigs();
+			Rock rock = null;
+			Rigidbody crate = null;
+			EngineHost.SceneLoaded += level =>
+			{
+				crate = new GameObject("Crate", typeof(BoxCollider), typeof(Rigidbody)).GetComponent<Rigidbody>();
+				crate.transform.position = new Vector3(30f, 1f, 0f);
+				Build("RockTrigger", go =>
+				{
+					go.AddComponent<BoxCollider>();
+					go.AddComponent<MeshRenderer>();
+					rock = go.AddComponent<Rock>();
+					rock.rock = Child(go, "Stone", typeof(BoxCollider), typeof(MeshRenderer), typeof(Rigidbody)).GetComponent<Rigidbody>();
+					rock.rock.transform.position = new Vector3(20f, 5f, 0f);
+					rock.rock.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+				});
+			};
+			GamePlayController game = RaceTests.PlaceTrack("Track1");
+			Rigidbody stone = rock.rock;
+			Assert.True(stone.isKinematic);
+			Assert.False(stone.collider.enabled);
+			Assert.False(stone.GetComponent<MeshRenderer>().enabled);
+
+			EngineHost.Send(rock.gameObject, "OnTriggerEnter", game.CurrentPlayer.bike.GetComponent<Collider>());
+			Assert.False(stone.isKinematic);
+			Assert.True(stone.collider.enabled);
+			Assert.True(stone.GetComponent<MeshRenderer>().enabled);
+			Assert.Equal(20f * Time.fixedDeltaTime, stone.velocity.x, 4);
+			stone.transform.position = new Vector3(24f, 0f, 0f);
+			crate.transform.position = new Vector3(33f, 0f, 0f);
+			crate.velocity = Vector3.one;
+
+			game.RestartLevel();
+			Assert.True(stone.isKinematic);
+			Assert.False(stone.collider.enabled);
+			Assert.Equal(new Vector3(20f, 5f, 0f), stone.transform.position);
+			Assert.Equal(new Vector3(30f, 1f, 0f), crate.transform.position);
+			Assert.Equal(Vector3.zero, crate.velocity);
+			AssertOnlyBikeRigExceptions();
+		}
+
+		[Fact]
+		public void DeadRockCrushesTheRiderAndBreaksHisChain()
+		{
+			Ride();
+			JointBreakController chain = Child(player.rider.gameObject, "Chain", typeof(HingeJoint), typeof(JointBreakController)).GetComponent<JointBreakController>();
+			GameObject boulder = EngineHost.Place("DeadRock", typeof(SphereCollider), typeof(Rigidbody), typeof(DeadRock));
+			BackWheel.gameObject.layer = LayerMask.NameToLayer("Wheels");
+
+			EngineHost.Send(boulder, "OnCollisionEnter", new Collision { collider = BackWheel, contacts = new[] { new ContactPoint { point = new Vector3(0f, -1f, 0f) } } });
+			Assert.True(gamePlay.IsDead);
+			Assert.False(player.bike.enabled);
+			Assert.All(player.GetComponentsInChildren<ConfigurableJoint>(), j => Assert.Equal(0f, j.breakForce));
+			Assert.Equal(0f, chain.GetComponent<Joint>().breakForce);
+			Assert.True(BackWheel.attachedRigidbody.velocity.y > 0f);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void HangBridgeHangsItsPartsOnlyWhileTheBikeIsNear()
+		{
+			Ride();
+			HangBridgeController bridge = Build("Bridge", go =>
+			{
+				HangBridgeController b = go.AddComponent<HangBridgeController>();
+				b.Part = new GameObject("Plank");
+				b.Part.transform.localScale = new Vector3(2f, 0.2f, 1f);
+				b.Space = 0.5f;
+				for (int i = 0; i < 3; i++)
+					b.parts.Add(Child(go, i.ToString(), typeof(Rigidbody), typeof(BoxCollider)));
+			}).GetComponent<HangBridgeController>();
+			bridge.transform.position = new Vector3(20f, 0f, 0f);
+			EngineHost.Frame();
+			Assert.All(bridge.parts, p => Assert.False(p.activeSelf));
+
+			player.bike.transform.position = new Vector3(12f, 0f, 0f);
+			EngineHost.Frame();
+			Assert.All(bridge.parts, p => Assert.True(p.activeSelf));
+
+			player.bike.transform.position = new Vector3(40f, 0f, 0f);
+			EngineHost.Frame();
+			Assert.All(bridge.parts, p => Assert.False(p.activeSelf));
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+	
+		[Fact]
+		public void TubeTrackRespawnsTheBikeInsideItsTube()
+		{
+			GameTest.LoadConfigs();
+			GamePlayController game = RaceTests.PlaceTrack("Track1");
+			ST_TrackSettings settings = EngineHost.Place<ST_TrackSettings>(s => { s.UseTube = true; s.TubeMass = 25f; });
+			Player crashed = game.CurrentPlayer;
+
+			game.RestartLevel();
+			RunUntil(() => game.CurrentPlayer != crashed, 10);
+			TrackTube tube = game.CurrentPlayer.GetComponentInChildren<TrackTube>();
+			Assert.NotNull(tube);
+			Assert.Equal(25f, tube.GetComponent<Rigidbody>().mass);
+			Assert.Same(settings.TumeMaterial, tube.TubeCollider.material);
+			Assert.Equal(new Vector3(0f, 1.4f, 0f), tube.transform.position);
+			AssertOnlyBikeRigExceptions();
+		}
+
+		[Fact]
+		public void RollerCarriesWhatTouchesItAndScrollsItsBelt()
+		{
+			Ride();
+			Roller roller = Build("Roller", go =>
+			{
+				go.AddComponent<BoxCollider>();
+				go.AddComponent<Roller>();
+				Child(go, "Belt", typeof(MeshRenderer), typeof(AnimateMaterial));
+			}).GetComponent<Roller>();
+			roller.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+			Material belt = roller.GetComponentInChildren<MeshRenderer>().material;
+			EngineHost.Frame();
+
+			EngineHost.Send(roller.gameObject, "OnCollisionStay", new Collision { collider = BackWheel });
+			Assert.Equal(10f * Time.fixedDeltaTime, BackWheel.attachedRigidbody.velocity.x, 4);
+			float offset = belt.mainTextureOffset.y;
+			EngineHost.Frames(10);
+			Assert.Equal(offset - 0.1f * 0.2f, belt.mainTextureOffset.y, 4);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void ZeppelinSwaysAlongItsPathAndRestartBringsItBack()
+		{
+			GameTest.LoadConfigs();
+			GamePlayController game = RaceTests.PlaceTrack("Track1");
+			Zeppelin zeppelin = EngineHost.Place<Zeppelin>();
+			zeppelin.transform.position = new Vector3(10f, 20f, 0f);
+			EngineHost.Frames(250);
+			Assert.Equal(12.5f, zeppelin.transform.position.x, 2);
+			float top = zeppelin.transform.position.y;
+			Assert.True(top > 20.5f);
+			EngineHost.Frames(250);
+			Assert.True(zeppelin.transform.position.y < top);
+
+			game.RestartLevel();
+			Assert.Equal(new Vector3(10f, 20f, 0f), zeppelin.transform.position);
+			AssertOnlyBikeRigExceptions();
+		}
+
+		[Fact]
+		public void BoosterPushesTheBikeWhileTheGasIsHeld()
+		{
+			Ride();
+			SuperMegaBooster booster = player.gameObject.AddComponent<SuperMegaBooster>();
+			booster.BoosterParticles = Child(player.gameObject, "Flame", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+			ConstantForce push = player.GetComponent<ConstantForce>();
+			GameUIController ui = Singletone<GameUIController>.Instance;
+
+			ui.Gas();
+			EngineHost.Frame();
+			Assert.Equal(new Vector3(0f, 0f, 100f), push.relativeForce);
+			Assert.True(booster.BoosterParticles.isPlaying);
+
+			ui.ReelaseGas();
+			EngineHost.Frame();
+			Assert.Equal(Vector3.zero, push.relativeForce);
+			Assert.False(booster.BoosterParticles.isPlaying);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void GravityZonePullsTheBikeUpOnlyWhileItIsInside()
+		{
+			Ride();
+			GameObject zone = Build("GravityZone", go =>
+			{
+				go.AddComponent<BoxCollider>();
+				go.AddComponent<GravityBike>();
+				Child(go, "arrows");
+				Child(go, "arrows_down");
+			});
+			Rigidbody wheel = BackWheel.attachedRigidbody;
+			Assert.True(zone.transform.Find("arrows").gameObject.activeSelf);
+			Assert.False(zone.transform.Find("arrows_down").gameObject.activeSelf);
+
+			EngineHost.Send(zone, "OnTriggerEnter", BackWheel);
+			EngineHost.Frames(5);
+			Assert.Equal(10f * 5 * Time.fixedDeltaTime, wheel.velocity.y, 4);
+
+			EngineHost.Send(zone, "OnTriggerExit", BackWheel);
+			EngineHost.Frames(5);
+			Assert.Equal(10f * 5 * Time.fixedDeltaTime, wheel.velocity.y, 4);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void ChristmasLightsRunOneByOneThenBlinkTogether()
+		{
+			GameObject tree = Build("ChristmasTree", go =>
+			{
+				ChristmasTreeLihts lights = go.AddComponent<ChristmasTreeLihts>();
+				for (int i = 0; i < 3; i++)
+					lights.LightsList.Add(Child(go, "Light" + i));
+			});
+			var lights = tree.GetComponent<ChristmasTreeLihts>().LightsList;
+			Func<string> lit = () => string.Concat(lights.Select(l => l.activeSelf ? "1" : "0"));
+			EngineHost.Frame();
+			Assert.Equal("100", lit());
+			EngineHost.Frames(50);
+			Assert.Equal("010", lit());
+			EngineHost.Frames(50);
+			Assert.Equal("001", lit());
+			EngineHost.Frames(50);
+			Assert.Equal("111", lit());
+			EngineHost.Frames(15);
+			Assert.Equal("000", lit());
+			EngineHost.Frames(75);
+			Assert.Equal("100", lit());
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 	}
