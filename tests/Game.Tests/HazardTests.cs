@@ -370,5 +370,23 @@ namespace Game.Tests
 			Assert.Equal("100", lit());
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
+	
+		[Fact]
+		public void ChasingSphereIsReleasedByTheFirstEntryOnly()
+		{
+			Ride();
+			GameObject trigger = EngineHost.Place("SphereTrigger", typeof(BoxCollider), typeof(MeshRenderer), typeof(SpherChase));
+			EngineHost.Frame();
+			Rigidbody sphere = trigger.GetComponent<SpherChase>().Sphere.GetComponent<Rigidbody>();
+			Assert.True(sphere.isKinematic);
+			Assert.False(trigger.GetComponent<MeshRenderer>().enabled);
+
+			EngineHost.Send(trigger, "OnTriggerEnter", BackWheel);
+			Assert.False(sphere.isKinematic);
+			Assert.Equal(500f * Time.fixedDeltaTime / 5f, sphere.velocity.x, 4);
+			EngineHost.Send(trigger, "OnTriggerEnter", BackWheel);
+			Assert.Equal(500f * Time.fixedDeltaTime / 5f, sphere.velocity.x, 4);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
 	}
 }
