@@ -16,6 +16,8 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 	void Start(){
 		switch(Application.platform){
 		case RuntimePlatform.Android:
+			Everyplay.RecordingStarted += RecordingStarted;
+			Everyplay.RecordingStopped += RecordingStopped;
 			break;
 		case RuntimePlatform.IPhonePlayer:
 			ISN_ReplayKit.ActionRecordStarted += HandleActionRecordStarted;
@@ -52,6 +54,7 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 			Debug.Log("EveryplayController: StartRecording");
 			switch(Application.platform){
 			case RuntimePlatform.Android:
+				Everyplay.StartRecording();
 				break;
 			case RuntimePlatform.IPhonePlayer:
 				ISN_ReplayKit.Instance.StartRecording(true);
@@ -68,6 +71,7 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 
 		switch(Application.platform){
 		case RuntimePlatform.Android:
+			Everyplay.StopRecording();
 			break;
 		case RuntimePlatform.IPhonePlayer:
 			ISN_ReplayKit.Instance.StopRecording();
@@ -83,6 +87,7 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 
 		switch(Application.platform){
 		case RuntimePlatform.Android:
+			Everyplay.SetMetadata(metadata);
 			break;
 		case RuntimePlatform.IPhonePlayer:
 			break;
@@ -99,6 +104,7 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 		case RuntimePlatform.Android:
 			if(IsRecording && !IsPaused){
 				Debug.Log("EveryplayController: PauseRecording");
+				Everyplay.PauseRecording();
 				_isPaused = true;
 			}
 			break;
@@ -117,6 +123,7 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 		case RuntimePlatform.Android:
 			if(IsRecording && IsPaused){
 				Debug.Log("EveryplayController: ResumeRecording");
+				Everyplay.ResumeRecording();
 				_isPaused = false;
 			}
 			break;
@@ -131,6 +138,7 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 		{
 			return;
 		}
+		Everyplay.OpenUI();
 	}
 	
 	public void ShareNewVideo() 
@@ -143,6 +151,7 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 		if(IsRecordingFinished){
 			switch(Application.platform){
 			case RuntimePlatform.Android:
+				Everyplay.ShareVideo();
 				break;
 			case RuntimePlatform.IPhonePlayer:
 				ISN_ReplayKit.Instance.ShowVideoShareDialog();

@@ -183,5 +183,122 @@ namespace Game.Tests
 			Assert.Equal(0, PlayerData.Instance.MultiplpayerWins);
 			Assert.Equal(1, PlayerData.Instance.MultiplpayerLosses);
 		}
+
+		/// The garage's multiplayer button (the start has run).
+		static MultiplayerUIController OpenMenu()
+		{
+			EngineHost.Place<Camera>().tag = "MainCamera";
+			EngineHost.Place<MultiplayerTutorialUI>();
+			EngineHost.Place<GarageUIController>().ClickMultiplayerButton();
+			EngineHost.Frame();
+			return MultiplayerUIController.Instance;
+		}
+
+		static void ClickTab(MultiplayerUIController menu, MultiplayerSections section)
+		{
+			menu.GetComponentsInChildren<MultiplayerCheckButton>(true).Single(b => b.Section == section).OnClickButton();
+			EngineHost.Frame();
+		}
+
+		/// The section of the multiplayer menu that is open.
+		static MultiplayerSections OpenSection()
+		{
+			return MultiplayerUIController.Instance.GetComponentsInChildren<MultiplayerSectionUI>(true).Single(s => s.gameObject.activeSelf).Section;
+		}
+
+		[Fact]
+		public void StatsTabShowsTheDuelStats()
+		{
+			MultiplayerWinScreen screen;
+			RaceAfterTheOpponent(30f, out screen);
+			MultiplayerUIController menu = OpenMenu();
+			ClickTab(menu, MultiplayerSections.Stats);
+
+			Assert.Equal(MultiplayerSections.Stats, OpenSection());
+			MultiplayerStatsPanel stats = menu.GetComponentInChildren<MultiplayerStatsPanel>();
+			Assert.Equal("1", stats.Wins.text);
+			Assert.Equal("0", stats.Losses.text);
+			Assert.Equal("600", stats.CoinsEarned.text);
+			Assert.Equal("1", stats.WinStreak.text);
+			Assert.Equal(BikesConfig.Instance.GetBikeTemplate(PlayerData.Instance.CurrentBikeId).Name, stats.FavouriteBike.text);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Multiplayer"));
+		}
+
+		[Fact]
+		public void FriendsInviteShowsInTheDuelListAndAcceptingItOpensTheMatch()
+		{
+			StartGame();
+			UM_GameServiceManager.Instance.AddFriend("friend_1", "Friend");
+			TBM.Matchmaker.Invitations.Add(new UM_TBM_Invite(new GP_Invite("invite_1", new GP_Participant("friend_1", "Friend"))));
+			MultiplayerUIController menu = OpenMenu();
+			ClickTab(menu, MultiplayerSections.Duels);
+			MultiplayerDuelPanel invite = menu.GetComponentsInChildren<MultiplayerDuelPanel>().Single(p => p.PlayerName.text == "Friend");
+			Assert.True(invite.IsFriend.activeSelf);
+			MoneyController.Instance.AddMoney(1000, ST_MoneyRewardType.Cheat);
+			int coins = MoneyController.Instance.CurrentMoneyQuantity;
+			invite.PlayClickHandler();
+			Assert.Equal(MultiplayerSections.PotPanel, OpenSection());
+			menu.GetComponentInChildren<MultiplayerPotWindow>().ButtonPlayHandler();
+			RunUntil(() => EngineHost.LoadedLevels.Count > 1, 200);
+
+			Assert.Empty(TBM.Matchmaker.Invitations);
+			UM_TBM_Match match = TBM.Matchmaker.Matches.Last();
+			Assert.Equal("friend_1", match.Competitor.Playerid);
+			Assert.True(match.IsLocalPlayerTurn);
+			Assert.Equal(coins - 300, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.True(PlayerData.Instance.MultiplayerGame);
+			Assert.StartsWith("Track", Application.loadedLevelName);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void InviteTabFacebookButtonLogsInFirst()
+		{
+			StartGame();
+			MultiplayerUIController menu = OpenMenu();
+			menu.GetComponentInChildren<MultiplayerNewGame>().ButtonInviteHandler();
+			Assert.Equal(MultiplayerSections.InvitePanel, OpenSection());
+			MultiplayerInvitePanel invite = menu.GetComponentInChildren<MultiplayerInvitePanel>();
+			invite.ButtonFacebookHandler();
+			RunUntil(() => PlayerData.Instance.FacebookWasLogined, 50);
+			Assert.True(NonMonoSingleton<ST_Facebook>.Instance.IsLoggedIn);
+			invite.ButtonFacebookHandler();
+			invite.ButtonNativeHandler();
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void DuringTheTutorialTheMenuOffersOnlyTheFakeDuelWhichEndsTheTutorial()
+		{
+			StartGame();
+			PlayerData.Instance.TutorialMultiplayerState = MultiplayerTutorialState.InProgress;
+			TBM.Matchmaker.FindMatch(2, 2, null);
+			MultiplayerUIController menu = OpenMenu();
+			Assert.Equal(MultiplayerSections.Duels, OpenSection());
+			Assert.True(MultiplayerTutorialUI.Instance.DuelPointer.activeSelf);
+			ClickTab(menu, MultiplayerSections.Friends);
+			Assert.Equal(MultiplayerSections.Duels, OpenSection());
+			MultiplayerDuelPanel fake = Assert.Single(menu.GetComponentsInChildren<MultiplayerDuelPanel>());
+			fake.PlayClickHandler();
+			Assert.Equal(MultiplayerSections.PotPanel, OpenSection());
+			Assert.True(MultiplayerTutorialUI.Instance.PotPointer.activeSelf);
+			MoneyController.Instance.AddMoney(1000, ST_MoneyRewardType.Cheat);
+			int coins = MoneyController.Instance.CurrentMoneyQuantity;
+			int matches = TBM.Matchmaker.Matches.Count;
+			menu.GetComponentInChildren<MultiplayerPotWindow>().ButtonPlayHandler();
+			RunUntil(() => EngineHost.LoadedLevels.Count > 1, 200);
+
+			Assert.Equal("Track1", Application.loadedLevelName);
+			Assert.True(PlayerData.Instance.MultiplayerGame);
+			Assert.Equal(coins, MoneyController.Instance.CurrentMoneyQuantity);
+			MultiplayerWinScreen screen = RaceTheDuel(30f);
+
+			Assert.True(screen.IsFakeWin);
+			Assert.Equal(coins + 600, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.Equal(matches, TBM.Matchmaker.Matches.Count);
+			Assert.Equal(MultiplayerTutorialState.Ended, PlayerData.Instance.TutorialMultiplayerState);
+			Assert.Equal("Garage", Application.loadedLevelName);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Multiplayer"));
+		}
 	}
 }
