@@ -53,22 +53,22 @@ namespace Game.Tests
 			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
 		}
 
-		/// Drops the handlers that objects of earlier tests left on the static events of these types, keeping each event's initial empty handler.
-		static void DropStaleHandlers(params Type[] types)
+		/// Drops the handlers that earlier tests left on the game's static events and actions, keeping those that the fields' own initializers set.
+		static void DropStaleHandlers()
 		{
-			foreach (Type type in types)
+			foreach (Type type in typeof(PlayerData).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
 				{
-					Delegate handlers = field.GetValue(null) as Delegate;
+					Delegate handlers = field.IsInitOnly || field.IsLiteral || !typeof(Delegate).IsAssignableFrom(field.FieldType) ? null : field.GetValue(null) as Delegate;
 					if (handlers != null)
-						field.SetValue(null, handlers.GetInvocationList()[0]);
+						field.SetValue(null, Delegate.Combine(handlers.GetInvocationList().Where(h => h.Method.Name.StartsWith("<.cctor>")).ToArray()));
 				}
 		}
 
 		/// The game's process-wide state as a fresh start of the game has it.
 		internal static void FreshProcess()
 		{
-			DropStaleHandlers(typeof(ST_GameServiceManager), typeof(ST_Facebook), typeof(UM_GameServiceManager), typeof(LocalizationController), typeof(ST_WebServerManager));
+			DropStaleHandlers();
 			SetStatic(typeof(GarageUIController), "IsFirstGarageSceneLaunch", true);
 			SetStatic(typeof(ST_WebServerManager), "_IsInitialized", false);
 			SetStatic(typeof(ST_WebServerManager), "InitializedServicesCount", 0);
@@ -81,7 +81,6 @@ namespace Game.Tests
 				SetStatic(typeof(ESoundManager), field, null);	// the sound pool outlives the objects of an earlier test
 			SetStatic(typeof(ESoundManager), "_masterVolume", -1f);
 			SetStatic(typeof(Adunion4Unity), "mInstance", null);	// the ad and pay bridge lives for the whole app
-			SetStatic(typeof(StoreCheckButton), "WasCheckedEvent", new Action<StoreCheckButton>(b => { }));
 			SetStatic(typeof(OffersController), "CurrentOffer", null);
 			SetStatic(typeof(OffersController), "dof", null);
 		}
