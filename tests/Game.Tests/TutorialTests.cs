@@ -142,8 +142,14 @@ namespace Game.Tests
 			LoadConfigs();
 			UM_GameServiceManager.instance.Connect();
 			MultiplayerTutorialUI pointers = EngineHost.Place<MultiplayerTutorialUI>();
-			// The step that the garage's checker takes once eleven tracks are open (the track sheet holds six).
-			MultiplayerTutorialController.GoNextStep();
+			// With ten tracks open multiplayer stays locked; the eleventh starts its tutorial.
+			foreach (TrackTemplate track in TracksConfig.Instance.Tracks.Values.Take(10))
+				track.State = TrackState.Played;
+			MultiplayerGarageChecker locked = EngineHost.Place<MultiplayerGarageChecker>(c => c.LockPanel.SetActive(false));
+			EngineHost.Frame();
+			Assert.True(locked.LockPanel.activeSelf);
+			Assert.True(MultiplayerTutorialController.IsLocked());
+			TracksConfig.Instance.GetTrackTemplate("Track11").State = TrackState.Played;
 			MultiplayerGarageChecker checker = EngineHost.Place<MultiplayerGarageChecker>(c => c.LockPanel.SetActive(false));
 			EngineHost.Frame();
 
