@@ -186,5 +186,31 @@ namespace Game.Tests
 			Assert.Contains("+++ Purchase:maddaddy_special", EngineHost.Log);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		[Fact]
+		public void FinishingAnOffersTrackShowsTheOfferOnceWithItsPriceCutAndItsButtonAsksBilling()
+		{
+			LoadConfigs();
+			PlayerData.Instance.DataLoader.SetInt("UNIQUE_OFFER_ID", 3);
+			DiscountOfferTemplate offer = DiscountOffersConfig.Instance.GetOfferByProductID("maddaddy_special");
+			GamePlayController game = RaceTests.PlaceTrack("Track3");
+			RaceTests.Reach(game, "Start");
+			EngineHost.Frames(100, 0.1f);
+			RaceTests.Reach(game, "Finish");
+
+			Assert.True(OffersController.WasOffer);
+			Assert.True(offer.IsOffereAvaliableForBuy());
+			Assert.Equal("-50%", PopUpController.Instance.ButtonsList[1].GetComponentInChildren<DiscountOfferPanel>().OfferSizeText.text);
+			UnityEngine.Object.FindObjectOfType<PopUpUI>().OnButtonClick(-1);
+			Assert.Contains(EngineHost.Log, l => l.StartsWith("+++ Purchase:maddaddy_special_discount"));
+
+			// While the offer runs, the next race on the track offers nothing new.
+			game = RaceTests.PlaceTrack("Track3");
+			RaceTests.Reach(game, "Start");
+			EngineHost.Frames(100, 0.1f);
+			RaceTests.Reach(game, "Finish");
+			Assert.False(OffersController.WasOffer);
+			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Offer"));
+		}
 	}
 }
