@@ -99,13 +99,6 @@ namespace Game.Tests
 			Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("Ghost"));
 		}
 
-		/// The configs, through the start.
-		static void LoadConfigs()
-		{
-			EngineHost.Place<LandingSceneController>();
-			RunUntil(() => EngineHost.LoadedLevels.Count > 0, 3000);
-		}
-
 		[Fact]
 		public void SavedRecordReadsBackTheSameRun()
 		{
