@@ -22,15 +22,21 @@ namespace Game.Tests
 				if (server == null)
 				{
 					server = new GameServerStub();
-					var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-					probe.Start();
-					int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-					probe.Stop();
-					server.Start(port);
+					server.Start(FreePort());
 					ST_WebServer.ServerUrl = server.Url;
 				}
 				return server;
 			}
+		}
+
+		/// A port on this machine that nothing listens at.
+		internal static int FreePort()
+		{
+			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			return port;
 		}
 
 		protected GameTest()

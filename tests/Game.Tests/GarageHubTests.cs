@@ -9,13 +9,7 @@ namespace Game.Tests
 		/// The garage scene: the bike and upgrade screens, the welcome panel, top panel and back button, then its controller.
 		static GarageUIController PlaceHub()
 		{
-			PlaceBikeScreen();
-			UpgradesUIController upgrades = EngineHost.Place<UpgradesUIController>();
-			Animated(upgrades.UpgradeStatsPanel, upgrades.UpgradeIndicatorPanel);
-			upgrades.topSpeedBar = StatBar();
-			upgrades.gripBar = StatBar();
-			upgrades.accelerationBar = StatBar();
-			upgrades.stabilityBar = StatBar();
+			PlaceUpgrades();
 			GarageUIController garage = EngineHost.Place<GarageUIController>();
 			garage.WelcomePanel.AnimatedObjects.Add(EngineHost.Place("Sofa", typeof(Animation)));
 			EngineHost.Frames(3);

@@ -77,6 +77,19 @@ namespace Game.Tests
 			return screen;
 		}
 
+		/// The bike screen, and beside it the upgrade screen with its stat bars as the scene holds them.
+		protected static UpgradesUIController PlaceUpgrades()
+		{
+			PlaceBikeScreen();
+			UpgradesUIController upgrades = EngineHost.Place<UpgradesUIController>();
+			Animated(upgrades.UpgradeStatsPanel, upgrades.UpgradeIndicatorPanel);
+			upgrades.topSpeedBar = StatBar();
+			upgrades.gripBar = StatBar();
+			upgrades.accelerationBar = StatBar();
+			upgrades.stabilityBar = StatBar();
+			return upgrades;
+		}
+
 		/// No script failed on the way; the spawned bike's BikeControl.Start needs the wheels of the bike's real prefab, which the plain prefab file does not hold.
 		internal static void NoScriptErrors()
 		{

@@ -8,13 +8,7 @@ namespace Game.Tests
 		/// The garage with its upgrade screen, the stat bars placed as the scene holds them, opened from the bike screen.
 		static UpgradesUIController PlaceUpgradeScreen()
 		{
-			PlaceBikeScreen();
-			UpgradesUIController screen = EngineHost.Place<UpgradesUIController>();
-			Animated(screen.UpgradeStatsPanel, screen.UpgradeIndicatorPanel);
-			screen.topSpeedBar = StatBar();
-			screen.gripBar = StatBar();
-			screen.accelerationBar = StatBar();
-			screen.stabilityBar = StatBar();
+			UpgradesUIController screen = PlaceUpgrades();
 			GarageUIController garage = EngineHost.Place<GarageUIController>();
 			EngineHost.Frames(3);
 			garage.OnUpgradeButtonClick();

@@ -16,13 +16,19 @@ namespace Game.Tests
 			return Application.loadedLevelName;
 		}
 
-		static string ClosedPortUrl()
+		/// The start while nothing listens at the server's address.
+		static string StartWithServerDown()
 		{
-			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			return "http://127.0.0.1:" + port + "/";
+			string url = ST_WebServer.ServerUrl;
+			ST_WebServer.ServerUrl = "http://127.0.0.1:" + FreePort() + "/";
+			try
+			{
+				return StartGame();
+			}
+			finally
+			{
+				ST_WebServer.ServerUrl = url;
+			}
 		}
 
 		[Fact]
@@ -42,16 +48,7 @@ namespace Game.Tests
 			EngineHost.Reset();
 			PlayerData.Instance.LastReceivedConfig = saved.Replace("Time to ride", "Saved ride");
 
-			string url = ST_WebServer.ServerUrl;
-			ST_WebServer.ServerUrl = ClosedPortUrl();
-			try
-			{
-				Assert.Equal("Tutorial1", StartGame());
-			}
-			finally
-			{
-				ST_WebServer.ServerUrl = url;
-			}
+			Assert.Equal("Tutorial1", StartWithServerDown());
 			Assert.True(ST_WebServer.IsOfflineMode);
 			Assert.Equal("Saved ride", LocalizationController.instance.GetLocalizedString("notification_title"));
 			Assert.DoesNotContain(EngineHost.Log, l => l.Contains("Package GetConfig Failed"));
@@ -60,16 +57,7 @@ namespace Game.Tests
 		[Fact]
 		public void ServerDownWithoutSavedConfigStillLoads()
 		{
-			string url = ST_WebServer.ServerUrl;
-			ST_WebServer.ServerUrl = ClosedPortUrl();
-			try
-			{
-				Assert.Equal("Tutorial1", StartGame());
-			}
-			finally
-			{
-				ST_WebServer.ServerUrl = url;
-			}
+			Assert.Equal("Tutorial1", StartWithServerDown());
 			Assert.False(PlayerData.Instance.HasSavedConfig);
 			Assert.Contains(EngineHost.Log, l => l.Contains("Package GetConfig Failed"));
 		}

@@ -68,17 +68,24 @@ namespace Game.Tests
 			return store.GetComponentsInChildren<T>(true);
 		}
 
-		[Fact]
-		public void HelmetsAreBoughtWithCoins()
+		/// The store's helmets section, opened with this many coins, and its three-helmet pack's buy button.
+		static StoreUIController BuyThreeHelmetsWith(int coins, out int helmetsBefore)
 		{
 			StartGame();
-			MoneyController.Instance.AddMoney(2000 - Coins, ST_MoneyRewardType.Cheat);
-			int helmets = Helmets;
+			MoneyController.Instance.AddMoney(coins - Coins, ST_MoneyRewardType.Cheat);
+			helmetsBefore = Helmets;
 			StoreUIController store = StoreUIController.Instance;
 			store.ShowStore(StoreSections.helmets);
 			EngineHost.Frame();
-
 			Product("helmets_3").OnBuyClick();
+			return store;
+		}
+
+		[Fact]
+		public void HelmetsAreBoughtWithCoins()
+		{
+			int helmets;
+			StoreUIController store = BuyThreeHelmetsWith(2000, out helmets);
 
 			Assert.Equal(helmets + 3, Helmets);
 			Assert.Equal(500, Coins);
@@ -90,14 +97,8 @@ namespace Game.Tests
 		[Fact]
 		public void TooFewCoinsAreRefusedAndTheStoreShowsCoins()
 		{
-			StartGame();
-			MoneyController.Instance.AddMoney(1000 - Coins, ST_MoneyRewardType.Cheat);
-			int helmets = Helmets;
-			StoreUIController store = StoreUIController.Instance;
-			store.ShowStore(StoreSections.helmets);
-			EngineHost.Frame();
-
-			Product("helmets_3").OnBuyClick();
+			int helmets;
+			StoreUIController store = BuyThreeHelmetsWith(1000, out helmets);
 
 			Assert.Equal(helmets, Helmets);
 			Assert.Equal(1000, Coins);
