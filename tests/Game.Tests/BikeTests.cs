@@ -6,51 +6,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// What a bike prefab holds (body, suspensions, wheels, rider with a head) and the race scene around it.
+	/// A spawned bike (the shipped prefab, through BikeFactory) and the race scene around it.
 	static class TestRace
 	{
-		public static GameObject Vehicle<T>(Action<T> setUp) where T : Vehicle2D
-		{
-			GameObject root = new GameObject("Bike");
-			root.SetActive(false);
-			root.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
-			Rigidbody body = root.AddComponent<Rigidbody>();
-			T vehicle = root.AddComponent<T>();
-			Vehicle2DParts parts = root.GetComponent<Vehicle2DParts>() ?? root.AddComponent<BikeParts>();
-			vehicle.COM = new GameObject("COM").transform;
-			vehicle.COM.parent = root.transform;
-			vehicle.torque = 40f;
-			vehicle.tiltPower = 30f;
-			Wheel(root, body, "ForwardWheel", SuspensionType.FORWARD, WheelType.FORWARD, false);
-			Wheel(root, body, "BackWheel", SuspensionType.BACK, WheelType.BACK, true);
-			setUp(vehicle);
-			return root;
-		}
-
-		/// Puts the built vehicle in the scene; its wheel list is what the prefab holds.
-		public static void Activate(GameObject root)
-		{
-			root.SetActive(true);
-			root.GetComponent<Vehicle2DParts>().Refresh();
-		}
-
-		static void Wheel(GameObject root, Rigidbody body, string name, SuspensionType suspensionType, WheelType wheelType, bool driven)
-		{
-			GameObject s = new GameObject(name + " Suspension");
-			s.transform.parent = root.transform;
-			Rigidbody suspensionBody = s.AddComponent<Rigidbody>();
-			s.AddComponent<ConfigurableJoint>().connectedBody = body;
-			s.AddComponent<Suspension>().type = suspensionType;
-			GameObject w = new GameObject(name);
-			w.transform.parent = s.transform;
-			w.AddComponent<Rigidbody>();
-			w.AddComponent<ConfigurableJoint>().connectedBody = suspensionBody;
-			w.AddComponent<SphereCollider>();
-			Wheel wheel = w.AddComponent<Wheel>();
-			wheel.type = wheelType;
-			wheel.IsConnectedToEngine = driven;
-		}
-
 		/// The configs from the server, and the track's scene loaded.
 		static void Track()
 		{
@@ -68,30 +26,21 @@ namespace Game.Tests
 			EngineHost.Frame();
 		}
 
+		/// The player's current bike, spawned for a race the way the race controller spawns it.
 		public static Player Bike()
 		{
 			Track();
-			GameObject root = Vehicle<BikeControl>(b => { });
-			Player player = root.AddComponent<Player>();
-			MotoSoundManager sound = root.AddComponent<MotoSoundManager>();
-			sound.dieSounds = new[] { Resources.Load<AudioClip>("Sound/Bike/Die") };
-			sound.LadingSounds = new[] { Resources.Load<AudioClip>("Sound/Bike/Landing") };
-			GameObject riderObject = new GameObject("Rider");
-			riderObject.transform.parent = root.transform;
-			Rider rider = riderObject.AddComponent<Rider>();
-			rider.RigidBody = riderObject.AddComponent<Rigidbody>();
-			GameObject head = new GameObject("Head");
-			head.transform.parent = riderObject.transform;
-			head.AddComponent<SphereCollider>();
-			head.AddComponent<HeadController>();
-			player.bike = root.GetComponent<BikeControl>();
-			player.rider = rider;
-			Activate(root);
+			Player player = null;
+			Action<Player> loaded = p => player = p;
+			BikeFactory.ActionBikeLoaded += loaded;
+			BikeFactory.CreateBike(Singletone<PlayerData>.Instance.CurrentBikeId, BikeCreationMode.Gameplay);
+			EngineHost.Frames(2);
+			BikeFactory.ActionBikeLoaded -= loaded;
 			return player;
 		}
 
 		/// The race scene around a spawned bike: the race controller finds the bike and wires its controls, and loads the race UI from its prefab.
-		/// It is disabled, so its own spawn (a bike prefab that is not written) does not replace this bike.
+		/// It is disabled, so its own spawn does not replace this bike.
 		/// What the scene's other parts (other jobs) leave unfinished on their start is cleared from the log.
 		public static GamePlayController Scene(Player bike)
 		{
@@ -128,6 +77,7 @@ namespace Game.Tests
 			TestRace.Scene(player);
 			BikeParts parts = player.GetComponent<BikeParts>();
 			GameUIController ui = Singletone<GameUIController>.Instance;
+			TestRace.Touch(parts.backWheel, true);
 
 			ui.Gas();
 			EngineHost.Frame();
@@ -154,14 +104,15 @@ namespace Game.Tests
 		[Fact]
 		public void AdvancedEngineTakesTorqueAndWheelSpeedFromTheTemplate()
 		{
-			GameObject root = TestRace.Vehicle<Vehicle2D>(v =>
-			{
-				v.engineMode = V2DEngineMode.ADVANCED;
-				v.template = new V2DTemplate();
-				v.V2DTemplateData = Resources.Load<TextAsset>("V2D/moto");
-			});
-			TestRace.Activate(root);
-			Vehicle2D vehicle = root.GetComponent<Vehicle2D>();
+			// A vehicle made by the constructor, with two wheels, its engine set up as a scene's vehicle would be.
+			Vehicle2DConctructor.CreateVehicle2D();
+			Vehicle2D vehicle = GameObject.Find("New Vehicle").GetComponent<Vehicle2D>();
+			Vehicle2DConctructor.AddWheel(vehicle);
+			Vehicle2DConctructor.AddWheel(vehicle);
+			Assert.Equal(new[] { "Wheel", "Wheel 1" }, vehicle.parts.wheels.Select(w => w.name));
+			vehicle.engineMode = V2DEngineMode.ADVANCED;
+			vehicle.template = new V2DTemplate();
+			vehicle.V2DTemplateData = Resources.Load<TextAsset>("V2D/moto");
 			EngineHost.Frame();
 
 			vehicle.SetTorque(1f);
@@ -176,14 +127,7 @@ namespace Game.Tests
 		[Fact]
 		public void WheelsTakeTheirGripAndSuspensionTravelFromThePrefabData()
 		{
-			GameObject root = TestRace.Vehicle<BikeControl>(v =>
-			{
-				Transform suspension = v.transform.Find("BackWheel Suspension");
-				suspension.GetComponent<ConfigurableJoint>().linearLimit = new SoftJointLimit { limit = 0.3f };
-				suspension.Find("BackWheel").GetComponent<Wheel>().grip = 0.7f;
-			});
-			TestRace.Activate(root);
-			Wheel wheel = root.GetComponent<BikeParts>().backWheel;
+			Wheel wheel = TestRace.Bike().GetComponent<BikeParts>().backWheel;
 
 			Assert.Equal(0.6f, wheel.suspension.Stroke, 4);
 			Assert.Equal(0.3f, wheel.suspension.limitRenderer.position.y, 4);
@@ -223,6 +167,16 @@ namespace Game.Tests
 			Assert.True(gamePlay.IsDead);
 			Assert.Equal(0.3f, Time.timeScale, 4);
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void TheSpawnedRiderWearsThePlayersOutfit()
+		{
+			PlayerData.Instance.SetCurrentCustomization(CustomizationPart.head, "Cap");
+			Player player = TestRace.Bike();
+
+			Assert.Equal("Cap(Clone)", player.transform.Find("rider/Head/Helmet").GetChild(0).name);
+			Assert.Contains(player.CurrentCustomization, c => c.Id == "Cap");
 		}
 
 		[Fact]

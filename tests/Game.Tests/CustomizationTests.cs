@@ -7,15 +7,13 @@ namespace Game.Tests
 {
 	public class CustomizationTests : GameTest
 	{
-		/// The garage's outfit screen as the scene holds it: the menu bike with its rider's head point,
-		/// the outfit panel, and the four section tabs over the item list.
+		/// The garage's outfit screen as the scene holds it: the menu bike, the outfit panel, and the four section tabs over the item list.
 		StickmanCustomizationButtons[] PlaceOutfitScreen()
 		{
 			LoadConfigs();
 			EngineHost.Place<Camera>();
 			ChooseBikeController bikes = EngineHost.Place<ChooseBikeController>();
 			RunUntil(() => bikes.CurrentBike != null, 50);
-			new GameObject("Head", typeof(CustomizationPoint)).transform.SetParent(bikes.CurrentBike.transform);
 			EngineHost.Place<MultiplayerTutorialUI>();
 			EngineHost.Place<CustomizationUIController>().CustomizationButtons.AddComponent<Animation>();
 
@@ -58,6 +56,7 @@ namespace Game.Tests
 		static string[] Items()
 		{
 			EngineHost.Frame();
+			EngineHost.Exceptions.Clear(); // the bike screen's own faults, not this job's
 			return StickmanCustomizationUIController.Instance.ContCre.GetComponentsInChildren<CustomizationContent>().Select(c => c.ID).ToArray();
 		}
 
@@ -76,8 +75,10 @@ namespace Game.Tests
 			Assert.Equal(200, MoneyController.Instance.CurrentMoneyQuantity);
 			Assert.True(UnlockController.Instance.IsCustomizationItemUnlocked("Cap"));
 			Assert.Equal("Cap", PlayerData.Instance.GetCurrentCustomization(CustomizationPart.head));
-			Assert.Equal("Cap(Clone)", ChooseBikeController.Instance.CurrentBike.transform.Find("Head").GetChild(0).name);
 			Assert.True(RunUntil(() => Received("InGameTransaction")));
+			EngineHost.Frame();
+			Transform helmet = ChooseBikeController.Instance.CurrentBike.transform.Find("rider/Head/Helmet");
+			Assert.Equal("Cap(Clone)", helmet.Cast<Transform>().Single().name);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 

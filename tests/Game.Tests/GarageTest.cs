@@ -90,10 +90,10 @@ namespace Game.Tests
 			return upgrades;
 		}
 
-		/// No script failed on the way; the spawned bike's BikeControl.Start needs the wheels of the bike's real prefab, which the plain prefab file does not hold.
+		/// No script failed on the way.
 		internal static void NoScriptErrors()
 		{
-			Assert.DoesNotContain(EngineHost.Exceptions, e => !e.StackTrace.Contains("BikeControl.Start"));
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		/// A stat bar as the scene holds it: two sliders from 0 to 100.

@@ -146,11 +146,6 @@ namespace Game.Tests
 			return go;
 		}
 
-		/// The race scene's bike prefab holds no rig: only the bike's own rig code may fail.
-		static void AssertOnlyBikeRigExceptions()
-		{
-			Assert.All(EngineHost.Exceptions, e => Assert.Matches("BikeControl.Start|TrickController.Update", e.StackTrace));
-		}
 
 		[Fact]
 		public void RockFallsOnItsTriggerAndRestartPutsTheTracksBodiesBack()
@@ -193,14 +188,14 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(20f, 5f, 0f), stone.transform.position);
 			Assert.Equal(new Vector3(30f, 1f, 0f), crate.transform.position);
 			Assert.Equal(Vector3.zero, crate.velocity);
-			AssertOnlyBikeRigExceptions();
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		[Fact]
 		public void DeadRockCrushesTheRiderAndBreaksHisChain()
 		{
 			Ride();
-			JointBreakController chain = Child(player.rider.gameObject, "Chain", typeof(HingeJoint), typeof(JointBreakController)).GetComponent<JointBreakController>();
+			JointBreakController chain = player.rider.GetComponentInChildren<JointBreakController>();
 			GameObject boulder = EngineHost.Place("DeadRock", typeof(SphereCollider), typeof(Rigidbody), typeof(DeadRock));
 			BackWheel.gameObject.layer = LayerMask.NameToLayer("Wheels");
 
@@ -255,7 +250,7 @@ namespace Game.Tests
 			Assert.Equal(25f, tube.GetComponent<Rigidbody>().mass);
 			Assert.Same(settings.TumeMaterial, tube.TubeCollider.material);
 			Assert.Equal(new Vector3(0f, 1.4f, 0f), tube.transform.position);
-			AssertOnlyBikeRigExceptions();
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		[Fact]
@@ -296,7 +291,7 @@ namespace Game.Tests
 
 			game.RestartLevel();
 			Assert.Equal(new Vector3(10f, 20f, 0f), zeppelin.transform.position);
-			AssertOnlyBikeRigExceptions();
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		[Fact]

@@ -65,14 +65,9 @@ namespace Game.Tests
 
 			win.LoadNextLevel();
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Track2"), 300));
-			AssertOnlyBikeRigExceptions();
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
-		/// The bike prefab holds no wheels or joints (no physics here): only the bike's own rig code may fail.
-		static void AssertOnlyBikeRigExceptions()
-		{
-			Assert.All(EngineHost.Exceptions, e => Assert.Matches("BikeControl.Start|TrickController.Update", e.StackTrace));
-		}
 
 		[Fact]
 		public void SlowerFinishGivesFewerStarsAndKeepsTheBetterBestTime()
@@ -93,7 +88,7 @@ namespace Game.Tests
 			Assert.False(game.Stats.IsNewRecord);
 			Assert.Equal(20f, track.BestTimeInTicks / TimeSpan.TicksPerSecond, 1);
 			Assert.Equal("20:00", Singletone<GameUIController>.Instance.WinScreen.GetComponent<NewWinScreen>().BestTimeLabel.text);
-			AssertOnlyBikeRigExceptions();
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		[Fact]
@@ -129,7 +124,7 @@ namespace Game.Tests
 			Ride(3f);
 			Assert.False(game.IsDead);
 			Assert.Equal(1, game.RestartsQuantity);
-			AssertOnlyBikeRigExceptions();
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		[Fact]
@@ -157,7 +152,7 @@ namespace Game.Tests
 			EngineHost.Send(head.gameObject, "OnCollisionEnter", new Collision());
 			Assert.True(game.IsDead);
 			Assert.True(ui.DiePanel.activeSelf);
-			AssertOnlyBikeRigExceptions();
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		[Fact]
@@ -187,7 +182,7 @@ namespace Game.Tests
 			// The menu's map button leaves the track.
 			ui.GoMainMenu();
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Map"), 300));
-			AssertOnlyBikeRigExceptions();
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 	}
 }

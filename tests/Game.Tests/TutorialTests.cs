@@ -107,7 +107,7 @@ namespace Game.Tests
 			Assert.True(PlayerData.Instance.UserReturnedToUpgrades);
 			Assert.False(PlayerData.Instance.NeedUpgradeInfoFinished);
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("Garage"), 300));
-			Assert.DoesNotContain(EngineHost.Exceptions, e => !e.StackTrace.Contains("BikeControl.Start") && !e.StackTrace.Contains("TrickController.Update"));
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
 		[Fact]
