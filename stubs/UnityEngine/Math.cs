@@ -375,7 +375,7 @@ namespace UnityEngine
 	[Serializable]
 	public class AnimationCurve
 	{
-		readonly List<Keyframe> keyList = new List<Keyframe>();
+		[SerializeField] List<Keyframe> keyList = new List<Keyframe>();	// serialized, so a copy of a prefab keeps its keys
 		public AnimationCurve(params Keyframe[] keys) { if (keys != null) foreach (Keyframe k in keys) AddKey(k); }
 		public AnimationCurve() { }
 		public Keyframe[] keys { get { return keyList.ToArray(); } set { keyList.Clear(); foreach (Keyframe k in value) AddKey(k); } }

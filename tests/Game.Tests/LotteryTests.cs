@@ -8,8 +8,7 @@ namespace Game.Tests
 	{
 		LotteryController lottery;
 
-		/// The garage with its TV and the lottery wheel as their scenes hold them: eight sectors of 45 degrees,
-		/// a spin that slows to its end, the wheel shown from the garage's lottery button.
+		/// The garage with its TV, and the lottery wheel from its prefab (eight sectors of 45 degrees) shown from the garage's lottery button.
 		public LotteryTests()
 		{
 			LoadConfigs();
@@ -17,10 +16,6 @@ namespace Game.Tests
 			EngineHost.Place<MultiplayerTutorialUI>();
 			EngineHost.Place("Main Camera", typeof(Camera), typeof(BlurEffect));
 			lottery = LotteryController.Instance;
-			lottery.SpinWheelLabel.AddComponent<UnityEngine.UI.Text>();
-			EngineHost.Send(lottery.gameObject, "Awake");
-			for (int i = 0; i <= 8; i++) lottery.AngleList.Add(i * 45f);
-			lottery.animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 			EngineHost.Frame();
 			EngineHost.Place<GarageUIController>().ButtonLotteryClick();
 			EngineHost.Frame();
