@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -42,10 +41,6 @@ namespace Game.Tests
 				t.checkPoints = moves;
 				t.tiltCheckPoints = tilts;
 			});
-			// The TutorUI prefab's stage panels and progress toggles.
-			TutorUIController ui = Object.FindObjectOfType<TutorUIController>();
-			ui.bundles = new[] { EngineHost.Place<TutorUIBundle>(), EngineHost.Place<TutorUIBundle>(b => b.type = TutorialType.TutorialTilt) };
-			ui.toggles = new[] { EngineHost.Place<Toggle>(), EngineHost.Place<Toggle>() };
 			RunUntil(() => GamePlayController.Instance.CurrentPlayer != null, 50);
 			return tutor;
 		}
@@ -58,6 +53,9 @@ namespace Game.Tests
 			TutorUIController ui = Object.FindObjectOfType<TutorUIController>();
 			RunUntil(() => ui.tasksPanel.activeSelf, 500);
 			Assert.True(ui.tasksPanel.activeSelf);
+			Assert.True(ui.hintPanel.activeSelf);
+			GameUIController.Instance.Gas();
+			Assert.False(ui.hintPanel.activeSelf);
 			Assert.StartsWith("fastmax", GamePlayController.Instance.CurrentPlayer.name);
 
 			Reach(Object.FindObjectsOfType<CheckPointTriger>().First(p => p.name == "Move1"));
