@@ -92,6 +92,9 @@ namespace Game.Tests
 			Assert.True(game.IsNetworkRace);
 			GhostPlayer ghost = Object.FindObjectOfType<GhostPlayer>();
 			Assert.Equal(91, ghost.DataBundleList.Count);
+			// The opponent's photo rides with the ghost, and the track bar shows the ghost's pin.
+			Assert.NotNull(Object.FindObjectOfType<MultiplayerPlayerPhoto>());
+			Assert.True(TrackBarUI.Instance.PlayerPins[0].gameObject.activeSelf);
 			Reach(game, "Start");
 			EngineHost.Frames(10, 0.1f);
 			EngineHost.Frame(0f);

@@ -52,12 +52,11 @@ namespace Game.Tests
 			LoadConfigs();
 			GamePlayController game = RaceTests.PlaceTrack("Track1");
 			GameUIController ui = GameUIController.Instance;
-			ui.ScreenshotImage.gameObject.AddComponent<UIHightDependence>();
-			ui.ScreenshotPanel.AddComponent<Animator>();
 			RaceTests.Reach(game, "Start");
 			GameObject spikes = EngineHost.Place("Spikes", typeof(BoxCollider), typeof(Spikes));
 			EngineHost.Send(spikes, "OnTriggerEnter", new GameObject("Wheel").AddComponent<SphereCollider>());
 			Assert.True(ui.ScreenShotButton.activeSelf);
+			Assert.False(ui.ScreenshotPanel.activeSelf);
 
 			ui.MakeScreenShot();
 			EngineHost.Frame();
