@@ -58,10 +58,6 @@ namespace Game.Tests
 			TracksConfig.Instance.GetTrackTemplate("Track1").State = TrackState.Gold;
 			TracksConfig.Instance.GetTrackTemplate("Track2").State = TrackState.Played;
 			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track1";
-			// The plugin's settings asset holds a leaderboard for each track.
-			if (UltimateMobileSettings.Instance.Leaderboards.Count == 0)
-				foreach (TrackTemplate t in TracksConfig.Instance.Tracks.Values)
-					UltimateMobileSettings.Instance.Leaderboards.Add(new UM_Leaderboard(t.LeaderboardId));
 			EngineHost.Place<Camera>();
 			TrackBlocksUIController blocks = EngineHost.Place<TrackBlocksUIController>();
 			EngineHost.Frame();
@@ -102,12 +98,12 @@ namespace Game.Tests
 		public void MapShowsTheTracksLeaderboardWithThePlayersRecord()
 		{
 			LoadConfigs();
-			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track1";
-			if (UltimateMobileSettings.Instance.Leaderboards.Count == 0)
-				foreach (TrackTemplate t in TracksConfig.Instance.Tracks.Values)
-					UltimateMobileSettings.Instance.Leaderboards.Add(new UM_Leaderboard(t.LeaderboardId));
+			// The desert block's map, opened on its last track.
+			Singletone<PlayerData>.Instance.CurrentTrackBlock = "desert";
+			Singletone<PlayerData>.Instance.LastPlayedTrackId = "Track11";
+			TracksConfig.Instance.GetTrackTemplate("Track11").State = TrackState.Played;
 			// What a finish under 20 s submits.
-			Singletone<ST_GameServiceManager>.Instance.SubmitResult(TracksConfig.Instance.GetTrackTemplate("Track1"), 20000);
+			Singletone<ST_GameServiceManager>.Instance.SubmitResult(TracksConfig.Instance.GetTrackTemplate("Track11"), 20000);
 
 			EngineHost.Place<Camera>();
 			PlayerInfoUIController[] rows = new PlayerInfoUIController[6];
