@@ -2,14 +2,15 @@
  * Drives the current bike from the race controls. The gas, brake and tilt buttons of
  * GameUIController set the throttle, lock or free the wheels and lean the bike; with gyro
  * controls the lean comes from how far the device is turned (landscape, turned clockwise leans
- * forward). The lean is applied on every physics step while there is a bike.
+ * forward), scaled by the saved gyro sensitivity (0 to 5, 5 the full scale). The lean is
+ * applied on every physics step while there is a bike.
  */
 using UnityEngine;
 
 public class BikeMovementController : MonoBehaviour
 {
 	/// <summary>
-	/// A device turned this far (in g along its side) leans the bike fully.
+	/// A device turned this far (in g along its side) leans the bike fully at full sensitivity.
 	/// </summary>
 	private const float FULL_GYRO_TILT = 0.5f;
 
@@ -53,7 +54,8 @@ public class BikeMovementController : MonoBehaviour
 
 		if (Singletone<PlayerData>.Instance.ControlType == ControlType.gyro)
 		{
-			bike.SetTilt(Mathf.Clamp(-Input.acceleration.y / FULL_GYRO_TILT, -1f, 1f));
+			float sensitivity = Singletone<PlayerData>.Instance.GyroSensivity / 5f;
+			bike.SetTilt(Mathf.Clamp(-Input.acceleration.y / FULL_GYRO_TILT * sensitivity, -1f, 1f));
 		}
 		else
 		{

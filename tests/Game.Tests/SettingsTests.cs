@@ -92,6 +92,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LowerGyroSensitivityLeansTheBikeLess()
+		{
+			EngineHost.Place<MusicSettingsController>().GyroSensivity.SliderValue = 0.5f;
+			Player player = TestRace.Bike();
+			TestRace.Scene(player);
+			Singletone<PlayerData>.Instance.ControlType = ControlType.gyro;
+			Input.acceleration = new Vector3(0f, 0.25f, 0f);
+			EngineHost.Frame();
+			// Half the full scale leans half as much as at full sensitivity (15 a step).
+			Assert.Equal(7.5f * 0.02f, player.bike.physics.angularVelocity.z, 4);
+		}
+
+		[Fact]
 		public void ReplayAndShadowTogglesAreSaved()
 		{
 			EngineHost.Place<EveryplaySettingsController>().ChangeState();
