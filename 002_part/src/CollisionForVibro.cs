@@ -1,6 +1,6 @@
 /*
- * Looks up the "Track" layer index at start, replacing the default of 9, and compares each
- * collision's layer against it.
+ * Looks up the "Track" layer index at start, replacing the default of 9; a collision with anything
+ * but the track vibrates the device when the vibration setting is on.
  */
 using UnityEngine;
 
@@ -22,6 +22,10 @@ public class CollisionForVibro : MonoBehaviour
 	{
 		if (collision.gameObject.layer != this.index)
 		{
+			if (Singletone<PlayerData>.Instance.TouchSense)
+			{
+				Handheld.Vibrate();
+			}
 		}
 	}
 }

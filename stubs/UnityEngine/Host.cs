@@ -80,6 +80,7 @@ namespace UnityEngine
 			Application.Reset();
 			Input.Reset();
 			Screen.Reset();
+			Handheld.Reset();
 			Network.Reset();
 			SceneLoaded = null;
 			LoadedLevels.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 7: Application, Time, Debug, PlayerPrefs, Input, Screen, SystemInfo, GUI, attributes).
+// Stand-in for the Unity engine (part 7: Application, Time, Debug, PlayerPrefs, Input, Screen, SystemInfo, Handheld, GUI, attributes).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -263,6 +263,15 @@ namespace UnityEngine
 	{
 		public static string deviceUniqueIdentifier { get; set; } = "0123456789abcdef0123456789abcdef";
 		public static string operatingSystem { get; set; } = "Android OS 5.0 / API-21";
+	}
+
+
+	/// <summary>The device: vibrations are counted.</summary>
+	public static class Handheld
+	{
+		public static int vibrations { get; private set; }
+		public static void Vibrate() { vibrations++; }
+		internal static void Reset() { vibrations = 0; }
 	}
 
 

@@ -105,6 +105,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ACollisionVibratesOnlyWithVibrationOn()
+		{
+			LoadConfigs();
+			// A loose crate of the track scene, which the race registers for vibration.
+			EngineHost.SceneLoaded += scene => EngineHost.Place("Crate", typeof(BoxCollider), typeof(Rigidbody));
+			RaceTests.PlaceTrack("Track1");
+			GameObject crate = GameObject.Find("Crate");
+			Collision hit = new Collision { collider = new GameObject("Rider").AddComponent<SphereCollider>() };
+
+			EngineHost.Send(crate, "OnCollisionEnter", hit);
+			Assert.Equal(0, Handheld.vibrations);
+			EngineHost.Place<VibrationController>().ChangeState();
+			EngineHost.Send(crate, "OnCollisionEnter", hit);
+			Assert.Equal(1, Handheld.vibrations);
+		}
+
+		[Fact]
 		public void ReplayAndShadowTogglesAreSaved()
 		{
 			EngineHost.Place<EveryplaySettingsController>().ChangeState();
