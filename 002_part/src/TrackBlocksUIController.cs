@@ -1,6 +1,6 @@
 /*
  * The TrackBlocks screen: a button for each block of the TrackBlock sheet, in the sheet's order,
- * under Content. A button opens its block's map.
+ * under Content. A button opens its block's map; the back button returns to the Garage.
  */
 using UnityEngine;
 
@@ -15,5 +15,11 @@ public class TrackBlocksUIController : MonoBehaviour
 			GameObject button = ResourcesManager.LoadTrackBlockButton(block.Id);
 			button.transform.SetParent(Content, false);
 		}
+	}
+
+	public void BackButtonClick()
+	{
+		ESoundManager.PlaySound("Sound/UI/Button_push");
+		SA_Singleton<BlackLevelLoader>.instance.LoadLevel(Scene.Garage);
 	}
 }

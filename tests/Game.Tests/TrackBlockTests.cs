@@ -99,6 +99,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BackFromTheBlocksReachesTheGarage()
+		{
+			LoadConfigs();
+			EngineHost.Place<Camera>().tag = "MainCamera";
+			EngineHost.Place<TrackBlocksUIController>().BackButtonClick();
+			Assert.True(RunUntil(() => Application.loadedLevelName == "Garage", 300));
+		}
+
+		[Fact]
 		public void MapShowsTheTracksLeaderboardWithThePlayersRecord()
 		{
 			LoadConfigs();
