@@ -252,6 +252,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RematchOfAnEndedDuelOpensTheNewMatchAndRemovesTheOldOne()
+		{
+			StartGame();
+			TBM.Matchmaker.FindMatch(2, 2, null);
+			UM_TBM_Match old = TBM.Matchmaker.Matches.Last();
+			old.Finish(new ST_TBM_MatchData(old).GetBytes(), UM_TBM_Outcome.Won);
+			MoneyController.Instance.AddMoney(1000, ST_MoneyRewardType.Cheat);
+			MultiplayerUIController menu = OpenMenu();
+			ClickTab(menu, MultiplayerSections.Duels);
+			menu.GetComponentsInChildren<MultiplayerDuelPanel>().Single(p => p.PlayerName.text == TBM_LocalMatchmaker.LocalOpponentName).PlayClickHandler();
+			menu.GetComponentInChildren<MultiplayerPotWindow>().ButtonPlayHandler();
+			RunUntil(() => EngineHost.LoadedLevels.Count > 1, 200);
+
+			Assert.DoesNotContain(old, TBM.Matchmaker.Matches);
+			UM_TBM_Match match = TBM.Matchmaker.Matches.Single();
+			Assert.Equal(old.Competitor.Playerid, match.Competitor.Playerid);
+			Assert.True(match.IsLocalPlayerTurn);
+			Assert.StartsWith("Track", Application.loadedLevelName);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
 		public void InviteTabFacebookButtonLogsInFirst()
 		{
 			StartGame();

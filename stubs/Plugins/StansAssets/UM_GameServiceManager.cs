@@ -108,6 +108,14 @@ public class UM_GameServiceManager : SA_Singleton<UM_GameServiceManager>
 		_PendingAnswers.Add(() => ActionFriendsListLoaded(new UM_Result(true)));
 	}
 
+	/// <summary>
+	/// Gives a service's answer on the next frame (the turn-based matches answer through it).
+	/// </summary>
+	internal void AnswerOnNextFrame(Action answer)
+	{
+		_PendingAnswers.Add(answer);
+	}
+
 	public void UnlockAchievement(string achievementId)
 	{
 		Debug.Log("UM_GameServiceManager: achievement " + achievementId);

@@ -97,7 +97,7 @@ public class TBM_LocalMatchmaker : iTBM_Matchmaker
 	internal void Rematch(UM_TBM_Match match)
 	{
 		UM_TBM_Participant old = match.Competitor;
-		MatchFoundEvent(new UM_TBM_MatchResult(CreateMatch(new UM_TBM_Participant(old.Playerid, old.DisplayName))));
+		UM_GameServiceManager.Instance.AnswerOnNextFrame(() => MatchFoundEvent(new UM_TBM_MatchResult(CreateMatch(new UM_TBM_Participant(old.Playerid, old.DisplayName)))));
 	}
 
 	internal void Remove(UM_TBM_Match match)
