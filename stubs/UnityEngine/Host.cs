@@ -81,6 +81,7 @@ namespace UnityEngine
 			Input.Reset();
 			Screen.Reset();
 			Handheld.Reset();
+			GUI.click = null;
 			Network.Reset();
 			SceneLoaded = null;
 			LoadedLevels.Clear();

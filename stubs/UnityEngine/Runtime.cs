@@ -275,13 +275,20 @@ namespace UnityEngine
 	}
 
 
-	/// <summary>Immediate-mode GUI: draws nothing, no button is ever pressed.</summary>
+	/// <summary>Immediate-mode GUI: draws nothing; a button is pressed when the host clicks inside it.</summary>
 	public static class GUI
 	{
 		public static Color color { get; set; } = Color.white;
+		/// <summary>The point the host clicks (GUI coordinates): the next Button whose rect holds it returns true, once.</summary>
+		public static Vector2? click { get; set; }
 		public static void Label(Rect position, string text) { }
 		public static void Box(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
+		public static bool Button(Rect position, string text)
+		{
+			if (click == null || !position.Contains(click.Value)) return false;
+			click = null;
+			return true;
+		}
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
 		public static int Toolbar(Rect position, int selected, string[] texts) { return selected; }
 	}
