@@ -1,5 +1,6 @@
-// Stand-in for the Android Native plugin's Google Play services (app invites, turn-based invitations, GP_TBM_Controller): invites are accepted and go nowhere; matches are local.
+// Stand-in for the Android Native plugin's Google Play services (app invites, turn-based invitations, GP_TBM_Controller): app invites are kept in a list and go nowhere; matches are local.
 using System;
+using System.Collections.Generic;
 
 public class GP_AppInviteBuilder
 {
@@ -31,8 +32,14 @@ public class GP_AppInviteBuilder
 
 public class GP_AppInvitesController : SA_Singleton<GP_AppInvitesController>
 {
+	/// <summary>
+	/// The invites started, in order.
+	/// </summary>
+	public readonly List<GP_AppInviteBuilder> Invitations = new List<GP_AppInviteBuilder>();
+
 	public void StartInvitationDialog(GP_AppInviteBuilder builder)
 	{
+		Invitations.Add(builder);
 	}
 }
 

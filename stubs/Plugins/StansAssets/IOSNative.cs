@@ -1,4 +1,4 @@
-// Stand-in for the iOS Native plugin and GameKit (locale, rating page, ReplayKit, Game Center, GK_TBM_Controller): no device, so calls are accepted and answered locally.
+// Stand-in for the iOS Native plugin and GameKit (locale, rating page, ReplayKit, Game Center, GK_TBM_Controller): no device, so calls are accepted and answered locally; friend requests are kept in a list.
 using System;
 using System.Collections.Generic;
 
@@ -84,8 +84,14 @@ public static class GameCenterManager
 
 public class GK_FriendRequest
 {
+	/// <summary>
+	/// The friend requests sent, in order.
+	/// </summary>
+	public static readonly List<GK_FriendRequest> Sent = new List<GK_FriendRequest>();
+
 	public void Send()
 	{
+		Sent.Add(this);
 	}
 }
 

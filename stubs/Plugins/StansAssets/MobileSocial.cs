@@ -1,4 +1,4 @@
-// Stand-in for the Mobile Social plugin (SPFacebook, Facebook friends, SPShareUtility): a local Facebook user signed in on Login, no friends unless a test adds some, sharing goes nowhere.
+// Stand-in for the Mobile Social plugin (SPFacebook, Facebook friends, SPShareUtility): a local Facebook user signed in on Login, no friends unless a test adds some, app requests kept in a list, sharing goes nowhere.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,6 +22,10 @@ public class SPFacebook : SA_Singleton<SPFacebook>
 	private bool _IsInited;
 	private bool _IsLoggedIn;
 	private readonly List<FacebookUserInfo> _Friends = new List<FacebookUserInfo>();
+	/// <summary>
+	/// The messages of the app requests sent, in order.
+	/// </summary>
+	public readonly List<string> AppRequests = new List<string>();
 
 	void Awake()
 	{
@@ -88,6 +92,7 @@ public class SPFacebook : SA_Singleton<SPFacebook>
 
 	public void AppRequest(string message)
 	{
+		AppRequests.Add(message);
 	}
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Ultimate Mobile game service (Google Play / Game Center sign-in, friends, leaderboards, achievements): one local player, connected on start, scores kept in memory.
+// Stand-in for the Ultimate Mobile game service (Google Play / Game Center sign-in, friends, leaderboards, achievements): one local player, connected on start, scores and unlocked achievements kept in memory.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,6 +22,10 @@ public class UM_GameServiceManager : SA_Singleton<UM_GameServiceManager>
 	private readonly List<UM_Leaderboard> _SubmittedLeaderboards = new List<UM_Leaderboard>();
 	// Answers to load requests, given on the next frame as the service answers them.
 	private readonly List<Action> _PendingAnswers = new List<Action>();
+	/// <summary>
+	/// The ids of the achievements unlocked, in order.
+	/// </summary>
+	public readonly List<string> UnlockedAchievements = new List<string>();
 
 	void Awake()
 	{
@@ -119,6 +123,7 @@ public class UM_GameServiceManager : SA_Singleton<UM_GameServiceManager>
 	public void UnlockAchievement(string achievementId)
 	{
 		Debug.Log("UM_GameServiceManager: achievement " + achievementId);
+		UnlockedAchievements.Add(achievementId);
 	}
 
 	/// <summary>

@@ -1,10 +1,17 @@
-// Stand-in for the Ultimate Mobile camera and share utilities: no gallery and no share sheet, so calls are accepted and go nowhere.
+// Stand-in for the Ultimate Mobile camera and share utilities: no gallery and no share sheet; images saved to the gallery are kept in a list, shares go nowhere.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UM_Camera : SA_Singleton<UM_Camera>
 {
+	/// <summary>
+	/// The images saved to the gallery, in order.
+	/// </summary>
+	public readonly List<Texture2D> SavedImages = new List<Texture2D>();
+
 	public void SaveImageToGalalry(Texture2D image)
 	{
+		SavedImages.Add(image);
 	}
 }
 
