@@ -89,6 +89,7 @@ namespace Game.Tests
 			SetStatic(typeof(Adunion4Unity), "mInstance", null);	// the ad and pay bridge lives for the whole app
 			SetStatic(typeof(OffersController), "CurrentOffer", null);
 			SetStatic(typeof(OffersController), "dof", null);
+			SetStatic(typeof(TBM), "_Matchmaker", null);	// turn-based matches are kept while the process runs
 		}
 
 		/// Asks the server stand-in for the config sheets and logs in, and waits until the game has read both replies.
