@@ -80,6 +80,8 @@ namespace UnityEngine
 			Application.Reset();
 			Input.Reset();
 			Screen.Reset();
+			Handheld.Reset();
+			GUI.click = null;
 			Network.Reset();
 			SceneLoaded = null;
 			LoadedLevels.Clear();

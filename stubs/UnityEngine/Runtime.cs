@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 7: Application, Time, Debug, PlayerPrefs, Input, Screen, SystemInfo, GUI, attributes).
+// Stand-in for the Unity engine (part 7: Application, Time, Debug, PlayerPrefs, Input, Screen, SystemInfo, Handheld, GUI, attributes).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -266,13 +266,29 @@ namespace UnityEngine
 	}
 
 
-	/// <summary>Immediate-mode GUI: draws nothing, no button is ever pressed.</summary>
+	/// <summary>The device: vibrations are counted.</summary>
+	public static class Handheld
+	{
+		public static int vibrations { get; private set; }
+		public static void Vibrate() { vibrations++; }
+		internal static void Reset() { vibrations = 0; }
+	}
+
+
+	/// <summary>Immediate-mode GUI: draws nothing; a button is pressed when the host clicks inside it.</summary>
 	public static class GUI
 	{
 		public static Color color { get; set; } = Color.white;
+		/// <summary>The point the host clicks (GUI coordinates): the next Button whose rect holds it returns true, once.</summary>
+		public static Vector2? click { get; set; }
 		public static void Label(Rect position, string text) { }
 		public static void Box(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
+		public static bool Button(Rect position, string text)
+		{
+			if (click == null || !position.Contains(click.Value)) return false;
+			click = null;
+			return true;
+		}
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
 		public static int Toolbar(Rect position, int selected, string[] texts) { return selected; }
 	}
