@@ -104,15 +104,12 @@ namespace Game.Tests
 		[Fact]
 		public void AdvancedEngineTakesTorqueAndWheelSpeedFromTheTemplate()
 		{
-			// A vehicle made by the constructor, with two wheels, its engine set up as a scene's vehicle would be.
-			Vehicle2DConctructor.CreateVehicle2D();
+			// The moto schema's vehicle made by the constructor, with two wheels added.
+			Vehicle2DConctructor.CreateVehicle2DFromPrefab("V2D/moto");
 			Vehicle2D vehicle = GameObject.Find("New Vehicle").GetComponent<Vehicle2D>();
 			Vehicle2DConctructor.AddWheel(vehicle);
 			Vehicle2DConctructor.AddWheel(vehicle);
 			Assert.Equal(new[] { "Wheel", "Wheel 1" }, vehicle.parts.wheels.Select(w => w.name));
-			vehicle.engineMode = V2DEngineMode.ADVANCED;
-			vehicle.template = new V2DTemplate();
-			vehicle.V2DTemplateData = Resources.Load<TextAsset>("V2D/moto");
 			EngineHost.Frame();
 
 			vehicle.SetTorque(1f);
