@@ -83,25 +83,12 @@ namespace Game.Tests
 			Assert.Equal((long)WS_SocialAction.ACTION_VIEW, action.Data["type"]);
 		}
 
-		static RateUsPanel[] PlaceRateUs()
-		{
-			RateUsPanel[] panels = { EngineHost.Place<RateUsPanel>(), EngineHost.Place<RateUsPanel>(), EngineHost.Place<RateUsPanel>() };
-			foreach (RateUsPanel panel in panels)
-			{
-				panel.gameObject.SetActive(false);
-				panel.YesNoPanel.AddComponent<Animation>();
-				panel.AnswerPanel.AddComponent<Animation>();
-				RateUsController.Instance.RateUsList.Add(panel.gameObject);
-			}
-			return panels;
-		}
-
 		[Fact]
 		public void RateUsOpensOnANewBlocksFirstTrackAndANoAnswerAsksForMail()
 		{
 			LandingStartTests.StartGame();
 			Application.LoadLevel("Track4");
-			RateUsPanel[] panels = PlaceRateUs();
+			RateUsPanel[] panels = RateUsController.Instance.RateUsList.Select(p => p.GetComponent<RateUsPanel>()).ToArray();
 			NewWinScreen win = EngineHost.Place<NewWinScreen>();
 
 			win.RateIt();

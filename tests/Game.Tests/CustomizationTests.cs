@@ -7,12 +7,12 @@ namespace Game.Tests
 {
 	public class CustomizationTests : GameTest
 	{
-		/// The garage's outfit screen as the scene holds it: the menu bike with its rider's head point,
-		/// the outfit panel, and the four section tabs over the item list.
+		/// The garage's outfit screen as the scene holds it: the camera, the menu bike with its rider's head point,
+		/// the outfit panel and the four section tabs over the item list; then the garage's outfit button.
 		StickmanCustomizationButtons[] PlaceOutfitScreen()
 		{
 			LoadConfigs();
-			EngineHost.Place<Camera>();
+			EngineHost.Place("Main Camera", typeof(Camera), typeof(Animation)).tag = "MainCamera";
 			ChooseBikeController bikes = EngineHost.Place<ChooseBikeController>();
 			RunUntil(() => bikes.CurrentBike != null, 50);
 			new GameObject("Head", typeof(CustomizationPoint)).transform.SetParent(bikes.CurrentBike.transform);
@@ -31,8 +31,9 @@ namespace Game.Tests
 			}
 			tabs.SetActive(true);
 			MoneyController.Instance.AddMoney(700, ST_MoneyRewardType.Cheat);
-			PlayerData.Instance.GarageState = GarageStates.StickmanCustomizationScreen;
-			CustomizationUIController.Instance.ShowUI();
+			GarageUIController garage = EngineHost.Place<GarageUIController>();
+			EngineHost.Frame();
+			garage.OnCustomizationButtonClick();
 			EngineHost.Frame();
 			EngineHost.Exceptions.Clear(); // the bike screen's own faults, not this job's
 			return ui.Buttons.ToArray();
@@ -110,6 +111,8 @@ namespace Game.Tests
 		{
 			StickmanCustomizationButtons[] sections = PlaceOutfitScreen();
 			Assert.Equal(new[] { "DefaultHelmet", "Cap", "SkullHelmet", "Graphite", "GreenStan" }, Items());
+
+			Assert.True(ComicsUIController.Instance.ComicsList.Single(c => c.ComicsName == Comics.Outfit).gameObject.activeSelf);
 
 			sections[1].OnClickButton();
 

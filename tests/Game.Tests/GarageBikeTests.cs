@@ -52,6 +52,7 @@ namespace Game.Tests
 			PlayerData.Instance.GarageState = GarageStates.SofaScreen;
 			Assert.True(popUp.gameObject.activeSelf);
 			Assert.Equal(LocalizationController.instance.GetLocalizedString("popup_mopedka_fb_title"), popUp.Content1Title.text);
+			Assert.Equal("Log in", popUp.Buttons2FacebookList[0].GetComponent<Text>().text);
 			NoScriptErrors();
 		}
 

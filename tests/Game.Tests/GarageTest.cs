@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,32 +26,12 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		/// The popup's button rows as its prefab holds them (a prefab file names components only).
+		/// The popup view the popup controller loads from its prefab.
 		internal static PopUpUI PopUpView;
-		internal static PopUpUI PlacePopUp()
+		internal static PopUpUI PopUpFromPrefab()
 		{
 			PopUpController.Instance.ToString();
-			PopUpUI view = UnityEngine.Object.FindObjectOfType<PopUpUI>();
-			foreach (var row in new[] { view.Buttons1List, view.Buttons2List, view.Buttons2FacebookList, view.Buttons3List })
-				for (int i = 0; i < 3; i++)
-					row.Add(EngineHost.Place("Button", typeof(Image), typeof(Text), typeof(PopUpButtonUI)).GetComponent<PopUpButtonUI>());
-			return PopUpView = view;
-		}
-
-		/// The store prefab's section pages and tab buttons, one each a section (a prefab file names the root's components only).
-		internal static void CompleteStorePrefab()
-		{
-			GameObject store = Resources.Load("Prefabs/StoreUIController") as GameObject;
-			foreach (StoreSections section in Enum.GetValues(typeof(StoreSections)))
-			{
-				GameObject page = Resources.Load<GameObject>("Prefabs/StoreUIController/" + section);
-				page.transform.SetParent(store.transform);
-				page.AddComponent<StoreSectionUI>().sectionType = section;
-				StoreCheckButton tab = page.AddComponent<StoreCheckButton>();
-				tab.Section = section;
-				tab.CheckedSprite = Resources.Load<GameObject>("Prefabs/StoreUIController/Checked");
-				tab.UncheckedSprite = Resources.Load<GameObject>("Prefabs/StoreUIController/Unchecked");
-			}
+			return PopUpView = UnityEngine.Object.FindObjectOfType<PopUpUI>();
 		}
 
 		/// The garage's bike screen as the scene holds it, run until the menu bike has spawned.
@@ -60,8 +39,7 @@ namespace Game.Tests
 		{
 			LoadConfigs();
 			EngineHost.Place("Main Camera", typeof(Camera), typeof(BlurEffect), typeof(Animation), typeof(AnimationEvent)).tag = "MainCamera";
-			PlacePopUp();
-			CompleteStorePrefab();
+			PopUpFromPrefab();
 			EngineHost.Place<MultiplayerTutorialUI>();
 			ChooseBikeController screen = EngineHost.Place<ChooseBikeController>();
 			screen.LockText.AddComponent<Text>().font = Resources.Load<Font>("Fonts/Label");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -157,6 +158,13 @@ namespace Game.Tests
 			EngineHost.Send(head.gameObject, "OnCollisionEnter", new Collision());
 			Assert.True(game.IsDead);
 			Assert.True(ui.DiePanel.activeSelf);
+
+			// The helmet info the scene shows after a crash: its comic and popup hold the race until the popup is closed.
+			EngineHost.Place<ShopPopUpEvent>().ShowHelmInfoPopUp();
+			Assert.True(ComicsUIController.Instance.ComicsList.Single(c => c.ComicsName == Comics.Helmet).gameObject.activeSelf);
+			Assert.Equal(0f, Time.timeScale);
+			UnityEngine.Object.FindObjectOfType<PopUpUI>().OnButtonClick(0);
+			Assert.Equal(1f, Time.timeScale);
 			AssertOnlyBikeRigExceptions();
 		}
 

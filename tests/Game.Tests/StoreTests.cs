@@ -60,6 +60,8 @@ namespace Game.Tests
 			Assert.True(sections.First(s => s.sectionType == StoreSections.specials).gameObject.activeSelf);
 			Assert.False(sections.First(s => s.sectionType == StoreSections.coins).gameObject.activeSelf);
 			Assert.Equal(3, FindObjectsOfTypeInStore<ST_PoductUI>(store).Count(p => p.produstId.EndsWith("_special")));
+			Assert.All(ST_ProductConfig.Instance.ProductsList.Where(p => p.ItemID == ST_Item.Coin || p.ItemID == ST_Item.Helmet),
+				p => Assert.Contains(FindObjectsOfTypeInStore<ST_PoductUI>(store), ui => ui.produstId == p.Id));
 			Assert.Empty(EngineHost.Exceptions);
 		}
 

@@ -87,7 +87,7 @@ namespace Game.Tests
 		public void TheUpgradeStopShowsItsComicAndPopUpAndItsButtonOpensTheGarageUpgradesWithCoins()
 		{
 			LoadConfigs();
-			PopUpUI popUp = GarageTest.PlacePopUp();
+			PopUpUI popUp = GarageTest.PopUpFromPrefab();
 			GamePlayController game = RaceTests.PlaceTrack("Track2");
 			EngineHost.Place("NeedUpgrade", typeof(BoxCollider), typeof(NeedUpgradePointTrigger)).transform.position = new Vector3(30f, 0f, 0f);
 			EngineHost.Frame();
