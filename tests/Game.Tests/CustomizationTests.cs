@@ -113,6 +113,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "DefaultHelmet", "Cap", "SkullHelmet", "Graphite", "GreenStan" }, Items());
 
 			Assert.True(ComicsUIController.Instance.ComicsList.Single(c => c.ComicsName == Comics.Outfit).gameObject.activeSelf);
+			Assert.Equal("Head", sections[0].LabelCheck.text);
 
 			sections[1].OnClickButton();
 

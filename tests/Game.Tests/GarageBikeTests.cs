@@ -75,6 +75,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheThirdPrizeVideoUnlocksThePrizeBikeAndSaysSo()
+		{
+			PlaceBikeScreen();
+			GarageUIController garage = EngineHost.Place<GarageUIController>();
+			EngineHost.Frames(3);
+			garage.ButtonGarageInWelcomeClick();
+			CameraMoveEnds();
+			for (int video = 0; video < 3; video++)
+			{
+				Input.touches.Add(new Touch { phase = TouchPhase.Began });	// a tap on the bike video icon
+				EngineHost.Frame();
+				Input.touches.Clear();
+				EngineHost.Frames(3);
+			}
+
+			Assert.True(PlayerData.Instance.IsBikeUnlocked("tenderlove"));
+			Assert.Equal("tenderlove", PlayerData.Instance.CurrentBikeId);
+			Assert.Equal("New bike", PopUpView.Content2Title.text);
+			NoScriptErrors();
+		}
+
+		[Fact]
 		public void PagingStopsAtTheLastBike()
 		{
 			PlayerData.Instance.MenuBikeId = "nuker";
@@ -91,7 +113,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SelectingAnUnlockedBikeMakesItCurrentAndTheTestDriveLoads()
+		public void SelectingAnUnlockedBikeMakesItCurrentAndItsTestDriveRuns()
 		{
 			PlayerData.Instance.UnlockBike("fastmax");
 			PlayerData.Instance.MenuBikeId = "fastmax";
@@ -106,6 +128,19 @@ namespace Game.Tests
 			garage.OntestDriveButtonClick();
 			Assert.True(RunUntil(() => EngineHost.LoadedLevels.Contains("TestDrive"), 500));
 			NoScriptErrors();
+
+			// The test drive's scene: the bike check, the start, a crash, and a tap that opens the pause menu.
+			GamePlayController game = RaceTests.PlaceTrack("TestDrive");
+			GameObject spikes = EngineHost.Place("Spikes", typeof(BoxCollider), typeof(Spikes));
+			Collider wheel = new GameObject("Wheel").AddComponent<SphereCollider>();
+			wheel.transform.SetParent(game.CurrentPlayer.bike.transform, false);
+			RaceTests.Reach(game, "Start");
+			EngineHost.Send(spikes, "OnTriggerEnter", wheel);
+			Assert.True(game.IsDead);
+			GameUIController ui = Singletone<GameUIController>.Instance;
+			ui.DiePanel.GetComponent<DiePanel>().ContinueTapped();
+			Assert.True(ui.GameMenu.activeSelf);
+			RaceTests.AssertOnlyBikeRigExceptions();
 		}
 	}
 }

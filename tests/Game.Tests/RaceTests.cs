@@ -70,7 +70,7 @@ namespace Game.Tests
 		}
 
 		/// The bike prefab holds no wheels or joints (no physics here): only the bike's own rig code may fail.
-		static void AssertOnlyBikeRigExceptions()
+		internal static void AssertOnlyBikeRigExceptions()
 		{
 			Assert.All(EngineHost.Exceptions, e => Assert.Matches("BikeControl.Start|TrickController.Update", e.StackTrace));
 		}

@@ -194,6 +194,8 @@ namespace Game.Tests
 		public void FinishingAnOffersTrackShowsTheOfferOnceWithItsPriceCutAndItsButtonAsksBilling()
 		{
 			LoadConfigs();
+			StoreUIController.Instance.ToString();	// made by a garage button before the race; its products register the Store sheet's prices
+			EngineHost.Frame();
 			PlayerData.Instance.DataLoader.SetInt("UNIQUE_OFFER_ID", 3);
 			DiscountOfferTemplate offer = DiscountOffersConfig.Instance.GetOfferByProductID("maddaddy_special");
 			GamePlayController game = RaceTests.PlaceTrack("Track3");
@@ -204,6 +206,7 @@ namespace Game.Tests
 			Assert.True(OffersController.WasOffer);
 			Assert.True(offer.IsOffereAvaliableForBuy());
 			Assert.Equal("-50%", PopUpController.Instance.ButtonsList[1].GetComponentInChildren<DiscountOfferPanel>().OfferSizeText.text);
+			Assert.Equal("$1.49", PopUpController.Instance.ButtonsList[1].GetComponent<UnityEngine.UI.Text>().text);
 			UnityEngine.Object.FindObjectOfType<PopUpUI>().OnButtonClick(-1);
 			Assert.Contains(EngineHost.Log, l => l.StartsWith("+++ Purchase:maddaddy_special_discount"));
 
