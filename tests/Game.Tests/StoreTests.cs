@@ -60,6 +60,8 @@ namespace Game.Tests
 			Assert.True(sections.First(s => s.sectionType == StoreSections.specials).gameObject.activeSelf);
 			Assert.False(sections.First(s => s.sectionType == StoreSections.coins).gameObject.activeSelf);
 			Assert.Equal(3, FindObjectsOfTypeInStore<ST_PoductUI>(store).Count(p => p.produstId.EndsWith("_special")));
+			Assert.All(ST_ProductConfig.Instance.ProductsList.Where(p => p.ItemID == ST_Item.Coin || p.ItemID == ST_Item.Helmet),
+				p => Assert.Contains(FindObjectsOfTypeInStore<ST_PoductUI>(store), ui => ui.produstId == p.Id));
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
@@ -192,6 +194,8 @@ namespace Game.Tests
 		public void FinishingAnOffersTrackShowsTheOfferOnceWithItsPriceCutAndItsButtonAsksBilling()
 		{
 			LoadConfigs();
+			StoreUIController.Instance.ToString();	// made by a garage button before the race; its products register the Store sheet's prices
+			EngineHost.Frame();
 			PlayerData.Instance.DataLoader.SetInt("UNIQUE_OFFER_ID", 3);
 			DiscountOfferTemplate offer = DiscountOffersConfig.Instance.GetOfferByProductID("maddaddy_special");
 			GamePlayController game = RaceTests.PlaceTrack("Track3");
@@ -202,6 +206,7 @@ namespace Game.Tests
 			Assert.True(OffersController.WasOffer);
 			Assert.True(offer.IsOffereAvaliableForBuy());
 			Assert.Equal("-50%", PopUpController.Instance.ButtonsList[1].GetComponentInChildren<DiscountOfferPanel>().OfferSizeText.text);
+			Assert.Equal("$1.49", PopUpController.Instance.ButtonsList[1].GetComponent<UnityEngine.UI.Text>().text);
 			UnityEngine.Object.FindObjectOfType<PopUpUI>().OnButtonClick(-1);
 			Assert.Contains(EngineHost.Log, l => l.StartsWith("+++ Purchase:maddaddy_special_discount"));
 
