@@ -55,6 +55,7 @@ namespace Game.Tests
 			EngineHost.Place<GarageUIController>().ClickMultiplayerButton();
 			EngineHost.Frame();
 			MultiplayerUIController menu = MultiplayerUIController.Instance;
+			Assert.True(menu.GetComponent<Animator>().GetBool("IsVisible"));
 			MultiplayerSectionUI[] sections = menu.GetComponentsInChildren<MultiplayerSectionUI>(true);
 			System.Func<MultiplayerSections> open = () => sections.Single(s => s.gameObject.activeSelf).Section;
 			Assert.Equal(MultiplayerSections.NewGame, open());
