@@ -191,20 +191,65 @@ namespace Game.Tests
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
+		static Collision Hit(Collider collider)
+		{
+			return new Collision { collider = collider, contacts = new[] { new ContactPoint { point = new Vector3(0f, -1f, 0f) }, new ContactPoint() } };
+		}
+
+		/// The bike's layers come from its prefab: the rock passes over the ground, a worn helmet absorbs its hit on the head, then a hit on the body kills.
 		[Fact]
-		public void DeadRockCrushesTheRiderAndBreaksHisChain()
+		public void DeadRockCrushesTheRiderAndBreaksHisChainWhereAHelmetAbsorbsOneHit()
 		{
 			Ride();
 			JointBreakController chain = player.rider.GetComponentInChildren<JointBreakController>();
 			GameObject boulder = EngineHost.Place("DeadRock", typeof(SphereCollider), typeof(Rigidbody), typeof(DeadRock));
-			BackWheel.gameObject.layer = LayerMask.NameToLayer("Wheels");
 
-			EngineHost.Send(boulder, "OnCollisionEnter", new Collision { collider = BackWheel, contacts = new[] { new ContactPoint { point = new Vector3(0f, -1f, 0f) } } });
-			Assert.True(gamePlay.IsDead);
+			EngineHost.Send(boulder, "OnCollisionEnter", Hit(EngineHost.Place<BoxCollider>()));
+			Assert.True(player.bike.enabled);
+			player.rider.IsHelmetProtected = true;
+			EngineHost.Send(boulder, "OnCollisionEnter", Hit(Head));
 			Assert.False(player.bike.enabled);
+			Assert.False(gamePlay.IsDead);
+			RunUntil(() => !player.rider.IsHelmetProtected, 200);
+
+			EngineHost.Send(boulder, "OnCollisionEnter", Hit(player.bike.GetComponent<Collider>()));
+			Assert.True(gamePlay.IsDead);
 			Assert.All(player.GetComponentsInChildren<ConfigurableJoint>(), j => Assert.Equal(0f, j.breakForce));
 			Assert.Equal(0f, chain.GetComponent<Joint>().breakForce);
 			Assert.True(BackWheel.attachedRigidbody.velocity.y > 0f);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		/// The pump passes over the bike's body and pumps once for a wheel (on the layer Wheels from the prefab).
+		[Fact]
+		public void PumpLiftsAWheelThatLandsOnIt()
+		{
+			Ride();
+			GameObject pump = EngineHost.Place("Pump", typeof(BoxCollider), typeof(Rigidbody), typeof(PumpController));
+			Rigidbody wheel = BackWheel.attachedRigidbody;
+
+			EngineHost.Send(pump, "OnCollisionEnter", Hit(player.bike.GetComponent<Collider>()));
+			EngineHost.Frames(3);
+			Assert.Equal(0f, wheel.velocity.y);
+			EngineHost.Send(pump, "OnCollisionEnter", Hit(BackWheel));
+			EngineHost.Frames(3);
+			Assert.True(wheel.velocity.y > 0f);
+			Assert.Equal(RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation, pump.rigidbody.constraints);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		/// Particles at each contact of a hit of the bike (tagged Bike in its prefab), none for its wheel.
+		[Fact]
+		public void CollisionEmitterThrowsParticlesWhereTheBikeHitsIt()
+		{
+			Ride();
+			CollisionEmitter emitter = EngineHost.Place<CollisionEmitter>();
+			Func<int> particles = () => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == emitter.Particles.name + "(Clone)");
+
+			EngineHost.Send(emitter.gameObject, "OnCollisionEnter", Hit(BackWheel));
+			Assert.Equal(0, particles());
+			EngineHost.Send(emitter.gameObject, "OnCollisionEnter", Hit(player.bike.GetComponent<Collider>()));
+			Assert.Equal(2, particles());
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
