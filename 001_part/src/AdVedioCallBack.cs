@@ -32,7 +32,7 @@ public class AdVedioCallBack : MonoBehaviour {
         {
             if (mInstance == null)
             {
-                mInstance = new AdVedioCallBack();
+                mInstance = new GameObject().AddComponent<AdVedioCallBack>();
 
             }
 

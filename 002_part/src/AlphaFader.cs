@@ -29,6 +29,7 @@ public class AlphaFader : MonoBehaviour
         // FadeTime = 0.5 give 50 steps of 0.02.
         float toAdd = To.a / (FadeTime / TimeAdd);
 
+        StopAllCoroutines();
         StartCoroutine(Fadeing(toAdd));
     }
 
@@ -36,6 +37,7 @@ public class AlphaFader : MonoBehaviour
     {
         Current = To;
         float toAdd = To.a / (FadeTime / TimeAdd);
+        StopAllCoroutines();
         StartCoroutine(Fadeing(-toAdd));
     }
 

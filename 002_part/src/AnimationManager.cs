@@ -84,8 +84,8 @@ public class AnimationManager : Singletone<AnimationManager> {
 		
 		animationIsRunning = true;
 		
-		obj.animation[obj.animation.name].normalizedTime = 0f;
-		obj.animation[obj.animation.name].speed = 1f;
+		obj.animation[obj.animation.name + "_hide"].normalizedTime = 0f;
+		obj.animation[obj.animation.name + "_hide"].speed = 1f;
 		obj.animation.Play (obj.animation.name + "_hide");
 	}
 

@@ -157,6 +157,7 @@ public class CoinsContentController : MonoBehaviour
 		targetPos = new Vector3(transform.position.x + distance, transform.position.y, transform.position.z);
 
 		StoreUIController.Instance.IsContentScrolling = true;
+		StopAllCoroutines();
 		StartCoroutine(MovePart(targetPos));
 	}
 

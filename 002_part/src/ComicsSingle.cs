@@ -23,6 +23,8 @@ public class ComicsSingle : MonoBehaviour
     void OnEnable()
     {
         StartComicsTime = Time.unscaledTime;
+        TapToOnScreen = false;
+        TapLabelObject.SetActive(false);
         foreach (var image in ImageList)
         {
             AnimationManager.Instance.PlayAnimationForwardAnyway(image);

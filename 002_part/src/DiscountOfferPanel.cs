@@ -23,6 +23,8 @@ public class DiscountOfferPanel : MonoBehaviour
     void FixedUpdate()
     {
         TimeSpan oferTime = DiscountTpl.TargetTime - DateTime.Now;
+        if (oferTime < TimeSpan.Zero)
+            oferTime = TimeSpan.Zero;
         SetTimerText(oferTime);
     }
 

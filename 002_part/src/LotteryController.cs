@@ -356,8 +356,8 @@ public class LotteryController : SingletonePrefab<LotteryController>
 
     private float ClampAngle(float angle)
     {
-        if(angle < -360) angle += 360;
-        if(angle > 360) angle -= 360;
+        if(angle < -180) angle += 360;
+        if(angle > 180) angle -= 360;
         return angle;   
     }
 

@@ -334,7 +334,7 @@ public class MapUIController : MonoBehaviour
 		if(_isUIBlocked) {
 			return;
 		}
-		_isUIBlocked = false;
+		_isUIBlocked = true;
 
 		SA_Singleton<LevelLoader>.instance.LoadTrack(_selectedPoint.Track);
 	}
@@ -465,7 +465,8 @@ public class MapUIController : MonoBehaviour
 		
 			Dictionary<int, string[]> scores = new Dictionary<int, string[]>();
 			for (int i = 0; i < count; i++) {
-				scores.Add(int.Parse(leaderboards[i][2]), new string[]{leaderboards[i][0], leaderboards[i][1],leaderboards[i][2]});
+				if(!scores.ContainsKey(int.Parse(leaderboards[i][2])))
+					scores.Add(int.Parse(leaderboards[i][2]), new string[]{leaderboards[i][0], leaderboards[i][1],leaderboards[i][2]});
 			}		
 			TrackTemplate trackTemplate = NonMonoSingleton<TracksConfig>.Instance.GetTrackTemplate(_selectedPoint.TrackId);
 			UM_Leaderboard lb = SA_Singleton<UM_GameServiceManager>.Instance.GetLeaderboard(UltimateMobileSettings.Instance.Leaderboards[trackTemplate.Index].id);

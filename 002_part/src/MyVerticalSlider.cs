@@ -60,9 +60,11 @@ public class MyVerticalSlider : MonoBehaviour {
 		}	
 		if(isMoveingUp) {
 			SliderValue -= 0.01f;
+			MoveHandlerByValue();
 		}
 		if(isMoveingDown) {
 			SliderValue += 0.01f;
+			MoveHandlerByValue();
 		}
 	}
 

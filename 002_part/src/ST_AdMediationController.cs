@@ -45,7 +45,7 @@ public class ST_AdMediationController : SA_Singleton<ST_AdMediationController>
         GoogleMobileAdSettings.Instance.IOS_BannersUnitId = "YOUR_ADMOB_IOS_BANNER_UNIT_ID";
 
         GoogleMobileAdSettings.Instance.Android_InterstisialsUnitId = "YOUR_ADMOB_ANDROID_INTERSTITIAL_UNIT_ID";
-        GoogleMobileAdSettings.Instance.Android_BannersUnitId = "YOUR_ADMOB_ANDROID_INTERSTITIAL_UNIT_ID";
+        GoogleMobileAdSettings.Instance.Android_BannersUnitId = "YOUR_ADMOB_ANDROID_BANNER_UNIT_ID";
 
 		WS_GetAds profilesServerLoader = new WS_GetAds();
 		profilesServerLoader.Send();

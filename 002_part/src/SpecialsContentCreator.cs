@@ -289,9 +289,10 @@ public class SpecialsContentCreator : MonoBehaviour
 
 		Vector3 targetPos = Vector3.zero;
 		targetPos = new Vector3(transform.position.x + distance, transform.position.y, transform.position.z);
-		StoreUIController.Instance.IsContentScrolling = true;
         if (gameObject.activeInHierarchy)
         {
+		    StoreUIController.Instance.IsContentScrolling = true;
+		    StopAllCoroutines();
 		    StartCoroutine(MovePart(targetPos));
         }
 	}

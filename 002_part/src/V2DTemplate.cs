@@ -61,6 +61,7 @@ public class V2DTemplate {
         catch (Exception ee)
         {
             Debug.LogError(GetType().Name + " " + ee.Message);
+            return;
         }
         
         var root = xmlDoc.SelectSingleNode("car");
