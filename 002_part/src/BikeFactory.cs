@@ -85,14 +85,15 @@ public class BikeFactory : MonoBehaviour
                          + levelSuffix;
         
         var asyncWheels = PrefabAsyncLoader.Create(resourcePath);
-        asyncWheels.ObjectLoadedAction += ObjectLoadedAction;
+        BikeCreationMode mode = _Mode;
+        asyncWheels.ObjectLoadedAction += playerobject => ObjectLoadedAction(playerobject, mode);
     }
 
-    static void ObjectLoadedAction(GameObject playerobject)
+    static void ObjectLoadedAction(GameObject playerobject, BikeCreationMode mode)
     {
         Player player = playerobject.GetComponent<Player>();
 
-        switch (_Mode)
+        switch (mode)
         {
             case BikeCreationMode.Gameplay:
                 Singletone<CustomizationController>.Instance.CustomizeRider(player);

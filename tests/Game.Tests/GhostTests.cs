@@ -30,6 +30,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PlayerAndGhostBikesAskedForInOneFrameKeepTheirRoles()
+		{
+			GameTest.LoadConfigs();
+			Player player = null;
+			GhostPlayer ghost = null;
+			BikeFactory.ActionBikeLoaded += p => player = p;
+			BikeFactory.ActionGhostBikeLoaded += g => ghost = g;
+			BikeFactory.CreateBike("doomboom", BikeCreationMode.Gameplay);
+			BikeFactory.CreateBike("doomboom", BikeCreationMode.Ghost, 1);
+			EngineHost.Frames(2);
+			Assert.NotNull(player);
+			Assert.Null(player.GetComponent<GhostPlayer>());
+			Assert.NotNull(ghost);
+		}
+
+		[Fact]
 		public void FinishedRaceSavesItsRecordAndOnlyABetterTimeReplacesIt()
 		{
 			GameTest.LoadConfigs();
