@@ -23,7 +23,7 @@ public class BoxConfig : SA_Singleton<BoxConfig> {
 			int levelFrom = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, new GDCell(idCell.col+1, idCell.row), DOC_ID);
 			int levelTo = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, new GDCell(idCell.col+2, idCell.row), DOC_ID);
 			int chance = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, new GDCell(idCell.col+3, idCell.row), DOC_ID);
-			BoxTemplate newBox = new BoxTemplate(id, levelFrom, levelTo, chance);
+			BoxTemplate newBox = new BoxTemplate(id, chance, levelFrom, levelTo);
 
 			GDCellRange itemsRange = new GDCellRange(new GDCell(idCell.col+4, idCell.row).key, GDRanageDirection.Row);
 			GDCellDictionaryRange dir = new GDCellDictionaryRange(itemsRange, 0, 1);

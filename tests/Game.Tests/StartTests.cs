@@ -23,5 +23,15 @@ namespace Game.Tests
 			Assert.NotEqual("notification_title", LocalizationController.instance.GetLocalizedString("notification_title"));
 			Assert.True(PlayerData.Instance.HasSavedConfig);
 		}
+
+		/// A loot box row of the config sheet: its id, level range, chance, then its items on the row and their chances below.
+		[Fact]
+		public void BoxRowsKeepTheirLevelRanges()
+		{
+			GoogleDocReader.SetDocCache(GameConfig.CONFIG_DOC, 211631047,
+				"Id,LevelFrom,LevelTo,Chance,Items\nsmall,1,5,100,coins\n,,,,10\nbig,6,10,100,coins\n,,,,10\n");
+			Assert.Equal("big", BoxConfig.Instance.GetBoxForLevel(7).Id);
+			Assert.Equal(100, BoxConfig.Instance.GetBoxForLevel(7).Chance);
+		}
 	}
 }
