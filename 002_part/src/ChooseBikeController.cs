@@ -326,7 +326,8 @@ public void OnAlternativePurchaseClick(){
                  });
             }
         }
-        ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.coins, 300), "Garage");
+        else
+            ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.coins, 300), "Garage");
     }
     void AlternativePurchaseAction() {
 

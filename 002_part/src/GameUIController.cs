@@ -796,8 +796,10 @@ public class GameUIController : Singletone<GameUIController>
                 adType = "Advertise";
 
                 ST_AnalyticManager.SendEvent("AdView", "DailyEffortsRestore", Singletone<PlayerData>.Instance.SessionCounter.ToString());
-                ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.challenge_efforts, 1), "DailyChallengeEfforts");
-                Adunion4Unity.Instance.ShowVideoAd("25");
+                if (ST_AdMediationController.Instance.IsVideoReady)
+                    ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.challenge_efforts, 1), "DailyChallengeEfforts");
+                else
+                    Adunion4Unity.Instance.ShowVideoAd("25");
 
                 AdVedioCallBack.Instance.SetCallback(RestartAfterAd);
                 break;

@@ -67,6 +67,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GarageWatchAdButtonPaysOneVideo()
+		{
+			ChooseBikeController garage = GarageTest.PlaceBikeScreen();
+			bool ads = false;
+			ST_WebServerManager.PackageReceived += id => ads |= id == "GetAdds";
+			ST_AdMediationController.Instance.Initialize();
+			Assert.True(RunUntil(() => ads));
+			garage.ShowChooseBikeUI();
+			int coins = Coins;
+
+			garage.WatchAd();
+			EngineHost.Frames(10, 0.1f);
+
+			Assert.Equal(coins + 1500, Coins);
+		}
+
+		[Fact]
 		public void FailedVideoReportPaysNothing()
 		{
 			StoreTests.StartGame();

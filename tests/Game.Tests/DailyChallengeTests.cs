@@ -83,6 +83,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheNoEffortsPopupsVideoRestartsTheDayOnce()
+		{
+			LoadConfigs();
+			bool ads = false;
+			ST_WebServerManager.PackageReceived += id => ads |= id == "GetAdds";
+			ST_AdMediationController.Instance.Initialize();
+			RunUntil(() => ads);
+			Singletone<PlayerData>.Instance.DailyChallengeProgressEfforts = 1;
+			GamePlayController game = RaceButton();
+			GameObject spikes = EngineHost.Place("Spikes", typeof(BoxCollider), typeof(Spikes));
+			RaceTests.Reach(game, "Start");
+			EngineHost.Send(spikes, "OnTriggerEnter", new GameObject("Wheel").AddComponent<SphereCollider>());
+			Singletone<GameUIController>.Instance.DiePanel.GetComponent<DiePanel>().ContinueTapped();
+			EngineHost.Frames(3);
+
+			int loads = EngineHost.LoadedLevels.Count;
+			UnityEngine.Object.FindObjectOfType<PopUpUI>().OnButtonClick(0);
+			EngineHost.Frames(100);
+			Assert.Equal(loads + 1, EngineHost.LoadedLevels.Count);
+			Assert.Equal("TrackDaily1", Application.loadedLevelName);
+		}
+
+		[Fact]
 		public void NextChallengeStaysClosedUntilTheWaitEnds()
 		{
 			LoadConfigs();
