@@ -25,14 +25,15 @@ public class ESoundManager
 	static GameObject _poolGameObject;
 	
 	/// <summary>
-	/// When no saved value exists, _masterVolume stays at -1, so the masterVolume getter calls Init
-	/// again on every read until a value is set.
+	/// When no saved value exists, the volume is full (1) until a value is set.
 	/// </summary>
 	static void Init()
 	{
         // load the volume if the player prefs key is there.
         if (PlayerPrefs.HasKey("ESoundManager_masterVolume"))
             _masterVolume = PlayerPrefs.GetFloat("ESoundManager_masterVolume");
+        else
+            _masterVolume = 1f;
 	}
 	
 	#region play and loop sound functions

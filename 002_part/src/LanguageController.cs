@@ -24,7 +24,7 @@ public class LanguageController : MonoBehaviour
             LangCode lc = (LangCode)Index;
             SA_Singleton<LocalizationController>.instance.FillLocalizationDict(lc);
             Text.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString(lc.ToString());
-            Text.font = SA_Singleton<LocalizationController>.instance.GetFont(Text.font.ToString());
+            Text.font = SA_Singleton<LocalizationController>.instance.GetFont(Text.font.name);
         }
     }
 
@@ -39,7 +39,7 @@ public class LanguageController : MonoBehaviour
             LangCode lc = (LangCode)Index;
             SA_Singleton<LocalizationController>.instance.FillLocalizationDict(lc);
             Text.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString(lc.ToString());
-            Text.font = SA_Singleton<LocalizationController>.instance.GetFont(Text.font.ToString());
+            Text.font = SA_Singleton<LocalizationController>.instance.GetFont(Text.font.name);
         }
     }
 }

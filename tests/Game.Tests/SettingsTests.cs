@@ -26,6 +26,12 @@ namespace Game.Tests
 			Assert.Equal(0.4f, EngineHost.Place<MusicSettingsController>().SoundSlider.SliderValue);
 		}
 
+		[Fact]
+		public void SoundsPlayAtFullVolumeBeforeAnyVolumeIsSaved()
+		{
+			Assert.Equal(1f, ESoundManager.PlaySound(new AudioClip(), Vector3.zero).audio.volume);
+		}
+
 		static Text PlaceLabel(string token)
 		{
 			GameObject go = EngineHost.Place("Label", typeof(Text), typeof(LabelLocalizator));
@@ -60,6 +66,19 @@ namespace Game.Tests
 			EngineHost.Frame();
 			Assert.Equal("Отправить", label.text);
 			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void SwitchingTheLanguageTakesThatLanguagesFont()
+		{
+			LandingStartTests.StartGame();
+			LanguageController language = EngineHost.Place<LanguageController>();
+			language.Text.font = new Font { name = "AGENCYR" };
+			EngineHost.Frame();
+
+			language.ButtonRightClick();
+
+			Assert.Same(Resources.Load<Font>("Fonts/AGENCYCYR"), language.Text.font);
 		}
 
 		[Fact]
