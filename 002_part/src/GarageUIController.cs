@@ -176,6 +176,7 @@ public class GarageUIController : Singletone<GarageUIController>
         if (StoreUIController.Instance.IsOnScreen)
             return;
 
+        InOutfitFromWelcome = true;
         PlayerData.Instance.GarageState = GarageStates.StickmanCustomizationScreen;
         if (!PlayerData.Instance.WasFirstOutfitClick)
         {

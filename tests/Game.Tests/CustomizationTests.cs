@@ -12,7 +12,7 @@ namespace Game.Tests
 		StickmanCustomizationButtons[] PlaceOutfitScreen()
 		{
 			LoadConfigs();
-			EngineHost.Place("Main Camera", typeof(Camera), typeof(Animation)).tag = "MainCamera";
+			EngineHost.Place("Main Camera", typeof(Camera), typeof(Animation), typeof(AnimationEvent)).tag = "MainCamera";
 			ChooseBikeController bikes = EngineHost.Place<ChooseBikeController>();
 			RunUntil(() => bikes.CurrentBike != null, 50);
 			EngineHost.Place<MultiplayerTutorialUI>();
@@ -65,6 +65,17 @@ namespace Game.Tests
 		static CustomizationContent Item(string id)
 		{
 			return StickmanCustomizationUIController.Instance.ContCre.GetComponentsInChildren<CustomizationContent>().Single(c => c.ID == id);
+		}
+
+		[Fact]
+		public void BackFromTheOutfitScreenReturnsToTheSofa()
+		{
+			PlaceOutfitScreen();
+			EngineHost.Send(Camera.main.gameObject, "OnAnimationEnd");
+
+			GarageUIController.Instance.ButtonBackClick();
+
+			Assert.Equal(GarageStates.SofaScreen, PlayerData.Instance.GarageState);
 		}
 
 		[Fact]
