@@ -67,7 +67,7 @@ public class HangBridgeController : MonoBehaviour
                 for (int i = parts.Count - 1; i >= PartsQuantity; i--)
                 {
                     DestroyImmediate(parts[i].gameObject);
-                    parts.Remove(parts[i].gameObject);
+                    parts.RemoveAt(i);
                 }
             }
             else

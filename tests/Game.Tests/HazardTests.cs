@@ -279,6 +279,24 @@ namespace Game.Tests
 			Assert.All(bridge.parts, p => Assert.False(p.activeSelf));
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
+
+		[Fact]
+		public void HangBridgeShrinksToItsNewPartsQuantity()
+		{
+			HangBridgeController bridge = Build("Bridge", go =>
+			{
+				HangBridgeController b = go.AddComponent<HangBridgeController>();
+				b.Part = new GameObject("Plank");
+				for (int i = 0; i < 4; i++)
+					b.parts.Add(Child(go, i.ToString(), typeof(Rigidbody)));
+			}).GetComponent<HangBridgeController>();
+			GameObject[] kept = { bridge.parts[0], bridge.parts[1] };
+
+			bridge.PartsQuantity = 2;
+			bridge.UpdateBridge();
+
+			Assert.Equal(kept, bridge.parts);
+		}
 	
 		[Fact]
 		public void TubeTrackRespawnsTheBikeInsideItsTube()
