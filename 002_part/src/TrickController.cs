@@ -186,6 +186,8 @@ public class TrickController : SAC_Singleton<TrickController>
 					SaveScore();
 				}
 				ResetCount();				
+				curAngleZ = 0;
+				lastFwd = Bike.transform.forward;
             }
         }		
     }
@@ -342,6 +344,7 @@ public class TrickController : SAC_Singleton<TrickController>
 
     private void SaveScore()
     {
+        TotalScore += CurrentTrickScore;
         if (Trick == Tricks.wheelie)
         {
             BackWeelieGlobalCount++;

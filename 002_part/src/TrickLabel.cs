@@ -115,6 +115,8 @@ public class TrickLabel : MonoBehaviour
     {
         // The clip state is looked up by the Animation component's name, which is the GameObject's
         // name, so the clip must carry that name.
+        // A reverse play still waiting from HideTimerInTime would hide the label again.
+        CancelInvoke("PlayAnimationBackward");
         gameObject.animation[gameObject.animation.name].normalizedTime = 0;
         gameObject.animation[gameObject.animation.name].speed = 1;
         gameObject.animation.Play(gameObject.animation.name);

@@ -106,6 +106,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFrontHalfTurnAfterABackFlipCountsAFrontFlip()
+		{
+			Ride();
+			Turn(360f);
+			Land();
+			Turn(-180f);
+			Land();
+
+			Assert.Equal(2, TrickController.instance.GetTricksAmount);
+			Assert.Equal(Localized("frontflip"), label.NameLabel.text);
+		}
+
+		[Fact]
+		public void AFlipSoonAfterLandingKeepsTheLabelShown()
+		{
+			Ride();
+			Turn(360f);
+			Land();
+			Turn(180f);
+			EngineHost.Frames(20);
+
+			Assert.Equal(1f, label.animation[label.animation.name].speed);
+		}
+
+		[Fact]
 		public void CrashDuringAFlipCountsNothing()
 		{
 			Ride();
