@@ -138,7 +138,7 @@ public class Vehicle2D : EventDispatcher
 			}
 			else
 			{
-				float torgueOnRearWheels = template.GetDriveForGear(_currentRMP, 1);
+				float torgueOnRearWheels = template.GetDriveForGear(_currentRMP, _currentGear);
 
 				//300 Is a magick const for convettion Torgue form HP to Unity coordinats
 				//Wo have to divide on 300 to get correcpond torgue

@@ -34,7 +34,7 @@ public class Wheel2D : MonoBehaviour {
 
     public void Lock()
     {
-        physics.constraints = RigidbodyConstraints.FreezeRotationZ;
+        physics.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
         _IsOnBreak = true;
     }
     public void Release()

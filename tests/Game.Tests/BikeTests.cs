@@ -94,7 +94,7 @@ namespace Game.Tests
 			EngineHost.Frame();
 			Assert.Equal(0f, player.bike.currentTorgue);
 			Assert.True(parts.backWheel.IsOnBreak);
-			Assert.Equal(RigidbodyConstraints.FreezeRotationZ, parts.forwardWheel.physics.constraints);
+			Assert.Equal(RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation, parts.forwardWheel.physics.constraints);
 
 			ui.ReelaseBreak();
 			Assert.False(parts.backWheel.IsOnBreak);
@@ -119,6 +119,24 @@ namespace Game.Tests
 			float maxWheelSpeed = 9000 * 2 * Mathf.PI / (3f * 3f * 60f) / 1.5f;
 			Assert.All(vehicle.parts.wheels, w => Assert.Equal(maxWheelSpeed, w.physics.maxAngularVelocity, 3));
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
+		[Fact]
+		public void AdvancedEngineDrivesWithTheGearItShiftedTo()
+		{
+			Vehicle2DConctructor.CreateVehicle2DFromPrefab("V2D/moto");
+			Vehicle2D vehicle = GameObject.Find("New Vehicle").GetComponent<Vehicle2D>();
+			Vehicle2DConctructor.AddWheel(vehicle);
+			Wheel2D wheel = vehicle.parts.wheels[0];
+			EngineHost.Frame();
+			EngineHost.Send(wheel.gameObject, "OnCollisionEnter", new Collision());
+			wheel.physics.angularVelocity = new Vector3(0f, 0f, 65f);
+
+			vehicle.SetTorque(1f);
+			Assert.Equal(2, vehicle.currentGear);
+			int rpm = vehicle.currentRMP;
+			vehicle.SetTorque(1f);
+			Assert.Equal(vehicle.template.GetDriveForGear(rpm, 2) / 300f, vehicle.currentTorgue, 4);
 		}
 
 		[Fact]
