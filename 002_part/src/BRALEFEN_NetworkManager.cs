@@ -267,6 +267,10 @@ public class BRALEFEN_NetworkManager : BRALEFEN_Singleton<BRALEFEN_NetworkManage
 	}
 
 	private void DefineInterface(BRALEFEN_ConnectionType type) {
+		if(this.NetworkInterface != null) {
+			UnSubscribeFromActions ();
+		}
+
 		switch (type) {
 		case BRALEFEN_ConnectionType.Bluetooth:
 			this.NetworkInterface = BRALEFEN_Android_BluetoothInterface.instance;

@@ -97,6 +97,21 @@ namespace Game.Tests
 	
 
 		[Fact]
+		public void SearchingAgainAfterStoppingHandlesEachPackageOnce()
+		{
+			BRALEFEN_NetworkManager manager = BRALEFEN_NetworkManager.instance;
+			manager.JoinRoom(BRALEFEN_ConnectionType.WiFi);
+			manager.StopRoomSearch();
+			manager.JoinRoom(BRALEFEN_ConnectionType.WiFi);
+			List<BRALEFEN_NetworkPackage> got = new List<BRALEFEN_NetworkPackage>();
+			manager.BRALEFEN_DataReceivedAction += p => got.Add(p);
+
+			OtherDevice().NI_SendDataToAll(new BRALEFEN_NetworkPackage(5).GetBytes(), BRALEFEN_DataType.Reliable);
+
+			Assert.Equal(5, Assert.Single(got).Id);
+		}
+
+		[Fact]
 		public void BluetoothRoomTakesAJoiningPhoneAndDataGoesBothWays()
 		{
 			BRALEFEN_NetworkManager manager = BRALEFEN_NetworkManager.instance;
