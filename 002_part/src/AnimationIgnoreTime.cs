@@ -1,6 +1,6 @@
 /*
- * Advances the default clip by unscaled time each frame and samples it, so it keeps moving when
- * Time.timeScale is zero.
+ * Adds to the default clip the unscaled time that the engine's scaled step leaves out each frame and
+ * samples it, so it keeps moving at real speed when Time.timeScale is zero.
  */
 using UnityEngine;
 
@@ -20,7 +20,7 @@ public class AnimationIgnoreTime : MonoBehaviour {
 			return;
 
 		var state = currentAnimation[currentAnimation.clip.name];		
-		state.time += Time.unscaledDeltaTime;
+		state.time += Time.unscaledDeltaTime - Time.deltaTime;
 		currentAnimation.Sample();
 	}
 	

@@ -13,9 +13,16 @@ public class BikeSoundManager : VehicleSound
     protected override void Start()
     {
         if (!Singletone<GamePlayController>.HasInstance)
+        {
+            enabled = false;
             return;
+        }
         else if (Singletone<PlayerData>.Instance.SoundVolume <= 0.01)
+        {
+            enabled = false;
             Destroy(this);
+            return;
+        }
 
         freeRoll = new GameObject("freeRoll").AddComponent<AudioSource>();
         pedalRoll = new GameObject("pedalRoll").AddComponent<AudioSource>();

@@ -16,7 +16,11 @@ public class MotoSoundManager : VehicleSound
     protected override void Start()
     {
         if (Singletone<PlayerData>.Instance.SoundVolume <= 0.01)
+        {
+            enabled = false;
             Destroy(this);
+            return;
+        }
 
         gameObject.AddComponent<AudioSource>();
 
