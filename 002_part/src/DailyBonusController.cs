@@ -53,10 +53,10 @@ public class DailyBonusController : MonoBehaviour
     public void ShowDailyBonus()
     {
         Debug.Log("+++ ShowDailyBonus");
-        dailyBonsuaTime = true;
-        Adunion4Unity.Instance.HiddenVideoIcon();
 		if(Singletone<PlayerData>.Instance.GarageState == GarageStates.SelectLoc)
 		{
+			dailyBonsuaTime = true;
+			Adunion4Unity.Instance.HiddenVideoIcon();
 			Singletone<PlayerData>.Instance.GarageStateChanged -= ShowDailyBonus;
 			ShowDailyBonus(Singletone<PlayerData>.Instance.DailyBonusProgress);
 		}
@@ -111,7 +111,7 @@ public class DailyBonusController : MonoBehaviour
     {
         get
         {
-            return DateTime.Now.Day;
+            return (DateTime.Now.Date - DateTime.MinValue).Days;
         }
     }
 
@@ -121,7 +121,7 @@ public class DailyBonusController : MonoBehaviour
         {
             DateTime day = DateTime.Now;
             day = day.AddDays(1);
-            return day.Day;
+            return (day.Date - DateTime.MinValue).Days;
         }
     }
 

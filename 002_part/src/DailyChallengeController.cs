@@ -39,6 +39,11 @@ public class DailyChallengeController : Singletone<DailyChallengeController>
         InvokeRepeating("CheckDailyState", 1, 1);
     }
 
+    void OnDestroy()
+    {
+        LocalizationController.LocalizationUpdated -= HandleLocalizationUpdated;
+    }
+
     void HandleLocalizationUpdated()
     {
         LocalizedTimerText = SA_Singleton<LocalizationController>.instance.GetLocalizedString("daily_timer");
@@ -58,7 +63,7 @@ public class DailyChallengeController : Singletone<DailyChallengeController>
 
     public void IncrementProgress()
     {
-        if (NonMonoSingleton<DailyChallengeConfig>.Instance.GetDaylyDays() < Progress)
+        if (NonMonoSingleton<DailyChallengeConfig>.Instance.GetDaylyDays() <= Singletone<PlayerData>.Instance.DailyChallengeProgress)
             return;
         Singletone<PlayerData>.Instance.DailyChallengeCurrentProgressCounter = 0;
         Singletone<PlayerData>.Instance.DailyChallengeProgress += 1;

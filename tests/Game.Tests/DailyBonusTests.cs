@@ -29,8 +29,8 @@ namespace Game.Tests
 		/// The player's last claim was `daysAgo` days ago, at this point of the streak.
 		static void ClaimedBefore(int daysAgo, int progress)
 		{
-			PlayerData.Instance.LastClaimDay = DateTime.Now.AddDays(-daysAgo).Day;
-			PlayerData.Instance.NextClaimDay = DateTime.Now.AddDays(1 - daysAgo).Day;
+			PlayerData.Instance.LastClaimDay = (DateTime.Now.Date.AddDays(-daysAgo) - DateTime.MinValue).Days;
+			PlayerData.Instance.NextClaimDay = (DateTime.Now.Date.AddDays(1 - daysAgo) - DateTime.MinValue).Days;
 			PlayerData.Instance.DailyBonusProgress = progress;
 		}
 
@@ -47,7 +47,7 @@ namespace Game.Tests
 
 			Assert.Equal(100, MoneyController.Instance.CurrentMoneyQuantity);
 			Assert.Equal(1, PlayerData.Instance.DailyBonusProgress);
-			Assert.Equal(DateTime.Now.Day, PlayerData.Instance.LastClaimDay);
+			Assert.Equal(bonus.CurrentDayIndex, PlayerData.Instance.LastClaimDay);
 			Assert.Equal("1500", bonus.CoinsQuanity[6].text);
 			Assert.True(RunUntil(() => Received("MoneyReward")));
 			Assert.Empty(EngineHost.Exceptions);
@@ -73,6 +73,19 @@ namespace Game.Tests
 			Assert.Equal(200, MoneyController.Instance.CurrentMoneyQuantity);
 			Assert.Equal(2, PlayerData.Instance.DailyBonusProgress);
 			Assert.Equal(2, PlayerData.Instance.DailyBonusMaxStrick);
+		}
+
+		/// The last claim a month ago, on today's day of the month: today's bonus is still due, at day one.
+		[Fact]
+		public void AMonthAfterTheLastClaimOnTheSameDayOfTheMonthTheBonusIsPaid()
+		{
+			PlayerData.Instance.LastClaimDay = DateTime.Now.Day;
+			PlayerData.Instance.NextClaimDay = DateTime.Now.Day;
+			PlayerData.Instance.DailyBonusProgress = 3;
+
+			Assert.NotNull(Claim());
+			Assert.Equal(100, MoneyController.Instance.CurrentMoneyQuantity);
+			Assert.Equal(1, PlayerData.Instance.DailyBonusProgress);
 		}
 
 		[Fact]
