@@ -64,7 +64,7 @@ public class EPooledSound : MonoBehaviour
 		// With transf as the parent, the sound moves with that object instead of staying under the
 		// pool object.
 		transform.parent = transf;
-		transform.position = Vector3.zero;
+		transform.localPosition = Vector3.zero;
 		audio.loop = true;
 		audio.clip = clip;
 		audio.volume = ESoundManager.masterVolume;

@@ -77,6 +77,7 @@ public class Explosion : MonoBehaviour
 
     void PlayParticles()
     {
+        if (_IsExploded) return;
         _IsExploded = true;
 
         if (hasExplosionPower)

@@ -643,6 +643,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		}
 		else
 		{
+			StoreUIController.ActionStoreHide -= this.hideShop;
 			TimeManager.SetTimeScale(0.5f, false);
 		}
 	}
@@ -660,7 +661,7 @@ public class GamePlayController : Singletone<GamePlayController>
 			if (this.TrackSettings == null)
 			{
 				GameObject gameObject = new GameObject("ST_TrackSettings");
-				return gameObject.AddComponent<ST_TrackSettings>();
+				this.TrackSettings = gameObject.AddComponent<ST_TrackSettings>();
 			}
 			return this.TrackSettings;
 		}
@@ -862,6 +863,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		BikeFactory.ActionBikeLoaded -= this.HandleActionBikeLoaded;
 		StoreUIController.ActionStoreHide -= this.HandleActionStoreHide;
 		StoreUIController.ActionStoreShow -= this.HandleActionStoreShow;
+		StoreUIController.ActionStoreHide -= this.hideShop;
 	}
 
 	public bool IsDailyMode;

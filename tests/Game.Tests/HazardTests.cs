@@ -129,6 +129,30 @@ namespace Game.Tests
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 	
+		/// Two hits of a barrel before its delay ends blow it up once: a crate beside it is pushed once.
+		[Fact]
+		public void ABarrelHitTwiceWithinItsDelayExplodesOnce()
+		{
+			Ride();
+			Explosion barrel = EngineHost.Place<Explosion>();
+			barrel.transform.position = new Vector3(500f, 0f, 0f);
+			barrel.hasExplosionPower = true;
+			barrel.explosionRadius = 5f;
+			barrel.explosionForce = 10f;
+			barrel.explosionDelay = 0.5f;
+			GameObject crate = EngineHost.Place("Crate", typeof(BoxCollider), typeof(Rigidbody));
+			crate.layer = LayerMask.NameToLayer("Interactive");
+			crate.transform.position = new Vector3(501f, 0f, 0f);
+			Collision hit = new Collision { collider = EngineHost.Place<BoxCollider>(), relativeVelocity = Vector3.right };
+
+			EngineHost.Send(barrel.gameObject, "OnCollisionEnter", hit);
+			EngineHost.Send(barrel.gameObject, "OnCollisionEnter", hit);
+			EngineHost.Frames(60);
+			Assert.True(barrel.IsExploded);
+			Assert.Equal(8f / Math.Sqrt(5.0), crate.rigidbody.velocity.x, 3);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
 		/// A track object built as the scene holds it: inactive while its parts are put in, then started.
 		static GameObject Build(string name, Action<GameObject> parts)
 		{

@@ -163,6 +163,30 @@ namespace Game.Tests
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
+		/// The tenth crash offers a helmet; once declined, closing the store later leaves the race at full speed.
+		[Fact]
+		public void DecliningTheHelmetOfferAtTheTenthCrashLeavesTheStoreAlone()
+		{
+			LoadConfigs();
+			GamePlayController game = PlaceTrack("Track1");
+			GameObject spikes = EngineHost.Place("Spikes", typeof(BoxCollider), typeof(Spikes));
+			Reach(game, "Start");
+			for (int i = 0; i < 10; i++)
+			{
+				EngineHost.Send(spikes, "OnTriggerEnter", game.CurrentPlayer.bike.GetComponent<Collider>());
+				if (i < 9) game.RestartLevel();
+			}
+			Assert.Equal(0f, Time.timeScale);
+			UnityEngine.Object.FindObjectOfType<PopUpUI>().OnButtonClick(0);
+			Assert.Equal(0.5f, Time.timeScale);
+			game.RestartLevel();
+
+			StoreUIController.Instance.ShowStore(StoreSections.helmets);
+			StoreUIController.Instance.HideStore();
+			Assert.Equal(1f, Time.timeScale);
+			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
+		}
+
 		[Fact]
 		public void PauseStopsTimeAndResumeRestoresIt()
 		{

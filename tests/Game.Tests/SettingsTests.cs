@@ -42,6 +42,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALoopThatFollowsAnObjectSitsOnIt()
+		{
+			Transform bike = new GameObject("Bike").transform;
+			bike.position = new Vector3(5f, 2f, 0f);
+			EPooledSound sound = EPooledSound.Create();
+
+			sound.LoopAndFollow(new AudioClip(), bike);
+			Assert.Equal(bike.position, sound.transform.position);
+		}
+
+		[Fact]
 		public void SwitchingTheLanguageRelocalizesALabelAndIsKept()
 		{
 			LandingStartTests.StartGame();
