@@ -19,10 +19,10 @@ public class MultiplayerFriendPanel : MonoBehaviour
 
     public void InitPlayer(UM_Player mPlayer)
     {
-        // In the editor the row keeps its prefab text and image, and PlayerTpl stays unset.
+        PlayerTpl = mPlayer;
+        // In the editor the row keeps its prefab text and image.
         if(Application.isEditor)
             return;
-        PlayerTpl = mPlayer;
         PlayerName.text = PlayerTpl.Name.Length > PlayerNameMaxLenght ? PlayerTpl.Name.Substring(0, PlayerNameMaxLenght) + "..." : PlayerTpl.Name;
         Texture2D img   = PlayerTpl.SmallPhoto;
         // With no photo, the prefab's own avatar sprite stays.

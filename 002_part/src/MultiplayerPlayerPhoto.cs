@@ -48,6 +48,12 @@ public class MultiplayerPlayerPhoto : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        if (Participant != null)
+            Participant.SmallPhotoLoaded -= SetImage;
+    }
+
     private void SetImage(Texture2D img)
     {
         // The handler unsubscribes first, so it runs once for each SetPlayer call.

@@ -60,9 +60,13 @@ public class MultiplayerPotWindow : MonoBehaviour
         void OnDisable()
         {
             LastSource = MultiplayerMatchSource.none;
+            if (TargetPlayer != null)
+                TargetPlayer.SmallPhotoLoaded -= SetPlayerAvatar;
             TargetPlayer = null;
             MatchTpl = null;
             InviteTpl = null;
+            if (CurrentCompetitor != null)
+                CurrentCompetitor.SmallPhotoLoaded -= SetCompetitorAvatar;
             CurrentCompetitor = null;
         }
 

@@ -79,6 +79,24 @@ namespace Game.Tests
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
+		/// The window closed before the opponent's photo arrives, a friend's or a match competitor's: the photo comes to nothing.
+		[Fact]
+		public void ClosingThePotWindowBeforeThePhotoArrives()
+		{
+			MultiplayerPotWindow window = OpenPotWindow();
+			window.SetWindow(new UM_Player("friend_1", "Friend"), MultiplayerMatchSource.friend);
+			window.gameObject.SetActive(false);
+			EngineHost.Frames(2);
+			Assert.Empty(EngineHost.Exceptions);
+
+			TBM.Matchmaker.FindMatch(2, 2, null);
+			window.gameObject.SetActive(true);
+			window.SetWindow(TBM.Matchmaker.Matches.Last(), MultiplayerMatchSource.activematch);
+			window.gameObject.SetActive(false);
+			EngineHost.Frames(2);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
 		[Fact]
 		public void PotLargerThanTheCoinsIsRefused()
 		{

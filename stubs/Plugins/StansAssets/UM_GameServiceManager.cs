@@ -226,13 +226,16 @@ public class UM_Player
 		get { return _BigPhoto; }
 	}
 
+	/// <summary>
+	/// Answers on the next frame with a blank placeholder photo.
+	/// </summary>
 	public void LoadSmallPhoto()
 	{
 		if (_SmallPhoto == null)
 		{
 			_SmallPhoto = new Texture2D(64, 64);
 		}
-		SmallPhotoLoaded(_SmallPhoto);
+		UM_GameServiceManager.Instance.AnswerOnNextFrame(() => SmallPhotoLoaded(_SmallPhoto));
 	}
 
 	public void LoadBigPhoto()

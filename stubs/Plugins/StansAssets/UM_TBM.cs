@@ -300,7 +300,7 @@ public class UM_TBM_Participant
 	}
 
 	/// <summary>
-	/// Answers at once with a blank placeholder photo.
+	/// Answers on the next frame with a blank placeholder photo.
 	/// </summary>
 	public void LoadSmallPhoto()
 	{
@@ -308,7 +308,7 @@ public class UM_TBM_Participant
 		{
 			_SmallPhoto = new Texture2D(64, 64);
 		}
-		SmallPhotoLoaded(_SmallPhoto);
+		UM_GameServiceManager.Instance.AnswerOnNextFrame(() => SmallPhotoLoaded(_SmallPhoto));
 	}
 
 	internal void SetResult(UM_TBM_ParticipantStatus status, UM_TBM_Outcome outcome)
