@@ -73,7 +73,7 @@ public class MultiplayerFriendsList : MonoBehaviour
         foreach (var pl_id in SA_Singleton<UM_GameServiceManager>.Instance.FriendsList)
         {
             CreateContent(Index, pl_id);
-            Index++;
+            Index = FriendList.Count;
         }
         if (FriendList.Count > 0)
         {

@@ -1528,7 +1528,7 @@ public class PlayerData : Singletone<PlayerData>
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.G))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.G))
         {
             Singletone<MoneyController>.Instance.AddMoney(10000, ST_MoneyRewardType.Cheat);
         }

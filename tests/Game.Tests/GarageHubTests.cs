@@ -93,6 +93,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheGKeyGivesNoCoinsOutsideTheEditor()
+		{
+			PlaceHub();
+			int coins = MoneyController.Instance.CurrentMoneyQuantity;
+			Input.keysDown.Add(KeyCode.G);
+			EngineHost.Frame();
+			Assert.Equal(coins, MoneyController.Instance.CurrentMoneyQuantity);
+		}
+
+		[Fact]
 		public void LeavingTheUpgradesAfterTheNeedUpgradeTutorialRidesTrack3()
 		{
 			PlayerData.Instance.NeedUpgradePopUpShowed = true;

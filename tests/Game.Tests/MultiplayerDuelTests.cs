@@ -253,6 +253,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFriendWithNoPlayerRecordLeavesNoGapInTheFriendsList()
+		{
+			StartGame();
+			UM_GameServiceManager.Instance.FriendsList.Add("friend_gone");
+			UM_GameServiceManager.Instance.AddFriend("friend_1", "Friend");
+			MultiplayerUIController menu = OpenMenu();
+			ClickTab(menu, MultiplayerSections.Friends);
+
+			MultiplayerFriendPanel row = Assert.Single(menu.GetComponentsInChildren<MultiplayerFriendPanel>());
+			Assert.Equal(0f, row.GetComponent<RectTransform>().anchoredPosition.y);
+		}
+
+		[Fact]
 		public void RematchOfAnEndedDuelOpensTheNewMatchAndRemovesTheOldOne()
 		{
 			StartGame();
