@@ -53,6 +53,8 @@ public class PopUpController : Singletone<PopUpController>
     {
         PopUpTemplate tpl = SA_Singleton<PopUpConfig>.instance.GetPopUpTemplate(TypeName);
         tpl.OnClose = Act;
+        tpl.ItemId = null;
+        tpl.Img = null;
         if (PopUpsCollection.Count > 0)
         {
             InsertPopUpToCollection(tpl);
@@ -68,6 +70,8 @@ public class PopUpController : Singletone<PopUpController>
     {
         PopUpTemplate tpl = SA_Singleton<PopUpConfig>.instance.GetPopUpTemplate(TypeName);
         tpl.OnClose = Act;
+        tpl.ItemId = ItemId;
+        tpl.Img = null;
         if (PopUpsCollection.Count > 0)
         {
             InsertPopUpToCollection(tpl);
@@ -83,6 +87,8 @@ public class PopUpController : Singletone<PopUpController>
     {
         PopUpTemplate tpl = SA_Singleton<PopUpConfig>.instance.GetPopUpTemplate(TypeName);
         tpl.OnClose = Act;
+        tpl.ItemId = null;
+        tpl.Img = img;
         if (PopUpsCollection.Count > 0)
         {
             InsertPopUpToCollection(tpl);
@@ -272,6 +278,12 @@ public class PopUpController : Singletone<PopUpController>
     private void ShowPopUp(string itemId = null)
     {
         CurrentPopUp = GetNextPopUp();
+        if (CurrentPopUp.Img != null)
+        {
+            ShowPopUp(CurrentPopUp.Img);
+            return;
+        }
+        itemId = itemId ?? CurrentPopUp.ItemId;
         popik.PopUpCamera.depth = 6 + CurrentPopUp.Priority;
         popik.gameObject.SetActive(true);
         popik.Content1Img.rectTransform.localScale = Vector3.one;

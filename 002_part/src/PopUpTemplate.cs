@@ -17,5 +17,9 @@ public class PopUpTemplate
 
     public Action<int> OnClose;
 
+    // The item id or sprite of the last request for this popup, used whenever it comes up.
+    public string ItemId;
+    public Sprite Img;
+
     public PopUpTemplate() { }
 }

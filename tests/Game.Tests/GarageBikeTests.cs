@@ -57,6 +57,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PopUpsQueuedBehindAnOpenOneKeepTheirImageAndTheirItem()
+		{
+			LoadConfigs();
+			PopUpUI popUp = PopUpFromPrefab();
+			Sprite image = Sprite.Create(new Texture2D(100, 100), new Rect(0f, 0f, 100f, 100f), Vector2.zero);
+			PopUpController.Instance.ShowPopUp(PopUp.purchase_well, null);
+			PopUpController.Instance.ShowPopUp(PopUp.helm_info, image, null);
+			PopUpController.Instance.ShowPopUp(PopUp.reward_popup, "helmet_red", null);
+
+			popUp.OnButtonClick(0);
+			Assert.Same(image, popUp.Content1Img.sprite);
+			popUp.OnButtonClick(0);
+			Assert.True(popUp.Content2Img.enabled);
+			NoScriptErrors();
+		}
+
+		[Fact]
 		public void ARealMoneyBikeStaysLockedWhenBillingAnswersUnpaid()
 		{
 			PlayerData.Instance.MenuBikeId = "ragerover";
