@@ -28,7 +28,7 @@ public class PumpController : MonoBehaviour
 	{
 		if (bRecharging)
 		{
-			if (elapsedTime < pumpTime + rechargeTime)
+			if (elapsedTime < rechargeTime)
 			{
 				elapsedTime += Time.fixedDeltaTime;
 

@@ -238,6 +238,21 @@ namespace Game.Tests
 			Assert.True(EngineHost.Exceptions.Count == 0, TestRace.Errors());
 		}
 
+		/// Late in a race the pump is ready again its recharge time after a pump.
+		[Fact]
+		public void PumpRechargesInItsRechargeTimeLateInARace()
+		{
+			Ride();
+			EngineHost.Frames(250);
+			GameObject pump = EngineHost.Place("Pump", typeof(BoxCollider), typeof(Rigidbody), typeof(PumpController));
+			EngineHost.Send(pump, "OnCollisionEnter", Hit(BackWheel));
+			EngineHost.Frames(275);
+			Assert.Equal(RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation, pump.rigidbody.constraints);
+			EngineHost.Send(pump, "OnCollisionEnter", Hit(BackWheel));
+			EngineHost.Frames(3);
+			Assert.Equal(RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation, pump.rigidbody.constraints);
+		}
+
 		/// Particles at each contact of a hit of the bike (tagged Bike in its prefab), none for its wheel.
 		[Fact]
 		public void CollisionEmitterThrowsParticlesWhereTheBikeHitsIt()
