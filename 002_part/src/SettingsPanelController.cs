@@ -20,7 +20,7 @@ public class SettingsPanelController : Singletone<SettingsPanelController>
     
     private void Awake()
     {
-        ScrollStartY = CreditsScroll.content.transform.position.y;
+        ScrollStartY = CreditsScroll.content.transform.localPosition.y;
     }
 
     void Start ()

@@ -150,5 +150,18 @@ namespace Game.Tests
 			Assert.True(PlayerData.Instance.RePlayState);
 			Assert.False(PlayerData.Instance.GameShadowsState);
 		}
+
+		/// The credits open at the top of their scroll, wherever the canvas holds the scroll.
+		[Fact]
+		public void CreditsOpenAtTheTopOfTheirScroll()
+		{
+			SettingsPanelController settings = EngineHost.Place<SettingsPanelController>(s => s.CreditsScroll.transform.position = new Vector3(0f, 300f, 0f));
+			settings.Credits.AddComponent<Animation>();
+			Transform content = settings.CreditsScroll.content.transform;
+			content.localPosition = new Vector3(0f, -50f, 0f);
+
+			settings.ShowCredits();
+			Assert.Equal(0f, content.localPosition.y);
+		}
 	}
 }
