@@ -8,7 +8,7 @@ public class SpeedometerController : MonoBehaviour
 
     public void SetAngleArrow(float val)
     {
-        float eulerZ = Mathf.LerpAngle(minAngle, maxAngle, val);
+        float eulerZ = Mathf.Lerp(minAngle, maxAngle, val);
         Arrow.transform.eulerAngles = new Vector3(0.0f, 0.0f, eulerZ);
     }
 }

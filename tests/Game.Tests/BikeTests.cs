@@ -204,5 +204,14 @@ namespace Game.Tests
 			EngineHost.Send(player.GetComponentInChildren<HeadController>().gameObject, "OnCollisionEnter", new Collision());
 			Assert.False(gamePlay.IsDead);
 		}
+
+		/// The speedometer's needle sweeps forward over its 190 degrees.
+		[Fact]
+		public void SpeedometerNeedleSweepsForwardWithTheSpeed()
+		{
+			SpeedometerController speedometer = EngineHost.Place<SpeedometerController>();
+			speedometer.SetAngleArrow(0.5f);
+			Assert.Equal(95f, speedometer.Arrow.transform.eulerAngles.z, 2);
+		}
 	}
 }
