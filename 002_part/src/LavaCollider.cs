@@ -27,7 +27,7 @@ public class LavaCollider : MonoBehaviour
             float dist = Vector3.Distance(startPoint, transform.position);
             if (dist < 0.25)
             {
-                transform.Translate(transform.up * -0.1f * Time.deltaTime);
+                transform.Translate(transform.up * -0.1f * Time.deltaTime, Space.World);
             }
         }
     }

@@ -118,7 +118,7 @@ public class MoneyController : Singletone<MoneyController>
 				{ "ItemID", transaction.LastItemID }, 
 				{ "Type", "Coins" },
 				{ "LastPlayedTrack", NonMonoSingleton<TracksConfig>.Instance.LastPlayedTrack.Index},
-				{ "CurrentCoins", Singletone<MoneyController>.Instance.TotalEarnedMoney}, 
+				{ "CurrentCoins", Singletone<MoneyController>.Instance.CurrentMoneyQuantity}, 
 				{ "Bike", Singletone<PlayerData>.Instance.CurrentBikeId },
 				{ "BikeUpgrade", Singletone<PlayerData>.Instance.GetBikeLevel(Singletone<PlayerData>.Instance.CurrentBikeId) },
 			};

@@ -34,8 +34,8 @@ public class RateUsController : SingletonePrefab<RateUsController>
 
     public void ButtonCloseClicked()
     {
-        HideRateUsPanel();
         SendRateEvent("Closed");
+        HideRateUsPanel();
     }
 
     private void SendRateEvent(string answer)

@@ -26,7 +26,7 @@ public class Zeppelin : MonoBehaviour {
     {
         var mtime = Mathf.Abs(movedTime - DirectionChangedTime);
         var persent = mtime / DirectionChangedTime;
-        transform.Translate(transform.right * Speed + transform.up * (Amplitude - Amplitude * persent));
+        transform.Translate(transform.right * Speed + transform.up * (Amplitude - Amplitude * persent), Space.World);
 
         movedTime += Time.fixedDeltaTime;
         if (movedTime >= DirectionChangedTime * 2)
