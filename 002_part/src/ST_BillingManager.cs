@@ -211,7 +211,7 @@ public class ST_BillingManager : Singletone<ST_BillingManager> {
 			Parms.Add("ItemID", result.product.id);
 			Parms.Add("Type", "Real");
 			Parms.Add("LastPlayedTrack", NonMonoSingleton<TracksConfig>.Instance.LastPlayedTrack.Index);
-			Parms.Add("CurrentCoins", Singletone<MoneyController>.Instance.TotalEarnedMoney);
+			Parms.Add("CurrentCoins", Singletone<MoneyController>.Instance.CurrentMoneyQuantity);
 			Parms.Add("Bike", Singletone<PlayerData>.Instance.CurrentBikeId);
 			Parms.Add("BikeUpgrade", Singletone<PlayerData>.Instance.GetBikeLevel(Singletone<PlayerData>.Instance.CurrentBikeId));
 			Parms.Add("SpecialOffer", GetOfferDiscount.ToString());
