@@ -98,7 +98,7 @@ public class PopUpConfig : SA_Singleton<PopUpConfig>
 
 				string ButtonColor  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 986468114);
 
-				PopUpButtonTemplate button = new PopUpButtonTemplate(ButtonText , ButtonColor);
+				PopUpButtonTemplate button = new PopUpButtonTemplate(ButtonColor , ButtonText);
 				tpl.Buttons.Add(button);
 			}
 
