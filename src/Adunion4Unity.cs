@@ -376,7 +376,7 @@ public class Adunion4Unity
 			str = "tenderlove";
 		} else
 			str = "ragerover";
-		Singletone<PopUpController>.Instance.ShowPopUp (PopUp.ShopBikePopUp, (Action<int>)null);
+		Singletone<PopUpController>.Instance.ShowPopUp (PopUp.ShopBikePopUp);
 		Singletone<PlayerData>.Instance.CurrentBikeId = str;
 		Singletone<UnlockController>.Instance.ProcessUnlockBike (NonMonoSingleton<BikesConfig>.Instance.GetBikeTemplate (str));
 
@@ -435,7 +435,7 @@ public class Adunion4Unity
 		} else
 			str = "ragerover";
 		PartHideViideoIcon ();
-		Singletone<PopUpController>.Instance.ShowPopUp (PopUp.ShopBikePopUp, (Action<int>)null);
+		Singletone<PopUpController>.Instance.ShowPopUp (PopUp.ShopBikePopUp);
 		Singletone<PlayerData>.Instance.CurrentBikeId = str;
 		Singletone<UnlockController>.Instance.ProcessUnlockBike (NonMonoSingleton<BikesConfig>.Instance.GetBikeTemplate (str));
 	}
