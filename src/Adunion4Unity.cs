@@ -466,15 +466,15 @@ public class Adunion4Unity
 
 	public static long ConvertDataTimeLong()
 	{
-		DateTime currentTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970,1,1,0,0,0,0));
-		TimeSpan ts = DateTime.Now - currentTime;
+		DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970,1,1,0,0,0,0));
+		TimeSpan ts = DateTime.Now - epoch;
 		return (long)ts.TotalSeconds;
 	}
 	
 	public static long GetFakeServerTime()
 	{
 		DateTime originTime = new DateTime(1970, 1, 1);
-		return (DateTime.Now - originTime).Ticks / 10000000;
+		return (DateTime.Now - originTime).Ticks / TimeSpan.TicksPerSecond;
 	}
 	
 	public bool IsCanShowDailyBonus()
