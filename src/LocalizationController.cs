@@ -158,11 +158,11 @@ public class LocalizationController : SA_Singleton<LocalizationController> {
 		Singletone<PlayerData>.Instance.SavedLangCode = _currentLang;
 
 		GDCellRange columnRange = new GDCellRange("B1");
-		List<string> columns = GoogleDocAPI.GetList<string>("Localization",columnRange, 0);
+		List<string> columns = GoogleDocAPI.GetList<string>(GameConfig.LOCALIZATION_DOC,columnRange, 0);
 		
 		GDCellRange rowRange = new GDCellRange("A2", GDRanageDirection.Collumn);
 		GDCellDictionaryRange range = new GDCellDictionaryRange(rowRange, columns.IndexOf(lang.ToString())+1 , 0 );
-		localization = GoogleDocAPI.GetDictionary<string, string>("Localization", range, 0);
+		localization = GoogleDocAPI.GetDictionary<string, string>(GameConfig.LOCALIZATION_DOC, range, 0);
 		
 		LocalizationUpdated();
 	}

@@ -28,7 +28,7 @@ public class LotteryConfig : NonMonoSingleton<LotteryConfig>
 	void LoadLotterySectorConfig()
 	{
 		GDCellRange range = new GDCellRange("A2",GDRanageDirection.Collumn);	
-		List<string> IDs = GoogleDocAPI.GetList<string>("Stickman Trials Config", range, "Lottery");
+		List<string> IDs = GoogleDocAPI.GetList<string>(GameConfig.CONFIG_DOC, range, GameConfig.LOTTERY_SHEET_NAME);
 		int rowIndex = 2;
 		foreach(string id in IDs)
 		{
@@ -37,12 +37,12 @@ public class LotteryConfig : NonMonoSingleton<LotteryConfig>
 			tpl.id = System.Convert.ToInt32(id);
 			
 			GDCell cell  = new GDCell ("B" + rowIndex.ToString ());
-            string LotteryReward = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 228409531);
+            string LotteryReward = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.LOTTERY_SHEET_ID);
 			tpl.LotteryReward = (LotteryRewardType)System.Enum.Parse(typeof(LotteryRewardType),LotteryReward);
 
 
 			cell  = new GDCell ("C" + rowIndex.ToString ());
-            tpl.LotteryRewardQuantity = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 228409531);
+            tpl.LotteryRewardQuantity = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, GameConfig.LOTTERY_SHEET_ID);
 
 			Sectors.Add(tpl);
 			rowIndex++;
