@@ -148,7 +148,7 @@ public class MapTrackInfoUIController : MonoBehaviour
 	
 	public void PlayClickSound()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 	}
 
 	public void OnConnectClick()

@@ -346,7 +346,7 @@ public class MapUIController : MonoBehaviour
 			return;
 		}
 
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 		SA_Singleton<BlackLevelLoader>.instance.LoadLevel(Scene.TrackBlocks);
 	}
 

@@ -235,7 +235,7 @@ public class MultiplayerDuelPanel : MonoBehaviour {
 
 	private void PlayClickSound()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 	}
 
 	private void CheckMatchForReward(ST_TBM_MatchData matchData)

@@ -42,7 +42,7 @@ public class MultiplayerFriendPanel : MonoBehaviour
 
     private void PlayClickSound()
     {
-        ESoundManager.PlaySound("Sound/UI/Button_push");
+        ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
     }
 
     public string GetPlayerID
