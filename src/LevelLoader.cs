@@ -51,7 +51,7 @@ public class LevelLoader : SA_Singleton<LevelLoader>
 
 	public void LoadLevel(Scene scene)
 	{
-		if (scene == Scene.Tutorial1||scene==0)
+		if (scene == Scene.Tutorial1||scene==Scene.Garage)
 		{SceneOpenDelay = 2f;}
 		LoadLevel(scene.ToString());
 	}
@@ -59,7 +59,7 @@ public class LevelLoader : SA_Singleton<LevelLoader>
 	public void LoadDailyTrack()
 	{
 		int i = Singletone<PlayerData>.Instance.DailyChallengeProgress + 1;
-		LoadLevel("TrackDaily"+i.ToString());
+		LoadLevel(GameConfig.DAILY_CHALLENGE_TRACK_PREFIX+i.ToString());
 	}
 
 	/////////////////////////////////////////////////////END PUBLIC API/////////////////////////////////////////////////////
