@@ -31,7 +31,7 @@ public class MultiplayerInvitePanel : MonoBehaviour
         {
             GP_AppInviteBuilder lBuilder = new GP_AppInviteBuilder("Stickman Trials");
             lBuilder.SetMessage("Join me for a game of Stickman Trials!");
-            lBuilder.SetDeepLink("https://play.google.com/store/apps/details?id=com.evvotor.stickman");
+            lBuilder.SetDeepLink(GameConfig.PLAY_SERVISE_HTTP_PAGE);
             lBuilder.SetCallToActionText("Accept");
             SA_Singleton<GP_AppInvitesController>.Instance.StartInvitationDialog(lBuilder);
         }
