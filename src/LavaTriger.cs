@@ -94,7 +94,7 @@ public class LavaTriger : MonoBehaviour
 
     void RegisterEmitor(GameObject w)
     {
-        GameObject em = Instantiate(particles.gameObject) as GameObject;
+        GameObject em = Instantiate(particles.gameObject);
         em.SetActive(true);
         em.transform.parent = w.transform;
         em.transform.localPosition = Vector3.zero;

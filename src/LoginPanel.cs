@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,18 +30,18 @@ public class LoginPanel : MonoBehaviour
 	{
 		this.HandleOnConnectionAtempttDone();
 		this.SetLoginButtonText();
-		ST_GameServiceManager.OnConnectionAtempttDone += new Action(this.HandleOnConnectionAtempttDone);
-		LocalizationController.LocalizationUpdated += new Action(this.SetLoginButtonText);
+		ST_GameServiceManager.OnConnectionAtempttDone += this.HandleOnConnectionAtempttDone;
+		LocalizationController.LocalizationUpdated += this.SetLoginButtonText;
 	}
 	
 	private void OnDestroy()
 	{
 		if (SA_Singleton<UM_GameServiceManager>.HasInstance && SA_Singleton<UM_GameServiceManager>.Instance.Player != null)
 		{
-			SA_Singleton<UM_GameServiceManager>.Instance.Player.BigPhotoLoaded -= new Action<Texture2D>(this.HandleImageLoaded);
+			SA_Singleton<UM_GameServiceManager>.Instance.Player.BigPhotoLoaded -= this.HandleImageLoaded;
 		}
-		ST_GameServiceManager.OnConnectionAtempttDone -= new Action(this.HandleOnConnectionAtempttDone);
-		LocalizationController.LocalizationUpdated -= new Action(this.SetLoginButtonText);
+		ST_GameServiceManager.OnConnectionAtempttDone -= this.HandleOnConnectionAtempttDone;
+		LocalizationController.LocalizationUpdated -= this.SetLoginButtonText;
 	}
 	
 	public void LoginButtonClickHandler()
@@ -104,7 +103,7 @@ public class LoginPanel : MonoBehaviour
 	{
 		this.AccountImage.gameObject.SetActive(true);
 		this.DefaultImage.gameObject.SetActive(false);
-		this.AccountImage.overrideSprite = Sprite.Create(texture, new Rect(0f, 0f, (float)texture.width, (float)texture.height), new Vector2(0.5f, 0.5f));
+		this.AccountImage.overrideSprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 	}
 	
 	private void SetLoginButtonText()
@@ -129,7 +128,7 @@ public class LoginPanel : MonoBehaviour
 			else
 			{
 				this.SetDefaultIcon();
-				player.BigPhotoLoaded += new Action<Texture2D>(this.HandleImageLoaded);
+				player.BigPhotoLoaded += this.HandleImageLoaded;
 				player.LoadBigPhoto();
 			}
 		}
@@ -147,7 +146,7 @@ public class LoginPanel : MonoBehaviour
 		if (Singletone<ST_GameServiceManager>.Instance.IsConnected && SA_Singleton<UM_GameServiceManager>.Instance.Player != null)
 		{
 			UM_Player player = SA_Singleton<UM_GameServiceManager>.Instance.Player;
-			player.BigPhotoLoaded -= new Action<Texture2D>(this.HandleImageLoaded);
+			player.BigPhotoLoaded -= this.HandleImageLoaded;
 			if (this.AccountImage != null && texture != null)
 			{
 				this.SetPlayerIcon(texture);

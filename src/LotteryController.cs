@@ -346,7 +346,7 @@ public class LotteryController : SingletonePrefab<LotteryController>
     public void WatchAdClick()
     {
         Adunion4Unity.Instance.ShowVideoAd("22");
-        AdVedioCallBack.Instance.SetCallback(new Action(WatchAdWithDelay));
+        AdVedioCallBack.Instance.SetCallback(WatchAdWithDelay);
     }
 
     private void WatchAdWithDelay()
