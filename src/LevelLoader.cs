@@ -58,8 +58,8 @@ public class LevelLoader : SA_Singleton<LevelLoader>
 
 	public void LoadDailyTrack()
 	{
-		int i = Singletone<PlayerData>.Instance.DailyChallengeProgress + 1;
-		LoadLevel(GameConfig.DAILY_CHALLENGE_TRACK_PREFIX+i.ToString());
+		int dailyTrackNumber = Singletone<PlayerData>.Instance.DailyChallengeProgress + 1;
+		LoadLevel(GameConfig.DAILY_CHALLENGE_TRACK_PREFIX+dailyTrackNumber.ToString());
 	}
 
 	/////////////////////////////////////////////////////END PUBLIC API/////////////////////////////////////////////////////

@@ -218,8 +218,8 @@ public class MultiplayerDuelPanel : MonoBehaviour {
 			}
 			else
 			{
-				int prewiev = Mathf.Clamp(_MatchData.LocalPlayerPot, 0, int.MaxValue);
-				Singletone<MoneyController>.Instance.AddMoney(prewiev, ST_MoneyRewardType.Multiplayer);
+				int pot = Mathf.Clamp(_MatchData.LocalPlayerPot, 0, int.MaxValue);
+				Singletone<MoneyController>.Instance.AddMoney(pot, ST_MoneyRewardType.Multiplayer);
 				if(MatchTpl.IsLocalPlayerTurn)
 				{
 					MatchTpl.QuitInTurn(MatchTpl.Competitor);
@@ -247,14 +247,14 @@ public class MultiplayerDuelPanel : MonoBehaviour {
 		}
 		
 		UM_TBM_Match currentMatch = matchData.Match;
-		int prewiev = Mathf.Clamp(_MatchData.LocalPlayerPot, 0, int.MaxValue);
+		int pot = Mathf.Clamp(_MatchData.LocalPlayerPot, 0, int.MaxValue);
 		if(currentMatch.Status == UM_TBM_MatchStatus.Ended)
 		{
 			if(currentMatch.LocalParticipant.Outcome == UM_TBM_Outcome.Won)
 			{
 				Singletone<PlayerData>.Instance.IncrementWinForParticipant(currentMatch.Competitor);
 				Singletone<PlayerData>.Instance.MultiplpayerWins++;
-				Singletone<MoneyController>.Instance.AddMoney(prewiev * 2, ST_MoneyRewardType.Multiplayer);
+				Singletone<MoneyController>.Instance.AddMoney(pot * 2, ST_MoneyRewardType.Multiplayer);
 			}
 			else if(currentMatch.LocalParticipant.Outcome == UM_TBM_Outcome.Lost)
 			{
@@ -263,7 +263,7 @@ public class MultiplayerDuelPanel : MonoBehaviour {
 			}
 			else
 			{
-				Singletone<MoneyController>.Instance.AddMoney(prewiev, ST_MoneyRewardType.Multiplayer);
+				Singletone<MoneyController>.Instance.AddMoney(pot, ST_MoneyRewardType.Multiplayer);
 			}
 			Singletone<PlayerData>.Instance.AddMatchToIgnoreList(currentMatch.Id);
 		}

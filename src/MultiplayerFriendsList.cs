@@ -137,8 +137,8 @@ public class MultiplayerFriendsList : MonoBehaviour
 
     private void DestroyContent()
     {
-        foreach (var mLB in FriendList)
-            Destroy(mLB.gameObject);
+        foreach (var panel in FriendList)
+            Destroy(panel.gameObject);
         FriendList.Clear();
     }
 

@@ -71,8 +71,8 @@ public class MultiplayerPlayerPhoto : MonoBehaviour
         // Until a head is found, the photo stays where it is.
         if (StickmansHead != null)
         {
-            Vector3 C      = StickmansHead.position;
-            Vector3 newPos = new Vector3(C.x + DistanceX, StickmansHead.position.y + DistanceY, StickmansHead.position.z + DistanceZ);
+            Vector3 headPosition = StickmansHead.position;
+            Vector3 newPos = new Vector3(headPosition.x + DistanceX, StickmansHead.position.y + DistanceY, StickmansHead.position.z + DistanceZ);
             ThisTransform.position = newPos;
         }
     }
