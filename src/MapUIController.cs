@@ -424,7 +424,7 @@ public class MapUIController : MonoBehaviour
 
 						topScoresLB.Add(scores);
 					}
-					refactor ();
+					FilterTopScores ();
 					LeaderboardsUpdate (topScoresLB);
 				}
 			} else {
@@ -435,7 +435,7 @@ public class MapUIController : MonoBehaviour
 		}
 	}
 	
-	void refactor(){
+	void FilterTopScores(){
 		List<string[]> tempTopScoresLB = new List<string[]>();
 		for(int i = 0; i < topScoresLB.Count; i++){
 			if(int.Parse(topScoresLB[i][2]) > 0 && int.Parse(topScoresLB[i][2]) <= PLAYERS_COUNT) {
