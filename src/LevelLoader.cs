@@ -51,15 +51,15 @@ public class LevelLoader : SA_Singleton<LevelLoader>
 
 	public void LoadLevel(Scene scene)
 	{
-		if (scene == Scene.Tutorial1||scene==0)
+		if (scene == Scene.Tutorial1||scene==Scene.Garage)
 		{SceneOpenDelay = 2f;}
 		LoadLevel(scene.ToString());
 	}
 
 	public void LoadDailyTrack()
 	{
-		int i = Singletone<PlayerData>.Instance.DailyChallengeProgress + 1;
-		LoadLevel("TrackDaily"+i.ToString());
+		int dailyTrackNumber = Singletone<PlayerData>.Instance.DailyChallengeProgress + 1;
+		LoadLevel(GameConfig.DAILY_CHALLENGE_TRACK_PREFIX+dailyTrackNumber.ToString());
 	}
 
 	/////////////////////////////////////////////////////END PUBLIC API/////////////////////////////////////////////////////

@@ -346,7 +346,7 @@ public class MapUIController : MonoBehaviour
 			return;
 		}
 
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 		SA_Singleton<BlackLevelLoader>.instance.LoadLevel(Scene.TrackBlocks);
 	}
 
@@ -424,7 +424,7 @@ public class MapUIController : MonoBehaviour
 
 						topScoresLB.Add(scores);
 					}
-					refactor ();
+					FilterTopScores ();
 					LeaderboardsUpdate (topScoresLB);
 				}
 			} else {
@@ -435,7 +435,7 @@ public class MapUIController : MonoBehaviour
 		}
 	}
 	
-	void refactor(){
+	void FilterTopScores(){
 		List<string[]> tempTopScoresLB = new List<string[]>();
 		for(int i = 0; i < topScoresLB.Count; i++){
 			if(int.Parse(topScoresLB[i][2]) > 0 && int.Parse(topScoresLB[i][2]) <= PLAYERS_COUNT) {
