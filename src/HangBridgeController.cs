@@ -132,7 +132,7 @@ public class HangBridgeController : MonoBehaviour
         DestroyImmediate(parts[i].gameObject);
         parts[i] = null;
 
-        GameObject partTMP = Instantiate(Part);
+        GameObject partTMP = (GameObject)Instantiate(Part);
         partTMP.name = i.ToString();
         partTMP.transform.parent = gameObject.transform;
         partTMP.transform.localPosition = localPos;
@@ -176,7 +176,7 @@ public class HangBridgeController : MonoBehaviour
 
     public void CreatePart(int i)
     {
-        GameObject partTMP = Instantiate(Part);
+        GameObject partTMP = (GameObject)Instantiate(Part);
         partTMP.name = i.ToString();
         partTMP.transform.parent = gameObject.transform;
         partTMP.transform.localPosition = newPos;

@@ -94,7 +94,7 @@ public class LavaTriger : MonoBehaviour
 
     void RegisterEmitor(GameObject w)
     {
-        GameObject em = Instantiate(particles.gameObject);
+        GameObject em = Instantiate(particles.gameObject) as GameObject;
         em.SetActive(true);
         em.transform.parent = w.transform;
         em.transform.localPosition = Vector3.zero;
