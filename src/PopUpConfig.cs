@@ -66,7 +66,7 @@ public class PopUpConfig : SA_Singleton<PopUpConfig>
 	{	
 		
 		GDCellRange range = new GDCellRange("A2",GDRanageDirection.Collumn);	
-		List<string> IDs = GoogleDocAPI.GetList<string>("Stickman Trials Config", range, "PopUp");
+		List<string> IDs = GoogleDocAPI.GetList<string>(GameConfig.CONFIG_DOC, range, GameConfig.POPUP_SHEET_NAME);
 		int rowIndex = 2;
 		foreach(string id in IDs)
 		{
@@ -75,35 +75,35 @@ public class PopUpConfig : SA_Singleton<PopUpConfig>
 			tpl.ID = id;
 		
 			GDCell cell  = new GDCell ("B" + rowIndex.ToString ());
-			tpl.Title  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 986468114);
+			tpl.Title  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.POPUP_SHEET_ID);
 
 			cell  = new GDCell ("C" + rowIndex.ToString ());
-			tpl.Text  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 986468114);
+			tpl.Text  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.POPUP_SHEET_ID);
 
 			cell  = new GDCell ("D" + rowIndex.ToString ());
-			tpl.ImgName  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 986468114);
+			tpl.ImgName  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.POPUP_SHEET_ID);
 
 			cell  = new GDCell ("E" + rowIndex.ToString ());
-			tpl.CornerImgName  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 986468114);
+			tpl.CornerImgName  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.POPUP_SHEET_ID);
 
 			cell  = new GDCell ("F" + rowIndex.ToString ());
-			int ButtonsQuantity  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 986468114);
+			int ButtonsQuantity  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, GameConfig.POPUP_SHEET_ID);
 
 			for(int i = 0; i < ButtonsQuantity ; i++)
 			{
 				cell  = new GDCell (ButtonsChars[i,0] + rowIndex.ToString ());
-				string ButtonText  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 986468114);
+				string ButtonText  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.POPUP_SHEET_ID);
 				
 				cell  = new GDCell (ButtonsChars[i,1] + rowIndex.ToString ());
 
-				string ButtonColor  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 986468114);
+				string ButtonColor  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.POPUP_SHEET_ID);
 
 				PopUpButtonTemplate button = new PopUpButtonTemplate(ButtonColor , ButtonText);
 				tpl.Buttons.Add(button);
 			}
 
 			cell  = new GDCell ("M" + rowIndex.ToString ());
-			tpl.Priority  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 986468114);
+			tpl.Priority  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, GameConfig.POPUP_SHEET_ID);
 
 
 			PopUps.Add(tpl.ID , tpl);
