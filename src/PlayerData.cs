@@ -455,7 +455,7 @@ public class PlayerData : Singletone<PlayerData>
             {
                 return _DataLoader.GetInt(DAILY_CHALLENGE_PROGRESS_EFFORTS);
             }
-            return 3;
+            return GameConfig.DAILY_CHALLENGE_EFFORTS;
         }
         set
         {
@@ -687,7 +687,7 @@ public class PlayerData : Singletone<PlayerData>
             }
             else
             {
-                _menuMotoName = "doomboom";
+                _menuMotoName = GameConfig.DEFAULT_BIKE_ID;
             }
             return _menuMotoName;
         }
@@ -708,7 +708,7 @@ public class PlayerData : Singletone<PlayerData>
             }
             else
             {
-                _currentMotoName = "doomboom";
+                _currentMotoName = GameConfig.DEFAULT_BIKE_ID;
             }
             return _currentMotoName;
         }
@@ -746,7 +746,7 @@ public class PlayerData : Singletone<PlayerData>
             }
             else
             {
-                musicValue = 0.3f;
+                musicValue = GameConfig.DEFAULT_MUSIC_LEVEL;
             }
             return musicValue;
         }
@@ -767,7 +767,7 @@ public class PlayerData : Singletone<PlayerData>
             }
             else
             {
-                soundValue = 0.7f;
+                soundValue = GameConfig.DEFAULT_SOUND_LEVEL;
             }
             return soundValue;
         }
@@ -814,7 +814,7 @@ public class PlayerData : Singletone<PlayerData>
                 return _DataLoader.GetString(CURRENT_TRACK_BLOCK);
             }
 
-            return "forest";
+            return GameConfig.FIRST_BLOCK_ID;
         }
 
         set
@@ -983,7 +983,7 @@ public class PlayerData : Singletone<PlayerData>
                 if (NonMonoSingleton<TracksConfig>.Instance.Tracks.ContainsKey(lastTrackId))
                     return _DataLoader.GetString(LAST_PLAYED_TRACK);
             }
-            return "Track1";
+            return GameConfig.FIRST_TRACK_ID;
         }
         set
         {
