@@ -18,7 +18,7 @@ public class NeedUpgradePointTrigger : BasePointTriger
             GameObject.Destroy (gameObject);
         }
         
-		if (Singletone<PlayerData>.Instance.NeedUpgradePopUpShowed || !Singletone<PlayerData>.Instance.CurrentBikeId.Equals("doomboom") || NonMonoSingleton<BikesConfig>.Instance.GetBikeTemplate("doomboom").CurrentLevel != 0)
+		if (Singletone<PlayerData>.Instance.NeedUpgradePopUpShowed || !Singletone<PlayerData>.Instance.CurrentBikeId.Equals(GameConfig.DEFAULT_BIKE_ID) || NonMonoSingleton<BikesConfig>.Instance.GetBikeTemplate(GameConfig.DEFAULT_BIKE_ID).CurrentLevel != 0)
 		{
 			// This flag is what moves FirstUpgradeTutorPlatform to its other position.
 			Singletone<PlayerData>.Instance.NeedUpgradeInfoFinished = true;
@@ -33,7 +33,7 @@ public class NeedUpgradePointTrigger : BasePointTriger
 
 	private void ShowPopUp()
 	{
-		Singletone<PlayerData>.Instance.MenuBikeId = "doomboom";
+		Singletone<PlayerData>.Instance.MenuBikeId = GameConfig.DEFAULT_BIKE_ID;
 		// Time is paused until OnShowPopUpClick sets the scale back to 1.
 		TimeManager.SetTimeScale(0f, false);
 		Singletone<PlayerData>.Instance.NeedUpgradePopUpShowed = true;
@@ -47,9 +47,9 @@ public class NeedUpgradePointTrigger : BasePointTriger
 		Singletone<PlayerData>.Instance.UserReturnedToUpgrades = true;
 		// For example, a balance of 300 gains 900 and becomes 1200. A balance of 900 or more gains
 		// nothing.
-		if (Singletone<MoneyController>.Instance.CurrentMoneyQuantity < 900)
+		if (Singletone<MoneyController>.Instance.CurrentMoneyQuantity < GameConfig.MONEY_FOR_FIRST_UPGRADE)
 		{
-			Singletone<MoneyController>.Instance.AddMoney(900, ST_MoneyRewardType.TutorialReward);
+			Singletone<MoneyController>.Instance.AddMoney(GameConfig.MONEY_FOR_FIRST_UPGRADE, ST_MoneyRewardType.TutorialReward);
 		}
 		LevelLoader.instance.LoadLevel(Scene.Garage);
 	}
