@@ -38,7 +38,7 @@ public class NeedUpgradePointTrigger : BasePointTriger
 		TimeManager.SetTimeScale(0f, false);
 		Singletone<PlayerData>.Instance.NeedUpgradePopUpShowed = true;
 		SingletonePrefab<ComicsUIController>.Instance.ShowComics(Comics.Upgrade);
-		Singletone<PopUpController>.Instance.ShowPopUp(PopUp.upgrade_bike, new System.Action<int>(OnShowPopUpClick));
+		Singletone<PopUpController>.Instance.ShowPopUp(PopUp.upgrade_bike, OnShowPopUpClick);
 	}
 
 	private void OnShowPopUpClick(int result)
