@@ -199,7 +199,7 @@ public class MultiplayerUIController : SingletonePrefab<MultiplayerUIController>
 
     public void PlayClickSound()
     {
-        ESoundManager.PlaySound("Sound/UI/Button_push");
+        ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
     }
 
     public void UpdateButtons(MultiplayerCheckButton btn)

@@ -174,7 +174,7 @@ public class ST_AdMediationController : SA_Singleton<ST_AdMediationController>
 
 		ST_AnalyticManager.SendEvent(EventName.AdView, parameters);
 
-		WS_AdWatch request = new WS_AdWatch(1 , result.AdProviderNetwork.ToString());
+		WS_AdWatch request = new WS_AdWatch(WS_AdWatch.VIDEO_ADS_TYPE , result.AdProviderNetwork.ToString());
 		request.Send();
 		
 		AdClosed();
@@ -183,7 +183,7 @@ public class ST_AdMediationController : SA_Singleton<ST_AdMediationController>
 	
 	private void OnInterstitialFinished(M_InterstitialFinishResult result) 
 	{   
-		WS_AdWatch request = new WS_AdWatch(2 , result.AdProviderNetwork.ToString());
+		WS_AdWatch request = new WS_AdWatch(WS_AdWatch.INTERSTISIAL_ADS_TYPE , result.AdProviderNetwork.ToString());
 		request.Send();
 		LoadInterstitial();
 	}
