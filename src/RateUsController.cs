@@ -44,15 +44,15 @@ public class RateUsController : SingletonePrefab<RateUsController>
         string type = string.Empty;
         switch (tmpIndex)
         {
-            case 0:
+            case RateUsPanel.onNumberTrack:
                 ST_AnalyticManager.SendEvent("Rated", "Track", "10");
                 type = "Track 10";
                 break;
-            case 1:
+            case RateUsPanel.onBlock:
                 ST_AnalyticManager.SendEvent("Rated", "Track", NonMonoSingleton<TracksConfig>.Instance.CurrentTrack.TrackNumber.ToString());
                 type = "Track " + NonMonoSingleton<TracksConfig>.Instance.CurrentTrack.TrackNumber;
                 break;
-            case 2:
+            case RateUsPanel.onBuy:
                 ST_AnalyticManager.SendEvent("Rated", "Bike", Singletone<PlayerData>.Instance.CurrentBikeId);
                 type = "Bike";
                 break;
