@@ -36,12 +36,12 @@ public class MultiplayerTutorialUI : Singletone<MultiplayerTutorialUI>
         ActivateShadow(MultikPointer);
     }
 
-    private void ActivateShadow(GameObject obj)
+    private void ActivateShadow(GameObject pointer)
     {
         HideAll();
         if(SA_Singleton<UM_GameServiceManager>.Instance.IsConnected)
         {
-            obj.SetActive(true);
+            pointer.SetActive(true);
         }
     }
 }

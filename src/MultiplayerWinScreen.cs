@@ -115,9 +115,9 @@ public class MultiplayerWinScreen : MonoBehaviour
 
     string GetTimeFormatedForWinScreenWithouMinutes(float playerTime)
     {
-        int minutes = (int)playerTime;
-        int seconds = (int)(playerTime * 100f % 100);
-        string currentTimeFormated = string.Format("{0:d2}:{1:d2}", minutes, seconds);
+        int wholeSeconds = (int)playerTime;
+        int hundredths = (int)(playerTime * 100f % 100);
+        string currentTimeFormated = string.Format("{0:d2}:{1:d2}", wholeSeconds, hundredths);
 
         return currentTimeFormated;
     }

@@ -75,8 +75,8 @@ public class MyHorizontalSlider : MonoBehaviour {
 
 
 	public void MoveHandlerByValue() {
-		float newizeval = GetDistanceFromValue(MinPoint, SliderValue, MaxPoint);
-		Handler.transform.position = new Vector3(newizeval, Handler.transform.position.y, Handler.transform.position.z);
+		float handlerX = GetDistanceFromValue(MinPoint, SliderValue, MaxPoint);
+		Handler.transform.position = new Vector3(handlerX, Handler.transform.position.y, Handler.transform.position.z);
 	}
 
 	float GetDistanceFromValue(Vector3 start, float val, Vector3 end) {

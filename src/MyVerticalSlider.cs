@@ -120,14 +120,14 @@ public class MyVerticalSlider : MonoBehaviour {
 	}
 	
 	public void MoveHandlerByValue() {
-		float newizeval = GetDistanceFromValue(MinPoint, SliderValue, MaxPoint);
-		Handler.transform.position = new Vector3(HandlerX, newizeval, Handler.transform.position.z);
+		float handlerY = GetDistanceFromValue(MinPoint, SliderValue, MaxPoint);
+		Handler.transform.position = new Vector3(HandlerX, handlerY, Handler.transform.position.z);
 	}
 
 	public void MoveHandlerByValue(float val) {
-		float newizeval = GetDistanceFromValue(MinPoint, val, MaxPoint);
+		float handlerY = GetDistanceFromValue(MinPoint, val, MaxPoint);
 		sliderValue = val;
-		Handler.transform.position = new Vector3(HandlerX, newizeval, Handler.transform.position.z);
+		Handler.transform.position = new Vector3(HandlerX, handlerY, Handler.transform.position.z);
 	}
 
 	float GetDistanceFromValue(Vector3 start, float val, Vector3 end) {

@@ -40,8 +40,8 @@ public class NewWinScreen : MonoBehaviour
     public List<GameObject> AnimatedObjects = new List<GameObject>();
 
     void Start(){
-        string tempName = Application.loadedLevelName;
-        string levelNumber = tempName.Substring(tempName.Length - 2);
+        string levelName = Application.loadedLevelName;
+        string levelNumber = levelName.Substring(levelName.Length - 2);
         int levelNumberInt = 1;
         int.TryParse(levelNumber, out levelNumberInt);
         if (levelNumberInt == 30) NextTrackButton.GetComponent<Image>().enabled = false;
@@ -111,7 +111,7 @@ public class NewWinScreen : MonoBehaviour
     }
     public void SetTimeToNextStar(TrackTemplate Track)
     {
-        string tmpTimeToNextStar = Singletone<GamePlayController>.Instance.Stats.TimeToNextStartString;
+        string timeToNextStar = Singletone<GamePlayController>.Instance.Stats.TimeToNextStartString;
 
         if (Track.State == TrackState.Gold)
         {
@@ -135,7 +135,7 @@ public class NewWinScreen : MonoBehaviour
             NextStarTypeLabel.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString("next_star_time");
             NextStarTypeLabel.font = SA_Singleton<LocalizationController>.instance.GetFont(NextStarTypeLabel.font.name);
 
-            NextStarTimeLabel.text = tmpTimeToNextStar;
+            NextStarTimeLabel.text = timeToNextStar;
         }
     }
     public void SetCrashPenalty()
@@ -160,9 +160,9 @@ public class NewWinScreen : MonoBehaviour
         Star2Time.text = GetTimeFormatedForWinScreen(Track.Star2Time);
         Star3Time.text = GetTimeFormatedForWinScreen(Track.Star3Time);
 
-		int tmpEarnedStars = Singletone<GamePlayController>.Instance.Stats.EarnedStars;
+		int earnedStars = Singletone<GamePlayController>.Instance.Stats.EarnedStars;
 
-		switch(tmpEarnedStars)
+		switch(earnedStars)
 		{
 		case 0:
 			Star1.SetActive(false);
@@ -207,13 +207,13 @@ public class NewWinScreen : MonoBehaviour
 
 	string GetTimeFormatedForWinScreen(int time){
 		int seconds = time;
-		int milli = time*100%100;
-		string currentTimeFormated = string.Format("{0:d2}:{1:d2}", seconds, milli);
+		int hundredths = time*100%100;
+		string currentTimeFormated = string.Format("{0:d2}:{1:d2}", seconds, hundredths);
 		return currentTimeFormated;
 	}
 
-    IEnumerator PlayAnimationsWithDelay(List<GameObject> array, float delay){
-        foreach(GameObject go in array){
+    IEnumerator PlayAnimationsWithDelay(List<GameObject> objects, float delay){
+        foreach(GameObject go in objects){
             Singletone<AnimationManager>.Instance.PlayAnimationForwardAnyway(go);
             yield return new WaitForSeconds(delay);
         }
@@ -243,7 +243,7 @@ public class NewWinScreen : MonoBehaviour
         }
 	}
 
-    void HandleBlockUnlockedAction(TrackBlockTemplate obj)
+    void HandleBlockUnlockedAction(TrackBlockTemplate block)
     {
         if (NonMonoSingleton<TracksConfig>.Instance.NextTrack.IsUnlocked)
         {

@@ -1155,17 +1155,17 @@ public class PlayerData : Singletone<PlayerData>
         Debug.Log("UM_TBM_Participant participant!!! " + participant);
         if (participant != null && participant.IsPlayerDefined)
         {
-            string KEY = MULTIPLAYER_WINS_KEY + participant.Playerid;
-            if (_DataLoader.HasKey(KEY))
+            string winsKey = MULTIPLAYER_WINS_KEY + participant.Playerid;
+            if (_DataLoader.HasKey(winsKey))
             {
-                wins = _DataLoader.GetInt(KEY);
+                wins = _DataLoader.GetInt(winsKey);
             }
-            Debug.Log("UM_TBM_Participant wins_key: " + KEY);
+            Debug.Log("UM_TBM_Participant wins_key: " + winsKey);
 
-            string Key = MULTIPLAYER_LOOSES_KEY + participant.Playerid;
-            if (_DataLoader.HasKey(Key))
+            string lossesKey = MULTIPLAYER_LOOSES_KEY + participant.Playerid;
+            if (_DataLoader.HasKey(lossesKey))
             {
-                losses = _DataLoader.GetInt(Key);
+                losses = _DataLoader.GetInt(lossesKey);
             }
 
              Debug.Log("WINS - " + wins + "| LOSSES - " + losses);

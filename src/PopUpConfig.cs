@@ -22,14 +22,14 @@ public class PopUpConfig : SA_Singleton<PopUpConfig>
 	
 	public void ShowAllInfo()
 	{	
-		foreach(PopUpTemplate  trick in PopUps.Values)
+		foreach(PopUpTemplate  popUp in PopUps.Values)
 		{	
-			Debug.LogWarning(trick.ID);
-			Debug.Log(trick.Title);
-			Debug.Log(trick.Text);
-			Debug.Log(trick.ImgName);
+			Debug.LogWarning(popUp.ID);
+			Debug.Log(popUp.Title);
+			Debug.Log(popUp.Text);
+			Debug.Log(popUp.ImgName);
 
-			foreach(PopUpButtonTemplate button in trick.Buttons)
+			foreach(PopUpButtonTemplate button in popUp.Buttons)
 			{
 				Debug.Log(button.Text);	
 				Debug.Log( button.Color);	

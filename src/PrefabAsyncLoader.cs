@@ -28,8 +28,8 @@ public class PrefabAsyncLoader : MonoBehaviour
 	{
 		yield return null;
 
-		GameObject obj = Instantiate(Resources.Load(_ResourcePath)) as GameObject;
-		ObjectLoadedAction(obj);
+		GameObject loadedObject = Instantiate(Resources.Load(_ResourcePath)) as GameObject;
+		ObjectLoadedAction(loadedObject);
 		Destroy(gameObject);
 	}
 }

@@ -40,9 +40,9 @@ public class RateUsController : SingletonePrefab<RateUsController>
 
     private void SendRateEvent(string answer)
     {
-        int tmpIndex = RateUsList.IndexOf(CurrentRateUs);
+        int rateUsIndex = RateUsList.IndexOf(CurrentRateUs);
         string type = string.Empty;
-        switch (tmpIndex)
+        switch (rateUsIndex)
         {
             case RateUsPanel.onNumberTrack:
                 ST_AnalyticManager.SendEvent("Rated", "Track", "10");
