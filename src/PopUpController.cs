@@ -167,9 +167,7 @@ public class PopUpController : Singletone<PopUpController>
     private Sprite GetImage(string ImgName)
     {
 
-        Sprite SP = Resources.Load<Sprite>("PopUpImages/" + ImgName);
-
-        return SP;
+        return Resources.Load<Sprite>("PopUpImages/" + ImgName);
     }
 
 	void ButtonClicked(int button)

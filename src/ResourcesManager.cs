@@ -15,7 +15,7 @@ public static class ResourcesManager
 		// A missing asset never yields null here: an empty GameObject named name + "_Placeholder"
 		// stands in.
 		if (source != null) {
-			return (Object.Instantiate(source)) as GameObject;
+			return Object.Instantiate(source) as GameObject;
 		} else {
 			return new GameObject(name + "_Placeholder");
 		}
@@ -23,8 +23,7 @@ public static class ResourcesManager
 
 	public static GameObject LoadObjectPrefab(string name)
 	{
-		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/" + name)) as GameObject;
-		return obj;
+		return Object.Instantiate( Resources.Load("Prefabs/" + name)) as GameObject;
 	}
 
 	public static GameObject LoadCustomizationContent(string name)
@@ -64,8 +63,7 @@ public static class ResourcesManager
 
 	public static GameObject LoadTrackStoreSpecial(string ID)
 	{
-		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/StoreSpecials/"+ID )) as GameObject;
-		return obj;
+		return Object.Instantiate( Resources.Load("Prefabs/StoreSpecials/"+ID )) as GameObject;
 	}
 
 	public static GameObject LoadTrackBlockButton(string ID)
