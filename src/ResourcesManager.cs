@@ -29,36 +29,36 @@ public static class ResourcesManager
 	public static GameObject LoadCustomizationContent(string name)
 	{
 		// All entries share one prefab; only the ID and the sprite differ per call.
-		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/CustomizationContent" )) as GameObject;
-		CustomizationContent content = obj.GetComponent<CustomizationContent>();
+		GameObject button = Object.Instantiate( Resources.Load("Prefabs/CustomizationContent" )) as GameObject;
+		CustomizationContent content = button.GetComponent<CustomizationContent>();
 		content.ID = name;
 		content.SetImage(LoadAtlasSprite("Customization", name));
 
-		return obj;
+		return button;
 	}
 
 	public static DiscountOfferPanel LoadDiscountOfferPanel()
 	{
-		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/DiscountOfferPanel" )) as GameObject;
-		return obj.GetComponent<DiscountOfferPanel>();
+		GameObject panel = Object.Instantiate( Resources.Load("Prefabs/DiscountOfferPanel" )) as GameObject;
+		return panel.GetComponent<DiscountOfferPanel>();
 	}
 
 	public static MultiplayerFriendPanel LoadMultiplayerFriendPanel()
 	{
-		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/MultiplayerFriendPanel" )) as GameObject;
-		return obj.GetComponent<MultiplayerFriendPanel>();
+		GameObject panel = Object.Instantiate( Resources.Load("Prefabs/MultiplayerFriendPanel" )) as GameObject;
+		return panel.GetComponent<MultiplayerFriendPanel>();
 	}
 
 	public static MultiplayerPlayerPhoto LoadMultiplayerPlayerPhoto()
 	{
-		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/MultiplayerPlayerPhoto" )) as GameObject;
-		return obj.GetComponent<MultiplayerPlayerPhoto>();
+		GameObject photo = Object.Instantiate( Resources.Load("Prefabs/MultiplayerPlayerPhoto" )) as GameObject;
+		return photo.GetComponent<MultiplayerPlayerPhoto>();
 	}
 
 	public static MultiplayerDuelPanel LoadMultiplayerDuelPanel()
 	{
-		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/MultiplayerDuelPanel" )) as GameObject;
-		return obj.GetComponent<MultiplayerDuelPanel>();
+		GameObject panel = Object.Instantiate( Resources.Load("Prefabs/MultiplayerDuelPanel" )) as GameObject;
+		return panel.GetComponent<MultiplayerDuelPanel>();
 	}
 
 	public static GameObject LoadTrackStoreSpecial(string ID)
@@ -68,12 +68,12 @@ public static class ResourcesManager
 
 	public static GameObject LoadTrackBlockButton(string ID)
 	{
-		GameObject obj = Object.Instantiate( Resources.Load("Prefabs/TrackBlockButton")) as GameObject;
-		TracKBlockButtonUI content = obj.GetComponent<TracKBlockButtonUI>();
+		GameObject button = Object.Instantiate( Resources.Load("Prefabs/TrackBlockButton")) as GameObject;
+		TracKBlockButtonUI content = button.GetComponent<TracKBlockButtonUI>();
 		content.ID = ID;
 		content.SetImage(LoadAtlasSprite("TrackBlocks", ID));
 		
-		return obj;
+		return button;
 	}
 
 	public static Font LoadFont(string name)
