@@ -455,7 +455,7 @@ public class PlayerData : Singletone<PlayerData>
             {
                 return _DataLoader.GetInt(DAILY_CHALLENGE_PROGRESS_EFFORTS);
             }
-            return 3;
+            return GameConfig.DAILY_CHALLENGE_EFFORTS;
         }
         set
         {
@@ -687,7 +687,7 @@ public class PlayerData : Singletone<PlayerData>
             }
             else
             {
-                _menuMotoName = "doomboom";
+                _menuMotoName = GameConfig.DEFAULT_BIKE_ID;
             }
             return _menuMotoName;
         }
@@ -708,7 +708,7 @@ public class PlayerData : Singletone<PlayerData>
             }
             else
             {
-                _currentMotoName = "doomboom";
+                _currentMotoName = GameConfig.DEFAULT_BIKE_ID;
             }
             return _currentMotoName;
         }
@@ -746,7 +746,7 @@ public class PlayerData : Singletone<PlayerData>
             }
             else
             {
-                musicValue = 0.3f;
+                musicValue = GameConfig.DEFAULT_MUSIC_LEVEL;
             }
             return musicValue;
         }
@@ -767,7 +767,7 @@ public class PlayerData : Singletone<PlayerData>
             }
             else
             {
-                soundValue = 0.7f;
+                soundValue = GameConfig.DEFAULT_SOUND_LEVEL;
             }
             return soundValue;
         }
@@ -814,7 +814,7 @@ public class PlayerData : Singletone<PlayerData>
                 return _DataLoader.GetString(CURRENT_TRACK_BLOCK);
             }
 
-            return "forest";
+            return GameConfig.FIRST_BLOCK_ID;
         }
 
         set
@@ -983,7 +983,7 @@ public class PlayerData : Singletone<PlayerData>
                 if (NonMonoSingleton<TracksConfig>.Instance.Tracks.ContainsKey(lastTrackId))
                     return _DataLoader.GetString(LAST_PLAYED_TRACK);
             }
-            return "Track1";
+            return GameConfig.FIRST_TRACK_ID;
         }
         set
         {
@@ -1155,17 +1155,17 @@ public class PlayerData : Singletone<PlayerData>
         Debug.Log("UM_TBM_Participant participant!!! " + participant);
         if (participant != null && participant.IsPlayerDefined)
         {
-            string KEY = MULTIPLAYER_WINS_KEY + participant.Playerid;
-            if (_DataLoader.HasKey(KEY))
+            string winsKey = MULTIPLAYER_WINS_KEY + participant.Playerid;
+            if (_DataLoader.HasKey(winsKey))
             {
-                wins = _DataLoader.GetInt(KEY);
+                wins = _DataLoader.GetInt(winsKey);
             }
-            Debug.Log("UM_TBM_Participant wins_key: " + KEY);
+            Debug.Log("UM_TBM_Participant wins_key: " + winsKey);
 
-            string Key = MULTIPLAYER_LOOSES_KEY + participant.Playerid;
-            if (_DataLoader.HasKey(Key))
+            string lossesKey = MULTIPLAYER_LOOSES_KEY + participant.Playerid;
+            if (_DataLoader.HasKey(lossesKey))
             {
-                losses = _DataLoader.GetInt(Key);
+                losses = _DataLoader.GetInt(lossesKey);
             }
 
              Debug.Log("WINS - " + wins + "| LOSSES - " + losses);
