@@ -1,6 +1,6 @@
 public class BRALEFEN_PlayerConnectedPackage : BRALEFEN_NetworkPackage
 {
-	public BRALEFEN_PlayerConnectedPackage(BRALEFEN_PlayerTemplate player) : base (9001)
+	public BRALEFEN_PlayerConnectedPackage(BRALEFEN_PlayerTemplate player) : base (BRALEFEN_ServiceIds.PLAYER_CONNECTED)
 	{
 		WriteValue (player.id);
 		WriteValue (player.name);

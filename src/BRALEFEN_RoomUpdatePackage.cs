@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 public class BRALEFEN_RoomUpdatePackage : BRALEFEN_NetworkPackage
 {
-	public BRALEFEN_RoomUpdatePackage(string playerId, bool IsPlayerConnected) : base (9000)
+	public BRALEFEN_RoomUpdatePackage(string playerId, bool IsPlayerConnected) : base (BRALEFEN_ServiceIds.ROOM_UPDATE)
 	{
 		BRALEFEN_Room room = BRALEFEN_NetworkManager.instance.CurrentRoom;
 

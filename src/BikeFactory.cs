@@ -80,7 +80,7 @@ public class BikeFactory : MonoBehaviour
             levelSuffix = "_level" + level;
         } 
 
-        var resourcePath = "Bikes/Final/"
+        var resourcePath = GameConfig.RESOURCES_BIKES_PATH
                          + bikeId
                          + levelSuffix;
         

@@ -56,7 +56,7 @@ public class BikeTemplate {
         {
             int val = CurrentLevel + 1;
 
-            if (val > 5)
+            if (val > GameConfig.MAX_UPGRADE_LEVEL)
             {
                 return this.CurrentStats;
             }

@@ -103,7 +103,7 @@ public class BikesConfig : NonMonoSingleton<BikesConfig> {
 
 	private void LoadBikesStat() {
 
-		GDWorksheet statWL = new GDWorksheet("Stickman Trials Config", 730634989);
+		GDWorksheet statWL = new GDWorksheet(GameConfig.CONFIG_DOC, 730634989);
 
 		foreach(KeyValuePair<string, BikeTemplate> entry in _Bikes) {
 			//загружаем статы для текушего байка

@@ -26,7 +26,7 @@ public class BonusHelmet : MonoBehaviour
 		delayedDestroy.DestroyWithDelay(0.5f);
 		this.blowParticles.Play();
 		this.ResetHelmet();
-		ESoundManager.PlaySound("Sound/GamePlay/Track/HelmetOff");
+		ESoundManager.PlaySound(GameConfig.HELMET_OFF_SOUND);
 	}
 
 	private void ResetHelmet()

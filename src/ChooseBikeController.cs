@@ -327,7 +327,7 @@ public void OnAlternativePurchaseClick(){
             }
         }
         else
-            ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.coins, 300), "Garage");
+            ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.coins, GameConfig.DEFAULT_AD_COINS_REWARD), "Garage");
     }
     void AlternativePurchaseAction() {
 
@@ -335,13 +335,13 @@ public void OnAlternativePurchaseClick(){
         // If bike is unlocked. Request advertising
         if (CurrentBikeTeamplte.IsUnlocked)
         {
-            ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.coins, 300), "Garage");
+            ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.coins, GameConfig.DEFAULT_AD_COINS_REWARD), "Garage");
             return;
         }
         switch (CurrentBikeTeamplte.PurchaseAlternative)
         {
             case BikePurchaseAlternative.none:
-                ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.coins, 300), "Garage");
+                ST_AdMediationController.Instance.StartVideoAd(new AdRewardTemplate(AdRewardType.coins, GameConfig.DEFAULT_AD_COINS_REWARD), "Garage");
                 break;
         }
     }
