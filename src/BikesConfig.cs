@@ -103,31 +103,31 @@ public class BikesConfig : NonMonoSingleton<BikesConfig> {
 
 	private void LoadBikesStat() {
 
-		GDWorksheet statWL = new GDWorksheet(GameConfig.CONFIG_DOC, 730634989);
+		GDWorksheet statsSheet = new GDWorksheet(GameConfig.CONFIG_DOC, 730634989);
 
 		foreach(KeyValuePair<string, BikeTemplate> entry in _Bikes) {
 			//загружаем статы для текушего байка
 
 
 			BikeTemplate current = entry.Value;
-			GDCell c = statWL.FindCellByContent(current.Id);
+			GDCell bikeCell = statsSheet.FindCellByContent(current.Id);
 
-			if(c != null) {
+			if(bikeCell != null) {
 
 				for(int i = 0; i < 6; i++) {
 
-					int   row = c.row + i;
+					int   row = bikeCell.row + i;
 
-					int   level = statWL.GetValue<int>(row, c.col + 1);
-					int   speed = statWL.GetValue<int>(row, c.col + 2);
-					int   jump_height = statWL.GetValue<int>(row, c.col + 3);
-					int   offroad = statWL.GetValue<int>(row, c.col + 4);
-					int   acceleration = statWL.GetValue<int>(row, c.col + 5);
-					int   armor = statWL.GetValue<int>(row, c.col + 6);
-					int   upgradePrice = statWL.GetValue<int>(row, c.col + 7);
+					int   topSpeed = statsSheet.GetValue<int>(row, bikeCell.col + 1);
+					int   grip = statsSheet.GetValue<int>(row, bikeCell.col + 2);
+					int   acceleration = statsSheet.GetValue<int>(row, bikeCell.col + 3);
+					int   stability = statsSheet.GetValue<int>(row, bikeCell.col + 4);
+					int   upgradeCost = statsSheet.GetValue<int>(row, bikeCell.col + 5);
+					int   maxTrack = statsSheet.GetValue<int>(row, bikeCell.col + 6);
+					int   multiplayerGroup = statsSheet.GetValue<int>(row, bikeCell.col + 7);
 
 
-					current.AddStat (level, speed, jump_height, offroad, acceleration, armor, upgradePrice);
+					current.AddStat (topSpeed, grip, acceleration, stability, upgradeCost, maxTrack, multiplayerGroup);
 				}
 			}
 

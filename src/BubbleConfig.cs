@@ -68,9 +68,9 @@ public class BubbleConfig : SA_Singleton<BubbleConfig> {
 		List<string> keys = GoogleDocAPI.GetList<string>(GameConfig.LOCALIZATION_DOC, col, GameConfig.BUBBLE_SHEET_NAME);
 		int k = 2;
 		for (int i = 0; i < keys.Count; i++) {
-			GDCell singleGarageBubbleCell = new GDCell("B"+k);
-			string singleGarageBubble = GoogleDocAPI.GetValue<string>(GameConfig.LOCALIZATION_DOC, singleGarageBubbleCell, GameConfig.BUBBLE_SHEET_ID);
-			_bubblesTrack.Add(singleGarageBubble);
+			GDCell singleTrackBubbleCell = new GDCell("B"+k);
+			string singleTrackBubble = GoogleDocAPI.GetValue<string>(GameConfig.LOCALIZATION_DOC, singleTrackBubbleCell, GameConfig.BUBBLE_SHEET_ID);
+			_bubblesTrack.Add(singleTrackBubble);
 			k = k + 1;
 		}
 	}
