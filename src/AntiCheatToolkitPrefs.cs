@@ -35,9 +35,9 @@ public class AntiCheatToolkitPrefs : IPlayerDataLoader
     {
         ObscuredPrefs.SetFloat(key, value);
     }
-    public bool HasKey(string value)
+    public bool HasKey(string key)
     {
-        return ObscuredPrefs.HasKey(value);
+        return ObscuredPrefs.HasKey(key);
     }
 
     public int[] GetIntArray(string key)

@@ -108,9 +108,9 @@ public class BRALEFEN_WiFi : BRALEFEN_Singleton<BRALEFEN_WiFi>, BRALEFEN_Network
 	private IEnumerator FindHosts(bool ConnectToFirstAvailable)
 	{
 		MasterServer.RequestHostList(GameTypeName);
-		int PlayersQuantity = 0;
-		while (PlayersQuantity < 1)		{
-			PlayersQuantity = MasterServer.PollHostList().Length;
+		int HostsQuantity = 0;
+		while (HostsQuantity < 1)		{
+			HostsQuantity = MasterServer.PollHostList().Length;
 			yield return new WaitForSeconds(1);
 		}
 		if (ConnectToFirstAvailable)		{

@@ -18,8 +18,8 @@ public class BikeCollidersManager : MonoBehaviour
 		physicMaterial.bounceCombine = PhysicMaterialCombine.Maximum;
 		physicMaterial.bounciness = 0.5f;
 
-		Collider[] componentsInChildren = base.gameObject.GetComponentsInChildren<Collider>();
-		foreach (Collider collider in componentsInChildren)
+		Collider[] colliders = base.gameObject.GetComponentsInChildren<Collider>();
+		foreach (Collider collider in colliders)
 		{
 			collider.material = physicMaterial;
 			collider.gameObject.AddComponent<BikeColliderPart>();

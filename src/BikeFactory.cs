@@ -84,9 +84,9 @@ public class BikeFactory : MonoBehaviour
                          + bikeId
                          + levelSuffix;
         
-        var asyncWheels = PrefabAsyncLoader.Create(resourcePath);
+        var bikeLoader = PrefabAsyncLoader.Create(resourcePath);
         BikeCreationMode mode = _Mode;
-        asyncWheels.ObjectLoadedAction += playerobject => ObjectLoadedAction(playerobject, mode);
+        bikeLoader.ObjectLoadedAction += playerobject => ObjectLoadedAction(playerobject, mode);
     }
 
     static void ObjectLoadedAction(GameObject playerobject, BikeCreationMode mode)

@@ -54,13 +54,13 @@ public class BikeTemplate {
     {
         get
         {
-            int val = CurrentLevel + 1;
+            int nextLevel = CurrentLevel + 1;
 
-            if (val > GameConfig.MAX_UPGRADE_LEVEL)
+            if (nextLevel > GameConfig.MAX_UPGRADE_LEVEL)
             {
                 return this.CurrentStats;
             }
-            return GetStatsByLevel(val);
+            return GetStatsByLevel(nextLevel);
         }
     }
 
@@ -92,14 +92,14 @@ public class BikeTemplate {
 
     public void AddStat(int topSpeed, int grip, int acceleration, int stability, int cost, int maxTrack, int multiplayerGroup)
     {
-        var val = new BikeStatsTemplate();
-        val.TopSpeed = topSpeed;
-        val.Grip = grip;
-        val.Acceleration = acceleration;
-        val.Stability = stability;
-        val.UpgradeCost = cost;
-        val.MaxAvaliableTrack = maxTrack;
-        val.MultiplayerGroup = multiplayerGroup;
-        stats.Add(val);
+        var levelStats = new BikeStatsTemplate();
+        levelStats.TopSpeed = topSpeed;
+        levelStats.Grip = grip;
+        levelStats.Acceleration = acceleration;
+        levelStats.Stability = stability;
+        levelStats.UpgradeCost = cost;
+        levelStats.MaxAvaliableTrack = maxTrack;
+        levelStats.MultiplayerGroup = multiplayerGroup;
+        stats.Add(levelStats);
     }
 }

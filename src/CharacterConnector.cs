@@ -13,7 +13,7 @@ public class CharacterConnector : MonoBehaviour
 	private void Start()
 	{
 		base.transform.position = this.posRef.transform.position;
-		ConfigurableJoint component = base.GetComponent<ConfigurableJoint>();
-		component.connectedBody = this.connectedBody;
+		ConfigurableJoint joint = base.GetComponent<ConfigurableJoint>();
+		joint.connectedBody = this.connectedBody;
 	}
 }

@@ -449,15 +449,15 @@ public void OnAlternativePurchaseClick(){
     }
     public void VideoCallback_Garage()           //车库换车观看
     {
-        string tempString = "";
+        string bikeId = "";
         if (Adunion4Unity.largeIcon.Contains("bike4_icon"))
-            tempString = "tenderlove";
+            bikeId = "tenderlove";
         else
-            tempString = "ragerover";
+            bikeId = "ragerover";
 
         Singletone<PopUpController>.Instance.ShowPopUp(PopUp.purchase_well, null);
-        Singletone<PlayerData>.Instance.CurrentBikeId = tempString;
-        Singletone<UnlockController>.Instance.ProcessUnlockBike(BikesConfig.Instance.GetBikeTemplate(tempString));
+        Singletone<PlayerData>.Instance.CurrentBikeId = bikeId;
+        Singletone<UnlockController>.Instance.ProcessUnlockBike(BikesConfig.Instance.GetBikeTemplate(bikeId));
     }
     public void Update()
     {

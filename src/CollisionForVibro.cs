@@ -10,17 +10,17 @@ public class CollisionForVibro : MonoBehaviour
 	{
 	}
 
-	private int index = 9;
+	private int trackLayer = 9;
 
 
 	private void Start()
 	{
-		this.index = LayerMask.NameToLayer("Track");
+		this.trackLayer = LayerMask.NameToLayer("Track");
 	}
 
 	private void OnCollisionEnter(Collision collision)
 	{
-		if (collision.gameObject.layer != this.index)
+		if (collision.gameObject.layer != this.trackLayer)
 		{
 			if (Singletone<PlayerData>.Instance.TouchSense)
 			{

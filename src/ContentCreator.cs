@@ -22,10 +22,10 @@ public class ContentCreator : MonoBehaviour
 		{
 			if (tpl.Type != section) continue;
 
-			GameObject obj = ResourcesManager.LoadCustomizationContent(tpl.Id);
-			obj.transform.SetParent(transform);
-			obj.transform.localScale = Vector3.one;
-			ContentList.Add(obj);
+			GameObject content = ResourcesManager.LoadCustomizationContent(tpl.Id);
+			content.transform.SetParent(transform);
+			content.transform.localScale = Vector3.one;
+			ContentList.Add(content);
 		}
 	}
 }
