@@ -51,9 +51,8 @@ public class BikeParts : Vehicle2DParts
 		// Searches this object and its active children; if two components share a tag, the last
 		// one found wins, and other tags are ignored.
 		Suspension[] childSuspensions = this.gameObject.transform.GetComponentsInChildren<Suspension>();
-		for (int i = 0; i < (int)childSuspensions.Length; i++)
+		foreach (Suspension suspension in childSuspensions)
 		{
-			Suspension suspension = childSuspensions[i];
 			if (suspension.type == SuspensionType.FORWARD)
 			{
 				this._forwardSuspension = suspension;
@@ -64,9 +63,8 @@ public class BikeParts : Vehicle2DParts
 			}
 		}
 		Wheel[] childWheels = this.gameObject.transform.GetComponentsInChildren<Wheel>();
-		for (int j = 0; j < (int)childWheels.Length; j++)
+		foreach (Wheel wheel in childWheels)
 		{
-			Wheel wheel = childWheels[j];
 			if (wheel.type == WheelType.FORWARD)
 			{
 				this._forwardWheel = wheel;
