@@ -2,7 +2,6 @@
  * On every physics step, moves this object to the current player's bike plus offset, or to the
  * rider's head once the game reports death.
  */
-using System;
 using UnityEngine;
 
 public class BikeFollowObject : MonoBehaviour
@@ -16,7 +15,7 @@ public class BikeFollowObject : MonoBehaviour
 	private void Awake()
 	{
 		// Subscribed in Awake, so nothing moves until the first bike spawn sets player.
-		Singletone<GamePlayController>.Instance.OnSpawnBike += new Action(this.HandleOnSpawnBike);
+		Singletone<GamePlayController>.Instance.OnSpawnBike += this.HandleOnSpawnBike;
 	}
 
 	private void FixedUpdate()
