@@ -15,11 +15,11 @@ public class BRALEFEN_ServicePackagesParser  {
 		if(package.Id >= 9000 && package.Id <= 9999) {			
 			switch(package.Id) {
 			case BRALEFEN_ServiceIds.ROOM_UPDATE:
-				BRALEFEN_RoomUpdatePackage pkg1 = new BRALEFEN_RoomUpdatePackage(package.GetBytes());
+				new BRALEFEN_RoomUpdatePackage(package.GetBytes());
 				break;			
 
 			case BRALEFEN_ServiceIds.PLAYER_CONNECTED:
-				BRALEFEN_PlayerConnectedPackage pkg2 = new BRALEFEN_PlayerConnectedPackage(package.GetBytes());
+				new BRALEFEN_PlayerConnectedPackage(package.GetBytes());
 				break;			
 			}
 			

@@ -45,10 +45,9 @@ public class BikeControl : Vehicle2D
 		base.FixedUpdate();
 		if (this.Fork != null && this._forwardSuspension != null)
 		{
-			Transform fork = this.Fork;
 			Vector3 suspensionPosition = this._forwardSuspension.transform.localPosition;
 			// The fork keeps the offset recorded in Start, so it moves rigidly with the joint.
-			fork.localPosition = new Vector3(suspensionPosition.x + this.forkOffset.x, suspensionPosition.y + this.forkOffset.y, suspensionPosition.z + this.forkOffset.z);
+			this.Fork.localPosition = new Vector3(suspensionPosition.x + this.forkOffset.x, suspensionPosition.y + this.forkOffset.y, suspensionPosition.z + this.forkOffset.z);
 		}
 		if (this.backFork != null && this._backSuspension != null)
 		{

@@ -20,8 +20,7 @@ public class BikeFork : MonoBehaviour
 
 	private void Update()
 	{
-		Transform forkTransform = this.fork.transform;
 		Vector3 suspensionPosition = this.suspension.transform.localPosition;
-		forkTransform.localPosition = new Vector3(suspensionPosition.x + this.forkOffset.x, suspensionPosition.y + this.forkOffset.y, suspensionPosition.z + this.forkOffset.z);
+		this.fork.transform.localPosition = new Vector3(suspensionPosition.x + this.forkOffset.x, suspensionPosition.y + this.forkOffset.y, suspensionPosition.z + this.forkOffset.z);
 	}
 }
