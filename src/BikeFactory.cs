@@ -80,13 +80,13 @@ public class BikeFactory : MonoBehaviour
             levelSuffix = "_level" + level;
         } 
 
-        var resourcePath = "Bikes/Final/"
+        var resourcePath = GameConfig.RESOURCES_BIKES_PATH
                          + bikeId
                          + levelSuffix;
         
-        var asyncWheels = PrefabAsyncLoader.Create(resourcePath);
+        var bikeLoader = PrefabAsyncLoader.Create(resourcePath);
         BikeCreationMode mode = _Mode;
-        asyncWheels.ObjectLoadedAction += playerobject => ObjectLoadedAction(playerobject, mode);
+        bikeLoader.ObjectLoadedAction += playerobject => ObjectLoadedAction(playerobject, mode);
     }
 
     static void ObjectLoadedAction(GameObject playerobject, BikeCreationMode mode)
