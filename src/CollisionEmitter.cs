@@ -10,7 +10,7 @@ public class CollisionEmitter : MonoBehaviour
         {
             foreach (ContactPoint contact in collision.contacts)
             {
-                GameObject part = Instantiate(Particles);
+                GameObject part = Instantiate(Particles) as GameObject;
                 part.transform.position = contact.point;
             }
         }
