@@ -154,32 +154,32 @@ public class V2DGameSettingPanel : MonoBehaviour
 		this.startY = this.startY + (lineHeight + 5f);
 		rect = new Rect(15f, this.startY, this.position.width - this.RIGHT_MARGIN, 30f);
 		GUI.Label(rect, "Wheels:");
-		foreach (Wheel2D current in this.vehicle.parts.wheels)
+		foreach (Wheel2D vehicleWheel in this.vehicle.parts.wheels)
 		{
 			// A missing wheel entry refreshes the parts and ends this pass early; the remaining
 			// rows are drawn again on the next OnGUI call.
-			if (current == null)
+			if (vehicleWheel == null)
 			{
 				this.vehicle.parts.Refresh();
 				return;
 			}
 			this.startY = this.startY + lineHeight;
-			GUI.Label(new Rect(15f, this.startY, columnWidth, 30f), current.name);
+			GUI.Label(new Rect(15f, this.startY, columnWidth, 30f), vehicleWheel.name);
 			this.startY = this.startY + lineHeight;
 			// Abs shows only the magnitude of the spin, so either direction of rotation reads
 			// positive.
-			string angularSpeedText = Math.Abs(Math.Round((double)current.angularSpeed, 2)).ToString();
+			string angularSpeedText = Math.Abs(Math.Round((double)vehicleWheel.angularSpeed, 2)).ToString();
 			GUI.Label(new Rect(15f, this.startY, columnWidth, 30f), "Angular Speed:");
 			GUI.Label(new Rect(columnWidth + 5f, this.startY, columnWidth, 30f), angularSpeedText);
 			this.startY = this.startY + lineHeight;
 			GUI.Label(new Rect(15f, this.startY, columnWidth, 30f), "Suspension Comp:");
 			// Color bands compare compression with stroke: for a stroke of 1, a compression of
 			// 0.95 shows red (at least 90%), 0.6 shows yellow (at least 50%) and 0.3 shows green.
-			if (current.suspensionCompressionDistance >= current.suspension.Stroke * 0.9)
+			if (vehicleWheel.suspensionCompressionDistance >= vehicleWheel.suspension.Stroke * 0.9)
 			{
 				V2DGameSettingPanel.SetGUIColor(Color.red);
 			}
-			else if (current.suspensionCompressionDistance >= current.suspension.Stroke * 0.5)
+			else if (vehicleWheel.suspensionCompressionDistance >= vehicleWheel.suspension.Stroke * 0.5)
 			{
 				V2DGameSettingPanel.SetGUIColor(Color.yellow);
 			}
@@ -187,7 +187,7 @@ public class V2DGameSettingPanel : MonoBehaviour
 			{
 				V2DGameSettingPanel.SetGUIColor(Color.green);
 			}
-			GUI.Label(new Rect(columnWidth + 5f, this.startY, columnWidth, 30f), string.Concat(current.suspensionCompressionPercentage, "%"));
+			GUI.Label(new Rect(columnWidth + 5f, this.startY, columnWidth, 30f), string.Concat(vehicleWheel.suspensionCompressionPercentage, "%"));
 			// Restored right after the label, so the color does not carry over to later widgets.
 			V2DGameSettingPanel.RestoreGUIColor();
 			this.startY = this.startY + 10f;

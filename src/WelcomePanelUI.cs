@@ -29,17 +29,17 @@ public class WelcomePanelUI : MonoBehaviour
 	
 	private void PlayAllAnimationsForward()
 	{
-		foreach (GameObject current in this.AnimatedObjects)
+		foreach (GameObject animatedObject in this.AnimatedObjects)
 		{
-			Singletone<AnimationManager>.Instance.PlayAnimationForwardAnyway(current);
+			Singletone<AnimationManager>.Instance.PlayAnimationForwardAnyway(animatedObject);
 		}
 	}
 	
 	private void PlayAllAnimationsBackward()
 	{
-		foreach (GameObject current in this.AnimatedObjects)
+		foreach (GameObject animatedObject in this.AnimatedObjects)
 		{
-			Singletone<AnimationManager>.Instance.PlayAnimationBackwardAnyway(current);
+			Singletone<AnimationManager>.Instance.PlayAnimationBackwardAnyway(animatedObject);
 		}
 	}
 	
