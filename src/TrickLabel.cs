@@ -82,7 +82,7 @@ public class TrickLabel : MonoBehaviour
             return;
         OnScreen = true;  
         PlayAnimationForward();
-        Invoke("HideTimer", (float)time);
+        Invoke("HideTimer", time);
     }
     /// <summary>
     /// Unlike ShowTimer, this ignores OnScreen and always restarts the clip from its beginning.

@@ -141,13 +141,13 @@ public class V2DGameSettingPanel : MonoBehaviour
 		GUI.Box(rect, string.Empty);
 		float columnWidth = (this.position.width - this.RIGHT_MARGIN) / 2f;
 		// Rounded to two decimals for display, e.g. 12.3456 shows as 12.35.
-		double rounded = Math.Round((double)this.vehicle.speed, 2);
+		double rounded = Math.Round(this.vehicle.speed, 2);
 		string speedText = rounded.ToString();
 		this.startY = this.startY + lineHeight;
 		GUI.Label(new Rect(15f, this.startY, columnWidth, 30f), "Speed:");
 		GUI.Label(new Rect(columnWidth + 15f, this.startY, columnWidth, 30f), speedText);
 		this.startY = this.startY + lineHeight;
-		rounded = Math.Round((double)this.vehicle.currentTorgue, 2);
+		rounded = Math.Round(this.vehicle.currentTorgue, 2);
 		string torgueText = rounded.ToString();
 		GUI.Label(new Rect(15f, this.startY, columnWidth, 30f), "Torgue:");
 		GUI.Label(new Rect(columnWidth + 5f, this.startY, columnWidth, 30f), torgueText);
@@ -168,7 +168,7 @@ public class V2DGameSettingPanel : MonoBehaviour
 			this.startY = this.startY + lineHeight;
 			// Abs shows only the magnitude of the spin, so either direction of rotation reads
 			// positive.
-			string angularSpeedText = Math.Abs(Math.Round((double)vehicleWheel.angularSpeed, 2)).ToString();
+			string angularSpeedText = Math.Abs(Math.Round(vehicleWheel.angularSpeed, 2)).ToString();
 			GUI.Label(new Rect(15f, this.startY, columnWidth, 30f), "Angular Speed:");
 			GUI.Label(new Rect(columnWidth + 5f, this.startY, columnWidth, 30f), angularSpeedText);
 			this.startY = this.startY + lineHeight;

@@ -71,7 +71,7 @@ public class VehicleChoose : MonoBehaviour
 	{
 		// Buttons sit 50 pixels above the bottom edge and 130 apart, with x at 10, 140, 270, 400,
 		// 530 and 660.
-		Rect buttonRect = new Rect(10f, (float)(Screen.height - 50), 110f, 40f);
+		Rect buttonRect = new Rect(10f, Screen.height - 50, 110f, 40f);
 		float buttonSpacing = 130f;
 		if (GUI.Button(buttonRect, "Coupe"))
 		{
