@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -16,14 +15,14 @@ public class WelcomePanelUI : MonoBehaviour
 
 	private void Awake()
 	{
-		Singletone<PlayerData>.Instance.GarageStateChanged += new Action(this.UpdateWelcomePanel);
+		Singletone<PlayerData>.Instance.GarageStateChanged += this.UpdateWelcomePanel;
 	}
 	
 	private void OnDestroy()
 	{
 		if (Singletone<PlayerData>.HasInstance)
 		{
-			Singletone<PlayerData>.Instance.GarageStateChanged -= new Action(this.UpdateWelcomePanel);
+			Singletone<PlayerData>.Instance.GarageStateChanged -= this.UpdateWelcomePanel;
 		}
 	}
 	
