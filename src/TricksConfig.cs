@@ -55,7 +55,7 @@ public class TricksConfig : SA_Singleton<TricksConfig>
 	{	
 
 		GDCellRange range = new GDCellRange("A2",GDRanageDirection.Collumn);	
-		List<string> IDs = GoogleDocAPI.GetList<string>("Stickman Trials Config", range, "Tricks");
+		List<string> IDs = GoogleDocAPI.GetList<string>(GameConfig.CONFIG_DOC, range, GameConfig.TRICKS_WORK_SHEET_NAME);
 		int rowIndex = 2;
 		foreach(string id in IDs)
 		{
@@ -64,7 +64,7 @@ public class TricksConfig : SA_Singleton<TricksConfig>
 			tpl.ID = id;
 		
 			GDCell cell  = new GDCell ("B" + rowIndex.ToString ());
-			tpl.Points  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 1923958481);
+			tpl.Points  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, GameConfig.TRICKS_WORK_SHEET_ID);
 			tpl.Name = LocalizationController.instance.GetLocalizedString(id);
 
 			_tricks.Add(tpl.ID , tpl);

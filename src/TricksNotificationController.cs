@@ -141,7 +141,7 @@ public class TricksNotificationController : SingletonePrefab<TricksNotificationC
 	{
 		if (SoundCanPlay)
 		{
-			ESoundManager.PlaySound ("Sound/GamePlay/Track/InfoAppeared");
+			ESoundManager.PlaySound (GameConfig.INFO_APPEARED_SOUND);
 			SoundCanPlay = false;
 			Invoke ("UnlockSound", 1f);
 		}

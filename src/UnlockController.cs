@@ -122,7 +122,7 @@ public class UnlockController : Singletone<UnlockController> {
 
 		if (isGlobalUnlock)
 		{
-			ST_GameServiceManager.Instance.UnlockAchievement("Biker");
+			ST_GameServiceManager.Instance.UnlockAchievement(ST_GameServiceManager.Biker_Achievment);
 		}
 	}
 	
@@ -142,9 +142,9 @@ public class UnlockController : Singletone<UnlockController> {
 		Singletone<PlayerData>.Instance.UnlockBlock(block.Id);
 		ActionBlockUnlocked(block);
 		
-		if (block.Id.Equals("desert"))
+		if (block.Id.Equals(GameConfig.DESERT_BLOCK_ID))
 		{
-			ST_GameServiceManager.Instance.UnlockAchievement("Discoverer");
+			ST_GameServiceManager.Instance.UnlockAchievement(ST_GameServiceManager.Discoverer_Achievment);
 		}
 	}
 	

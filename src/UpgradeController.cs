@@ -16,7 +16,7 @@ public class UpgradeController : Singletone<UpgradeController>
 	{
 		BikeTemplate config = NonMonoSingleton<BikesConfig>.Instance.GetBikeTemplate(bikeId);
 		
-		if (config != null && config.CurrentLevel< 5)
+		if (config != null && config.CurrentLevel< GameConfig.MAX_UPGRADE_LEVEL)
 		{
 			if (Singletone<MoneyController>.Instance.PurchaseBikeUpgrade(config))
 			{
@@ -30,9 +30,9 @@ public class UpgradeController : Singletone<UpgradeController>
 		Singletone<PlayerData>.Instance.SetBikeLevel(tpl.Id, level);
 		ActionBikeUpgraded(tpl);
 		
-		if (level==5)
+		if (level==GameConfig.MAX_UPGRADE_LEVEL)
 		{
-			ST_GameServiceManager.Instance.UnlockAchievement("Mechanic");
+			ST_GameServiceManager.Instance.UnlockAchievement(ST_GameServiceManager.Mechanic_Achievment);
 		}
 	}
 	
@@ -51,6 +51,6 @@ public class UpgradeController : Singletone<UpgradeController>
 	public int GetCurrentBikeLevel(string bikeId)
 	{
 		int lvl = Singletone<PlayerData>.Instance.GetBikeLevel(bikeId);
-		return lvl > 5 ? 5 : lvl;
+		return lvl > GameConfig.MAX_UPGRADE_LEVEL ? GameConfig.MAX_UPGRADE_LEVEL : lvl;
 	}
 }

@@ -116,7 +116,7 @@ public class UpgradesUIController : Singletone<UpgradesUIController>
 			}
 			i++;
 		}
-		UpgradeButton.SetActive(template.CurrentLevel < 5);
+		UpgradeButton.SetActive(template.CurrentLevel < GameConfig.MAX_UPGRADE_LEVEL);
 	}
 
 	private void OnBikeUpgraded(BikeTemplate template)
