@@ -14,7 +14,7 @@ public class TutorController : MonoBehaviour
 	GamePlayCamera gpCamera;
 
 	public GameObject startPoint;
-	private Vector3 v = new Vector3 (0.5f, 0f, 0f);
+	private Vector3 cameraVelocity = new Vector3 (0.5f, 0f, 0f);
 	bool cameraMov = true;
 
 	public BasePointTriger[] checkPoints;
@@ -81,10 +81,10 @@ public class TutorController : MonoBehaviour
 			mainCamera.transform.position = Vector3.SmoothDamp(
 				mainCamera.transform.position, 
 				Singletone<GamePlayController>.Instance.CurrentPlayer.bike.transform.position + gpCamera.positionOffset,
-				ref v, 1.0f);
+				ref cameraVelocity, 1.0f);
 			mainCamera.transform.LookAt(gpCamera.target.position);
 
-			if (Mathf.Abs(v.x) < 0.1f)
+			if (Mathf.Abs(cameraVelocity.x) < 0.1f)
 			{
 				gpCamera.enabled = true;
 				cameraMov = false;
