@@ -58,11 +58,11 @@ public class Vehicle2DConctructor : MonoBehaviour {
     public static void AddWheel(Vehicle2D vehicle)
     {
 		string wheelName = "Wheel";
-        bool notUnigue = false;
+        bool unique = false;
         int filterNumber = 0;
         string tempName =wheelName;
         Wheel2D concrolWheel;
-        while (!notUnigue)
+        while (!unique)
         {
             concrolWheel = vehicle.parts.GetWheelByName(tempName);
             if (concrolWheel!=null)
@@ -72,7 +72,7 @@ public class Vehicle2DConctructor : MonoBehaviour {
             }
             else
             {
-                notUnigue = true;
+                unique = true;
             }
         }
 
@@ -93,10 +93,10 @@ public class Vehicle2DConctructor : MonoBehaviour {
         get
         {
             string defaultName = "New Vehicle";
-            bool notUnigue = false;
+            bool unique = false;
             int nameSource = 0;
             string tempName =defaultName;
-            while (!notUnigue)
+            while (!unique)
             {
                 GameObject concrolName = GameObject.Find(tempName);
                 if (concrolName!=null)
@@ -106,7 +106,7 @@ public class Vehicle2DConctructor : MonoBehaviour {
                 }
                 else
                 {
-                    notUnigue = true;
+                    unique = true;
                 }
             }
             return tempName;
