@@ -187,7 +187,7 @@ public class V2DGameSettingPanel : MonoBehaviour
 			{
 				V2DGameSettingPanel.SetGUIColor(Color.green);
 			}
-			GUI.Label(new Rect(columnWidth + 5f, this.startY, columnWidth, 30f), string.Concat(vehicleWheel.suspensionCompressionPercentage, "%"));
+			GUI.Label(new Rect(columnWidth + 5f, this.startY, columnWidth, 30f), vehicleWheel.suspensionCompressionPercentage + "%");
 			// Restored right after the label, so the color does not carry over to later widgets.
 			V2DGameSettingPanel.RestoreGUIColor();
 			this.startY = this.startY + 10f;

@@ -176,8 +176,7 @@ public class V2DTemplate {
     }
     public float GetTorgue(float rmp)
     {
-        var torgue = TorgueCureve.Evaluate(rmp);
-        return torgue;
+        return TorgueCureve.Evaluate(rmp);
     }
     /// <summary>
     /// Returns torgue applied to rear wheels in N. 
