@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -16,30 +15,30 @@ public class WelcomePanelUI : MonoBehaviour
 
 	private void Awake()
 	{
-		Singletone<PlayerData>.Instance.GarageStateChanged += new Action(this.UpdateWelcomePanel);
+		Singletone<PlayerData>.Instance.GarageStateChanged += this.UpdateWelcomePanel;
 	}
 	
 	private void OnDestroy()
 	{
 		if (Singletone<PlayerData>.HasInstance)
 		{
-			Singletone<PlayerData>.Instance.GarageStateChanged -= new Action(this.UpdateWelcomePanel);
+			Singletone<PlayerData>.Instance.GarageStateChanged -= this.UpdateWelcomePanel;
 		}
 	}
 	
 	private void PlayAllAnimationsForward()
 	{
-		foreach (GameObject current in this.AnimatedObjects)
+		foreach (GameObject animatedObject in this.AnimatedObjects)
 		{
-			Singletone<AnimationManager>.Instance.PlayAnimationForwardAnyway(current);
+			Singletone<AnimationManager>.Instance.PlayAnimationForwardAnyway(animatedObject);
 		}
 	}
 	
 	private void PlayAllAnimationsBackward()
 	{
-		foreach (GameObject current in this.AnimatedObjects)
+		foreach (GameObject animatedObject in this.AnimatedObjects)
 		{
-			Singletone<AnimationManager>.Instance.PlayAnimationBackwardAnyway(current);
+			Singletone<AnimationManager>.Instance.PlayAnimationBackwardAnyway(animatedObject);
 		}
 	}
 	
