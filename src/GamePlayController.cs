@@ -368,18 +368,14 @@ public class GamePlayController : Singletone<GamePlayController>
 	private void SendCheckpointEvents()
 	{
 		int trackNumber = NonMonoSingleton<TracksConfig>.Instance.CurrentTrack.TrackNumber;
-		int num = 0;
-		using (List<int>.Enumerator enumerator = this.RestartsByChekpoint.GetEnumerator())
+		int checkpointIndex = 0;
+		foreach (int restarts in this.RestartsByChekpoint)
 		{
-			while (enumerator.MoveNext())
+			if (restarts > 0)
 			{
-				int num2 = enumerator.Current;
-				if (num2 > 0)
-				{
-					ST_AnalyticManager.SendEvent("Track " + trackNumber, "Checkpoint " + num.ToString(), num2.ToString());
-				}
-				num++;
+				ST_AnalyticManager.SendEvent("Track " + trackNumber, "Checkpoint " + checkpointIndex.ToString(), restarts.ToString());
 			}
+			checkpointIndex++;
 		}
 	}
 
@@ -534,29 +530,20 @@ public class GamePlayController : Singletone<GamePlayController>
 	private void PrepareStickmanToDie()
 	{
 		this._player.rider.FallDown();
-		DeadCollider[] componentsInChildren = this._player.bike.GetComponentsInChildren<DeadCollider>();
-		int num = 0;
-		while (num < componentsInChildren.Length)
+		DeadCollider[] deadColliders = this._player.bike.GetComponentsInChildren<DeadCollider>();
+		foreach (DeadCollider deadCollider in deadColliders)
 		{
-			DeadCollider deadCollider = componentsInChildren[num];
 			deadCollider.ActivateDeadCollider();
-			num++;
 		}
-		Rigidbody[] componentsInChildren2 = this.Rider.GetComponentsInChildren<Rigidbody>();
-		int num2 = 0;
-		while (num2 < componentsInChildren2.Length)
+		Rigidbody[] riderBodies = this.Rider.GetComponentsInChildren<Rigidbody>();
+		foreach (Rigidbody riderBody in riderBodies)
 		{
-			Rigidbody rigidbody = componentsInChildren2[num2];
-			rigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
-			num2++;
+			riderBody.constraints = RigidbodyConstraints.FreezePositionZ;
 		}
-		Rigidbody[] componentsInChildren3 = this.Bike.GetComponentsInChildren<Rigidbody>();
-		int num3 = 0;
-		while (num3 < componentsInChildren3.Length)
+		Rigidbody[] bikeBodies = this.Bike.GetComponentsInChildren<Rigidbody>();
+		foreach (Rigidbody bikeBody in bikeBodies)
 		{
-			Rigidbody rigidbody2 = componentsInChildren3[num3];
-			rigidbody2.constraints = RigidbodyConstraints.None;
-			num3++;
+			bikeBody.constraints = RigidbodyConstraints.None;
 		}
 	}
 
