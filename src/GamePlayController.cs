@@ -111,8 +111,8 @@ public class GamePlayController : Singletone<GamePlayController>
 
 	private void ApplaySettings()
 	{
-		Light[] array = UnityEngine.Object.FindObjectsOfType<Light>();
-		foreach (Light light in array)
+		Light[] lights = UnityEngine.Object.FindObjectsOfType<Light>();
+		foreach (Light light in lights)
 		{
 			if (light.shadows != LightShadows.None)
 			{
@@ -148,17 +148,17 @@ public class GamePlayController : Singletone<GamePlayController>
 	{
 		this.RestartsByChekpoint[this.CheckPointCounter] = this.RestartsByChekpoint[this.CheckPointCounter] + 1;
 		this.IsDead = false;
-		string text = string.Empty;
+		string bikeId = string.Empty;
 		int level = -1;
 		if (this.IsDailyMode)
 		{
 			DailyChallengeTemplate currentDailyChallengeTpl = NonMonoSingleton<DailyChallengeConfig>.Instance.GetCurrentDailyChallengeTpl;
-			text = currentDailyChallengeTpl.Bike;
+			bikeId = currentDailyChallengeTpl.Bike;
 			level = currentDailyChallengeTpl.BikeLevel;
 		}
 		else
 		{
-			text = Singletone<PlayerData>.Instance.CurrentBikeId;
+			bikeId = Singletone<PlayerData>.Instance.CurrentBikeId;
 		}
 		BikeFactory.ActionBikeLoaded += this.HandleActionBikeLoaded;
 		if (this.IsTutorialMode)
@@ -167,7 +167,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		}
 		else
 		{
-			BikeFactory.CreateBike(text, BikeCreationMode.Gameplay, level);
+			BikeFactory.CreateBike(bikeId, BikeCreationMode.Gameplay, level);
 		}
 	}
 
@@ -184,11 +184,11 @@ public class GamePlayController : Singletone<GamePlayController>
 		if (this.settings.UseTube)
 		{
 			this._player.transform.position = new Vector3(this._SpawnPosition.x, this._SpawnPosition.y + 0.4f, this._SpawnPosition.z);
-			GameObject gameObject = ResourcesManager.LoadObjectPrefab("TrackTube");
-			gameObject.GetComponent<Rigidbody>().mass = this.settings.TubeMass;
-			gameObject.GetComponent<TrackTube>().SetMaterial(this.settings.TumeMaterial);
-			gameObject.transform.position = this._player.transform.position;
-			gameObject.transform.parent = this._player.transform;
+			GameObject tube = ResourcesManager.LoadObjectPrefab("TrackTube");
+			tube.GetComponent<Rigidbody>().mass = this.settings.TubeMass;
+			tube.GetComponent<TrackTube>().SetMaterial(this.settings.TumeMaterial);
+			tube.transform.position = this._player.transform.position;
+			tube.transform.parent = this._player.transform;
 		}
 		else
 		{
@@ -499,27 +499,27 @@ public class GamePlayController : Singletone<GamePlayController>
 
 	private void PlayHelmentAnim()
 	{
-		BonusHelmet componentInChildren = this.Rider.GetComponentInChildren<BonusHelmet>();
-		if (componentInChildren != null)
+		BonusHelmet bonusHelmet = this.Rider.GetComponentInChildren<BonusHelmet>();
+		if (bonusHelmet != null)
 		{
-			componentInChildren.PlayHelmentAnim();
+			bonusHelmet.PlayHelmentAnim();
 		}
 	}
 
 	private Dictionary<string, object> SetEveryplayMetadata()
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("gamename", "Stickman Trials");
+		Dictionary<string, object> metadata = new Dictionary<string, object>();
+		metadata.Add("gamename", "Stickman Trials");
 		if (!this.IsDailyMode)
 		{
-			dictionary.Add("level_name", NonMonoSingleton<TracksConfig>.Instance.CurrentTrack.Name);
-			dictionary.Add("stars", this.Stats.EarnedStars);
+			metadata.Add("level_name", NonMonoSingleton<TracksConfig>.Instance.CurrentTrack.Name);
+			metadata.Add("stars", this.Stats.EarnedStars);
 		}
 		else
 		{
-			dictionary.Add("level_name", Application.loadedLevelName);
+			metadata.Add("level_name", Application.loadedLevelName);
 		}
-		return dictionary;
+		return metadata;
 	}
 
 	private void DisableHelmetProtection()
@@ -647,8 +647,8 @@ public class GamePlayController : Singletone<GamePlayController>
 		{
 			if (this.TrackSettings == null)
 			{
-				GameObject gameObject = new GameObject("ST_TrackSettings");
-				this.TrackSettings = gameObject.AddComponent<ST_TrackSettings>();
+				GameObject settingsObject = new GameObject("ST_TrackSettings");
+				this.TrackSettings = settingsObject.AddComponent<ST_TrackSettings>();
 			}
 			return this.TrackSettings;
 		}
@@ -825,18 +825,18 @@ public class GamePlayController : Singletone<GamePlayController>
 		TimeManager.SetTimeScale(1f, false);
 	}
 
-	private void PlayAnimationForward(GameObject obj)
+	private void PlayAnimationForward(GameObject animatedObject)
 	{
-		obj.animation[obj.animation.name].normalizedTime = 0f;
-		obj.animation[obj.animation.name].speed = 1f;
-		obj.animation.Play();
+		animatedObject.animation[animatedObject.animation.name].normalizedTime = 0f;
+		animatedObject.animation[animatedObject.animation.name].speed = 1f;
+		animatedObject.animation.Play();
 	}
 
-	private void PlayAnimationBackward(GameObject obj)
+	private void PlayAnimationBackward(GameObject animatedObject)
 	{
-		obj.animation[obj.animation.name].normalizedTime = 1f;
-		obj.animation[obj.animation.name].speed = -1f;
-		obj.animation.Play();
+		animatedObject.animation[animatedObject.animation.name].normalizedTime = 1f;
+		animatedObject.animation[animatedObject.animation.name].speed = -1f;
+		animatedObject.animation.Play();
 	}
 
 	private void GenerateDeathMark(Vector3 point)
