@@ -20,9 +20,7 @@ public class GamePlayController : Singletone<GamePlayController>
 	public GamePlayController()
 	{
 		this._SpawnPosition = new Vector3(0f, 0f, 0f);
-		List<int> list = new List<int>();
-		list.Add(-1);
-		this.RestartsByChekpoint = list;
+		this.RestartsByChekpoint = new List<int> { -1 };
 		this._Stats = new ST_RaceStats();
 		this.OnDieAction = delegate
 		{
@@ -312,13 +310,7 @@ public class GamePlayController : Singletone<GamePlayController>
 	{
 		if (this.IsDailyMode)
 		{
-			string eventName = "DailyChallengeStart";
-			string str = "Progress ";
-			int dailyChallengeProgress = Singletone<PlayerData>.Instance.DailyChallengeProgress;
-			string arg = str + dailyChallengeProgress.ToString();
-			string str2 = "Session ";
-			int sessionCounter = Singletone<PlayerData>.Instance.SessionCounter;
-			ST_AnalyticManager.SendEvent(eventName, arg, str2 + sessionCounter.ToString());
+			ST_AnalyticManager.SendEvent("DailyChallengeStart", "Progress " + Singletone<PlayerData>.Instance.DailyChallengeProgress.ToString(), "Session " + Singletone<PlayerData>.Instance.SessionCounter.ToString());
 			Dictionary<string, object> data = new Dictionary<string, object>
 			{
 				{
@@ -574,7 +566,7 @@ public class GamePlayController : Singletone<GamePlayController>
 			{
 				StoreUIController.ActionStoreHide += this.hideShop;
 				TimeManager.SetTimeScale(0f, false);
-				Singletone<PopUpController>.Instance.ShowPopUp(PopUp.buy_helm_after_10_deaths, new Action<int>(this.buyHelmet));
+				Singletone<PopUpController>.Instance.ShowPopUp(PopUp.buy_helm_after_10_deaths, this.buyHelmet);
 			}
 			this.OnDieAction();
 			if (this.IsDailyMode)
@@ -780,7 +772,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		if (itemQuantity <= 0)
 		{
 			TimeManager.SetTimeScale(0f, false);
-			Singletone<PopUpController>.Instance.ShowPopUp(PopUp.helm_empty, new Action<int>(this.HelmetPopUpClosed));
+			Singletone<PopUpController>.Instance.ShowPopUp(PopUp.helm_empty, this.HelmetPopUpClosed);
 			return;
 		}
 		ESoundManager.PlaySound("Sound/GamePlay/Track/HelmetOn");
