@@ -136,7 +136,7 @@ public class DailyBonusController : MonoBehaviour
 
     void SetBonusCoinsQuantity()
     {
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < MAX_BONUS_PROGRESS; i++)
         {
             CoinsQuanity[i].text = NonMonoSingleton<DailyBonusConfig>.Instance.GetDailyBonusTpl(i).Coins.ToString();
         }
@@ -145,7 +145,7 @@ public class DailyBonusController : MonoBehaviour
 
     void SetProgressByDay(int day)
     {
-        if (day > 7 || day < 1)
+        if (day > MAX_BONUS_PROGRESS || day < 1)
             return;
         for (int i = 0; i < day; i++)
         {

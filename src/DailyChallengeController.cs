@@ -70,7 +70,7 @@ public class DailyChallengeController : Singletone<DailyChallengeController>
         RestoreEfforts();
         Singletone<PlayerData>.Instance.LastChallengeDate = System.DateTime.Now;
 
-        Singletone<ST_GameServiceManager>.Instance.UnlockAchievement("Challenger");
+        Singletone<ST_GameServiceManager>.Instance.UnlockAchievement(ST_GameServiceManager.Challenger_Achievment);
     }
 
 

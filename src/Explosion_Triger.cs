@@ -25,7 +25,7 @@ public class Explosion_Triger : MonoBehaviour
         expl.Detonate();
         if (!Singletone<GamePlayController>.Instance.IsDead && UseSlowMotion)
         {
-            ESoundManager.PlaySound("Sound/GamePlay/Track/Explosion");
+            ESoundManager.PlaySound(GameConfig.EXPLOSION_SOUND);
             string notify = "slowmotion_notification" + Random.Range(1, 5).ToString();
             SingletonePrefab<TricksNotificationController>.Instance.ShowInfoNotification(notify, TricksNotificationColor.Default);
             TimeManager.SetTimeScale(SlowMotionValue, true);

@@ -69,7 +69,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		this.ApplaySettings();
 		if (this.IsSingleRace)
 		{
-			this._bikeCheckUIController = ResourcesManager.LoadObjectPrefab("BikeCheckUI").GetComponent<BikeCheckUIController>();
+			this._bikeCheckUIController = ResourcesManager.LoadObjectPrefab(GameConfig.BIKE_CHECK).GetComponent<BikeCheckUIController>();
 			Singletone<BikeCheckUIController>.Instance.OnBikeCheckingFinished += this.BikeCheckingFinishedCallback;
 			this.ShowBikeCheckUI();
 		}
@@ -85,11 +85,11 @@ public class GamePlayController : Singletone<GamePlayController>
 		Singletone<LevelPhysicsController>.Instance.RegisterPhysicsStates();
 		if (this.IsLowGravity)
 		{
-			Singletone<LevelPhysicsController>.Instance.SetGravity(-4f);
+			Singletone<LevelPhysicsController>.Instance.SetGravity(GameConfig.LOW_GRAVITY);
 		}
 		else
 		{
-			Singletone<LevelPhysicsController>.Instance.SetGravity(-7.81f);
+			Singletone<LevelPhysicsController>.Instance.SetGravity(GameConfig.NORMAL_GRAVITY);
 		}
 		if (NonMonoSingleton<TracksConfig>.Instance.CurrentTrack != null)
 		{
@@ -161,7 +161,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		BikeFactory.ActionBikeLoaded += this.HandleActionBikeLoaded;
 		if (this.IsTutorialMode)
 		{
-			BikeFactory.CreateBike("fastmax", BikeCreationMode.Gameplay, 1);
+			BikeFactory.CreateBike(GameConfig.TUTORIAL_BIKE_ID, BikeCreationMode.Gameplay, 1);
 		}
 		else
 		{
@@ -223,7 +223,7 @@ public class GamePlayController : Singletone<GamePlayController>
 
 	public void PlayClickSound()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 	}
 
 	public void RegisterNewCheckpoint(Vector3 pos)
@@ -236,7 +236,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		this._SpawnPosition.x = pos.x;
 		this._SpawnPosition.y = pos.y + 0.85f;
 		this.OnCheckpointReach();
-		ESoundManager.PlaySound("Sound/GamePlay/Track/Checkpoint");
+		ESoundManager.PlaySound(GameConfig.CHECKPOINT_SOUND);
 	}
 
 	public void RestartLevelGlobal()
@@ -326,7 +326,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		}
 		if (this.IsSingleRace || this.IsNetworkRace)
 		{
-			ESoundManager.PlaySound("Sound/GamePlay/Track/RaceStart");
+			ESoundManager.PlaySound(GameConfig.RACE_START_SOUND);
 			if (this.IsSingleRace)
 			{
 				this._bikeCheckUIController.Hide();
@@ -558,7 +558,7 @@ public class GamePlayController : Singletone<GamePlayController>
 				Singletone<TrackBarUI>.Instance.SetDeathPoint();
 			}
 			this.PrepareStickmanToDie();
-			ESoundManager.PlaySound("Sound/GamePlay/Track/DieSoundSlowMotion");
+			ESoundManager.PlaySound(GameConfig.DIE_SLOW_MOTION_SOUND);
 			TimeManager.SetTimeScale(0.3f, true);
 			base.Invoke("RestartLevel", 2f);
 			this._DieQuantity++;
@@ -742,7 +742,7 @@ public class GamePlayController : Singletone<GamePlayController>
 	{
 		get
 		{
-			return Application.loadedLevelName.Equals("TestDrive");
+			return Application.loadedLevelName.Equals(GameConfig.TEST_DRIVE_TRACK_NAME);
 		}
 	}
 
@@ -775,7 +775,7 @@ public class GamePlayController : Singletone<GamePlayController>
 			Singletone<PopUpController>.Instance.ShowPopUp(PopUp.helm_empty, this.HelmetPopUpClosed);
 			return;
 		}
-		ESoundManager.PlaySound("Sound/GamePlay/Track/HelmetOn");
+		ESoundManager.PlaySound(GameConfig.HELMET_ON_SOUND);
 		SingletonePrefab<TricksNotificationController>.Instance.ShowInfoNotification("bonus_helmet", TricksNotificationColor.Green, string.Empty, string.Empty);
 		Singletone<InventoryController>.Instance.RemoveItemQuantity(ST_Item.Helmet, 1);
 		Singletone<CustomizationController>.Instance.SetBounsHelment(CurrentPlayer.rider.gameObject);

@@ -205,7 +205,7 @@ public class GameUIController : Singletone<GameUIController>
 	
 	public void PlayClickSound()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 	}
 	
 	public void StartRace()
@@ -523,7 +523,7 @@ public class GameUIController : Singletone<GameUIController>
 	
 	void EveryPlayPopUpHandler(int actionType)
 	{
-		if (actionType == 1)
+		if (actionType == (int)PopUpCallbackInfo.Accept)
 		{
 			Singletone<PlayerData>.Instance.RePlayState = true;
 		}

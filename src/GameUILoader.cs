@@ -6,6 +6,6 @@ public class GameUILoader : MonoBehaviour
 	{
 		Debug.Log("+++ GameUILoader");
 		Adunion4Unity.Instance.HiddenVideoIcon();
-        ResourcesManager.LoadObjectPrefab("GameUI").transform.position = new Vector3(10000, 10000, 10000);
+        ResourcesManager.LoadObjectPrefab(GameConfig.GAME_UI).transform.position = new Vector3(10000, 10000, 10000);
 	}
 }

@@ -144,7 +144,7 @@ public class GarageUIController : Singletone<GarageUIController>
 
     public void PlayClickSound()
     {
-        ESoundManager.PlaySound("Sound/UI/Button_push");
+        ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
     }
 
     private void HandleMopedkaPopUp(int res)
