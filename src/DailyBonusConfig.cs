@@ -35,12 +35,12 @@ public class DailyBonusConfig : NonMonoSingleton<DailyBonusConfig> {
 		
 		int k = 2;		
 		foreach(string dayNumber in daysNumber) {
-			DailyBonusTemplate newChalleng = new DailyBonusTemplate();
-			newChalleng.Index = daysNumber.IndexOf(dayNumber);
+			DailyBonusTemplate newDay = new DailyBonusTemplate();
+			newDay.Index = daysNumber.IndexOf(dayNumber);
 			GDCell coinCell = new GDCell("B"+k);
-			newChalleng.Coins = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, coinCell, GameConfig.DAILY_BONUS_SHEET_ID);
+			newDay.Coins = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, coinCell, GameConfig.DAILY_BONUS_SHEET_ID);
             
-			_Days.Add(newChalleng);
+			_Days.Add(newDay);
 			k = k + 1;
 		}
 	}
