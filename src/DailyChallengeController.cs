@@ -150,8 +150,8 @@ public class DailyChallengeController : Singletone<DailyChallengeController>
 
     void SetTimerText(System.TimeSpan time)
     {
-        string text = string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
-        TimerText.text = LocalizedTimerText + " " + text;
+        string timeText = string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
+        TimerText.text = LocalizedTimerText + " " + timeText;
     }
 
 
@@ -188,8 +188,8 @@ public class DailyChallengeController : Singletone<DailyChallengeController>
         {
             TimerText.gameObject.SetActive(true);
             ButtonRace.SetActive(false);
-            var elapTime = TimeTarget - System.DateTime.Now;
-            SetTimerText(elapTime);
+            var timeLeft = TimeTarget - System.DateTime.Now;
+            SetTimerText(timeLeft);
         }
     }
 }
