@@ -20,9 +20,7 @@ public class GamePlayController : Singletone<GamePlayController>
 	public GamePlayController()
 	{
 		this._SpawnPosition = new Vector3(0f, 0f, 0f);
-		List<int> list = new List<int>();
-		list.Add(-1);
-		this.RestartsByChekpoint = list;
+		this.RestartsByChekpoint = new List<int> { -1 };
 		this._Stats = new ST_RaceStats();
 		this.OnDieAction = delegate
 		{
@@ -71,7 +69,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		this.ApplaySettings();
 		if (this.IsSingleRace)
 		{
-			this._bikeCheckUIController = ResourcesManager.LoadObjectPrefab("BikeCheckUI").GetComponent<BikeCheckUIController>();
+			this._bikeCheckUIController = ResourcesManager.LoadObjectPrefab(GameConfig.BIKE_CHECK).GetComponent<BikeCheckUIController>();
 			Singletone<BikeCheckUIController>.Instance.OnBikeCheckingFinished += this.BikeCheckingFinishedCallback;
 			this.ShowBikeCheckUI();
 		}
@@ -87,11 +85,11 @@ public class GamePlayController : Singletone<GamePlayController>
 		Singletone<LevelPhysicsController>.Instance.RegisterPhysicsStates();
 		if (this.IsLowGravity)
 		{
-			Singletone<LevelPhysicsController>.Instance.SetGravity(-4f);
+			Singletone<LevelPhysicsController>.Instance.SetGravity(GameConfig.LOW_GRAVITY);
 		}
 		else
 		{
-			Singletone<LevelPhysicsController>.Instance.SetGravity(-7.81f);
+			Singletone<LevelPhysicsController>.Instance.SetGravity(GameConfig.NORMAL_GRAVITY);
 		}
 		if (NonMonoSingleton<TracksConfig>.Instance.CurrentTrack != null)
 		{
@@ -111,8 +109,8 @@ public class GamePlayController : Singletone<GamePlayController>
 
 	private void ApplaySettings()
 	{
-		Light[] array = UnityEngine.Object.FindObjectsOfType<Light>();
-		foreach (Light light in array)
+		Light[] lights = UnityEngine.Object.FindObjectsOfType<Light>();
+		foreach (Light light in lights)
 		{
 			if (light.shadows != LightShadows.None)
 			{
@@ -148,26 +146,26 @@ public class GamePlayController : Singletone<GamePlayController>
 	{
 		this.RestartsByChekpoint[this.CheckPointCounter] = this.RestartsByChekpoint[this.CheckPointCounter] + 1;
 		this.IsDead = false;
-		string text = string.Empty;
+		string bikeId = string.Empty;
 		int level = -1;
 		if (this.IsDailyMode)
 		{
 			DailyChallengeTemplate currentDailyChallengeTpl = NonMonoSingleton<DailyChallengeConfig>.Instance.GetCurrentDailyChallengeTpl;
-			text = currentDailyChallengeTpl.Bike;
+			bikeId = currentDailyChallengeTpl.Bike;
 			level = currentDailyChallengeTpl.BikeLevel;
 		}
 		else
 		{
-			text = Singletone<PlayerData>.Instance.CurrentBikeId;
+			bikeId = Singletone<PlayerData>.Instance.CurrentBikeId;
 		}
 		BikeFactory.ActionBikeLoaded += this.HandleActionBikeLoaded;
 		if (this.IsTutorialMode)
 		{
-			BikeFactory.CreateBike("fastmax", BikeCreationMode.Gameplay, 1);
+			BikeFactory.CreateBike(GameConfig.TUTORIAL_BIKE_ID, BikeCreationMode.Gameplay, 1);
 		}
 		else
 		{
-			BikeFactory.CreateBike(text, BikeCreationMode.Gameplay, level);
+			BikeFactory.CreateBike(bikeId, BikeCreationMode.Gameplay, level);
 		}
 	}
 
@@ -184,11 +182,11 @@ public class GamePlayController : Singletone<GamePlayController>
 		if (this.settings.UseTube)
 		{
 			this._player.transform.position = new Vector3(this._SpawnPosition.x, this._SpawnPosition.y + 0.4f, this._SpawnPosition.z);
-			GameObject gameObject = ResourcesManager.LoadObjectPrefab("TrackTube");
-			gameObject.GetComponent<Rigidbody>().mass = this.settings.TubeMass;
-			gameObject.GetComponent<TrackTube>().SetMaterial(this.settings.TumeMaterial);
-			gameObject.transform.position = this._player.transform.position;
-			gameObject.transform.parent = this._player.transform;
+			GameObject tube = ResourcesManager.LoadObjectPrefab("TrackTube");
+			tube.GetComponent<Rigidbody>().mass = this.settings.TubeMass;
+			tube.GetComponent<TrackTube>().SetMaterial(this.settings.TumeMaterial);
+			tube.transform.position = this._player.transform.position;
+			tube.transform.parent = this._player.transform;
 		}
 		else
 		{
@@ -225,7 +223,7 @@ public class GamePlayController : Singletone<GamePlayController>
 
 	public void PlayClickSound()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 	}
 
 	public void RegisterNewCheckpoint(Vector3 pos)
@@ -238,7 +236,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		this._SpawnPosition.x = pos.x;
 		this._SpawnPosition.y = pos.y + 0.85f;
 		this.OnCheckpointReach();
-		ESoundManager.PlaySound("Sound/GamePlay/Track/Checkpoint");
+		ESoundManager.PlaySound(GameConfig.CHECKPOINT_SOUND);
 	}
 
 	public void RestartLevelGlobal()
@@ -312,13 +310,7 @@ public class GamePlayController : Singletone<GamePlayController>
 	{
 		if (this.IsDailyMode)
 		{
-			string eventName = "DailyChallengeStart";
-			string str = "Progress ";
-			int dailyChallengeProgress = Singletone<PlayerData>.Instance.DailyChallengeProgress;
-			string arg = str + dailyChallengeProgress.ToString();
-			string str2 = "Session ";
-			int sessionCounter = Singletone<PlayerData>.Instance.SessionCounter;
-			ST_AnalyticManager.SendEvent(eventName, arg, str2 + sessionCounter.ToString());
+			ST_AnalyticManager.SendEvent("DailyChallengeStart", "Progress " + Singletone<PlayerData>.Instance.DailyChallengeProgress.ToString(), "Session " + Singletone<PlayerData>.Instance.SessionCounter.ToString());
 			Dictionary<string, object> data = new Dictionary<string, object>
 			{
 				{
@@ -334,7 +326,7 @@ public class GamePlayController : Singletone<GamePlayController>
 		}
 		if (this.IsSingleRace || this.IsNetworkRace)
 		{
-			ESoundManager.PlaySound("Sound/GamePlay/Track/RaceStart");
+			ESoundManager.PlaySound(GameConfig.RACE_START_SOUND);
 			if (this.IsSingleRace)
 			{
 				this._bikeCheckUIController.Hide();
@@ -368,18 +360,14 @@ public class GamePlayController : Singletone<GamePlayController>
 	private void SendCheckpointEvents()
 	{
 		int trackNumber = NonMonoSingleton<TracksConfig>.Instance.CurrentTrack.TrackNumber;
-		int num = 0;
-		using (List<int>.Enumerator enumerator = this.RestartsByChekpoint.GetEnumerator())
+		int checkpointIndex = 0;
+		foreach (int restarts in this.RestartsByChekpoint)
 		{
-			while (enumerator.MoveNext())
+			if (restarts > 0)
 			{
-				int num2 = enumerator.Current;
-				if (num2 > 0)
-				{
-					ST_AnalyticManager.SendEvent("Track " + trackNumber, "Checkpoint " + num.ToString(), num2.ToString());
-				}
-				num++;
+				ST_AnalyticManager.SendEvent("Track " + trackNumber, "Checkpoint " + checkpointIndex.ToString(), restarts.ToString());
 			}
+			checkpointIndex++;
 		}
 	}
 
@@ -503,27 +491,27 @@ public class GamePlayController : Singletone<GamePlayController>
 
 	private void PlayHelmentAnim()
 	{
-		BonusHelmet componentInChildren = this.Rider.GetComponentInChildren<BonusHelmet>();
-		if (componentInChildren != null)
+		BonusHelmet bonusHelmet = this.Rider.GetComponentInChildren<BonusHelmet>();
+		if (bonusHelmet != null)
 		{
-			componentInChildren.PlayHelmentAnim();
+			bonusHelmet.PlayHelmentAnim();
 		}
 	}
 
 	private Dictionary<string, object> SetEveryplayMetadata()
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("gamename", "Stickman Trials");
+		Dictionary<string, object> metadata = new Dictionary<string, object>();
+		metadata.Add("gamename", "Stickman Trials");
 		if (!this.IsDailyMode)
 		{
-			dictionary.Add("level_name", NonMonoSingleton<TracksConfig>.Instance.CurrentTrack.Name);
-			dictionary.Add("stars", this.Stats.EarnedStars);
+			metadata.Add("level_name", NonMonoSingleton<TracksConfig>.Instance.CurrentTrack.Name);
+			metadata.Add("stars", this.Stats.EarnedStars);
 		}
 		else
 		{
-			dictionary.Add("level_name", Application.loadedLevelName);
+			metadata.Add("level_name", Application.loadedLevelName);
 		}
-		return dictionary;
+		return metadata;
 	}
 
 	private void DisableHelmetProtection()
@@ -534,29 +522,20 @@ public class GamePlayController : Singletone<GamePlayController>
 	private void PrepareStickmanToDie()
 	{
 		this._player.rider.FallDown();
-		DeadCollider[] componentsInChildren = this._player.bike.GetComponentsInChildren<DeadCollider>();
-		int num = 0;
-		while (num < componentsInChildren.Length)
+		DeadCollider[] deadColliders = this._player.bike.GetComponentsInChildren<DeadCollider>();
+		foreach (DeadCollider deadCollider in deadColliders)
 		{
-			DeadCollider deadCollider = componentsInChildren[num];
 			deadCollider.ActivateDeadCollider();
-			num++;
 		}
-		Rigidbody[] componentsInChildren2 = this.Rider.GetComponentsInChildren<Rigidbody>();
-		int num2 = 0;
-		while (num2 < componentsInChildren2.Length)
+		Rigidbody[] riderBodies = this.Rider.GetComponentsInChildren<Rigidbody>();
+		foreach (Rigidbody riderBody in riderBodies)
 		{
-			Rigidbody rigidbody = componentsInChildren2[num2];
-			rigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
-			num2++;
+			riderBody.constraints = RigidbodyConstraints.FreezePositionZ;
 		}
-		Rigidbody[] componentsInChildren3 = this.Bike.GetComponentsInChildren<Rigidbody>();
-		int num3 = 0;
-		while (num3 < componentsInChildren3.Length)
+		Rigidbody[] bikeBodies = this.Bike.GetComponentsInChildren<Rigidbody>();
+		foreach (Rigidbody bikeBody in bikeBodies)
 		{
-			Rigidbody rigidbody2 = componentsInChildren3[num3];
-			rigidbody2.constraints = RigidbodyConstraints.None;
-			num3++;
+			bikeBody.constraints = RigidbodyConstraints.None;
 		}
 	}
 
@@ -579,7 +558,7 @@ public class GamePlayController : Singletone<GamePlayController>
 				Singletone<TrackBarUI>.Instance.SetDeathPoint();
 			}
 			this.PrepareStickmanToDie();
-			ESoundManager.PlaySound("Sound/GamePlay/Track/DieSoundSlowMotion");
+			ESoundManager.PlaySound(GameConfig.DIE_SLOW_MOTION_SOUND);
 			TimeManager.SetTimeScale(0.3f, true);
 			base.Invoke("RestartLevel", 2f);
 			this._DieQuantity++;
@@ -587,7 +566,7 @@ public class GamePlayController : Singletone<GamePlayController>
 			{
 				StoreUIController.ActionStoreHide += this.hideShop;
 				TimeManager.SetTimeScale(0f, false);
-				Singletone<PopUpController>.Instance.ShowPopUp(PopUp.buy_helm_after_10_deaths, new Action<int>(this.buyHelmet));
+				Singletone<PopUpController>.Instance.ShowPopUp(PopUp.buy_helm_after_10_deaths, this.buyHelmet);
 			}
 			this.OnDieAction();
 			if (this.IsDailyMode)
@@ -660,8 +639,8 @@ public class GamePlayController : Singletone<GamePlayController>
 		{
 			if (this.TrackSettings == null)
 			{
-				GameObject gameObject = new GameObject("ST_TrackSettings");
-				this.TrackSettings = gameObject.AddComponent<ST_TrackSettings>();
+				GameObject settingsObject = new GameObject("ST_TrackSettings");
+				this.TrackSettings = settingsObject.AddComponent<ST_TrackSettings>();
 			}
 			return this.TrackSettings;
 		}
@@ -763,7 +742,7 @@ public class GamePlayController : Singletone<GamePlayController>
 	{
 		get
 		{
-			return Application.loadedLevelName.Equals("TestDrive");
+			return Application.loadedLevelName.Equals(GameConfig.TEST_DRIVE_TRACK_NAME);
 		}
 	}
 
@@ -793,10 +772,10 @@ public class GamePlayController : Singletone<GamePlayController>
 		if (itemQuantity <= 0)
 		{
 			TimeManager.SetTimeScale(0f, false);
-			Singletone<PopUpController>.Instance.ShowPopUp(PopUp.helm_empty, new Action<int>(this.HelmetPopUpClosed));
+			Singletone<PopUpController>.Instance.ShowPopUp(PopUp.helm_empty, this.HelmetPopUpClosed);
 			return;
 		}
-		ESoundManager.PlaySound("Sound/GamePlay/Track/HelmetOn");
+		ESoundManager.PlaySound(GameConfig.HELMET_ON_SOUND);
 		SingletonePrefab<TricksNotificationController>.Instance.ShowInfoNotification("bonus_helmet", TricksNotificationColor.Green, string.Empty, string.Empty);
 		Singletone<InventoryController>.Instance.RemoveItemQuantity(ST_Item.Helmet, 1);
 		Singletone<CustomizationController>.Instance.SetBounsHelment(CurrentPlayer.rider.gameObject);
@@ -838,18 +817,18 @@ public class GamePlayController : Singletone<GamePlayController>
 		TimeManager.SetTimeScale(1f, false);
 	}
 
-	private void PlayAnimationForward(GameObject obj)
+	private void PlayAnimationForward(GameObject animatedObject)
 	{
-		obj.animation[obj.animation.name].normalizedTime = 0f;
-		obj.animation[obj.animation.name].speed = 1f;
-		obj.animation.Play();
+		animatedObject.animation[animatedObject.animation.name].normalizedTime = 0f;
+		animatedObject.animation[animatedObject.animation.name].speed = 1f;
+		animatedObject.animation.Play();
 	}
 
-	private void PlayAnimationBackward(GameObject obj)
+	private void PlayAnimationBackward(GameObject animatedObject)
 	{
-		obj.animation[obj.animation.name].normalizedTime = 1f;
-		obj.animation[obj.animation.name].speed = -1f;
-		obj.animation.Play();
+		animatedObject.animation[animatedObject.animation.name].normalizedTime = 1f;
+		animatedObject.animation[animatedObject.animation.name].speed = -1f;
+		animatedObject.animation.Play();
 	}
 
 	private void GenerateDeathMark(Vector3 point)
