@@ -73,11 +73,11 @@ public class ST_GhostController : MonoBehaviour
 	/// <summary>
 	/// Relies on CreateGhostPlayer having set LoadedGhostData before the ghost bike arrives.
 	/// </summary>
-	void HandleActionGhostBikeLoaded(GhostPlayer obj)
+	void HandleActionGhostBikeLoaded(GhostPlayer ghostPlayer)
 	{
 		try
 		{
-			CurrentGhostPlayer = obj;
+			CurrentGhostPlayer = ghostPlayer;
 			Singletone<CustomizationController>.Instance.CustomizeRider
 				(CurrentGhostPlayer.gameObject, LoadedGhostData.CustomizationTemplates);
 

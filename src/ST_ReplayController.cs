@@ -160,17 +160,17 @@ public class ST_ReplayController :  Singletone<ST_ReplayController> {
 		}
 	}
 
-	private void HandleActionRecordInterrupted (ISN_Error obj)
+	private void HandleActionRecordInterrupted (ISN_Error error)
 	{
 		RecordingStopped();
 	}
 
-	private void HandleActionRecordStoped (ISN_Result obj)
+	private void HandleActionRecordStoped (ISN_Result result)
 	{
 		RecordingStopped();
 	}
 
-	private void HandleActionRecordStarted (ISN_Result obj)
+	private void HandleActionRecordStarted (ISN_Result result)
 	{
 		RecordingStarted();
 	}

@@ -141,16 +141,16 @@ public class ST_WebServerManager : NonMonoSingleton<ST_WebServerManager> {
 
 
 			case "UserFriends":
-				List<object> list = pack.GetDataField<List<object>>("friends");
+				List<object> friends = pack.GetDataField<List<object>>("friends");
 				int type = pack.GetDataField<int>("type");
 
-				foreach(object c in list) {
-	                Dictionary<string, object> p = c as Dictionary<string, object>;
+				foreach(object friend in friends) {
+	                Dictionary<string, object> friendInfo = friend as Dictionary<string, object>;
 
 					ST_FriendProgress friendProgress = new ST_FriendProgress();
-					friendProgress.PlayerId = Convert.ToString(p["social_id"]);
-					friendProgress.TrackNumber = Convert.ToInt32(p["race_id"]);
-					friendProgress.TrackTime = Convert.ToInt64(p["time"]);
+					friendProgress.PlayerId = Convert.ToString(friendInfo["social_id"]);
+					friendProgress.TrackNumber = Convert.ToInt32(friendInfo["race_id"]);
+					friendProgress.TrackTime = Convert.ToInt64(friendInfo["time"]);
 
 					if(type == 1) {
 						_GoogleFriendsProgress.Add(friendProgress);
@@ -197,12 +197,12 @@ public class ST_WebServerManager : NonMonoSingleton<ST_WebServerManager> {
 			case "GetConfig":
 				Dictionary<string, object> conf = pack.GetDataField<Dictionary<string, object>>("config");
 				foreach(KeyValuePair<string, object> kvp in conf) {
-					List<System.Object> list2 = (List<System.Object>) kvp.Value;
-					foreach(object o in list2) {
+					List<System.Object> sheets = (List<System.Object>) kvp.Value;
+					foreach(object o in sheets) {
 						 
-						Dictionary<string, object> c = (Dictionary<string, object>) o;
-				        string id = c["list"] as string;
-						string cont = c["content"] as string;
+						Dictionary<string, object> sheet = (Dictionary<string, object>) o;
+				        string id = sheet["list"] as string;
+						string cont = sheet["content"] as string;
 						
 						GoogleDocReader.SetDocCache(kvp.Key, Convert.ToInt32(id), cont);
 					}

@@ -23,9 +23,9 @@ public class ScreenShotMaker : Singletone<ScreenShotMaker>
 		int height = Screen.height;
 		Texture2D currentScreenTex = new Texture2D(width, height, TextureFormat.RGB24, false);
 
-		Rect ReadPixels = new Rect(0,0,width, height);
+		Rect screenRect = new Rect(0,0,width, height);
 
-		currentScreenTex.ReadPixels(ReadPixels, 0, 0);
+		currentScreenTex.ReadPixels(screenRect, 0, 0);
 		currentScreenTex.Apply();
 
 		if (!isWinScreen)
@@ -45,16 +45,16 @@ public class ScreenShotMaker : Singletone<ScreenShotMaker>
 
 	void AddLogo(Texture2D newTexture, Texture2D Overlay)
 	{
-		int horisontalAchivitevent = newTexture.width - Overlay.width;
+		int logoOffsetX = newTexture.width - Overlay.width;
 
 		for (int i = 0; i < Overlay.height; ++i)
 		{
 			for (int j = 0; j < Overlay.width; ++j)
 			{
 				Color overlayColor = Overlay.GetPixel(j, i) * Overlay.GetPixel(j, i).a;
-				Color currentColor = newTexture.GetPixel( j + horisontalAchivitevent , i) * (1f - overlayColor.a);
+				Color currentColor = newTexture.GetPixel( j + logoOffsetX , i) * (1f - overlayColor.a);
 
-				newTexture.SetPixel( j + horisontalAchivitevent, i, currentColor + overlayColor);
+				newTexture.SetPixel( j + logoOffsetX, i, currentColor + overlayColor);
 			}
 		}
 

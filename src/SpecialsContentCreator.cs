@@ -161,18 +161,18 @@ public class SpecialsContentCreator : MonoBehaviour
 
 	void CreateContent(string n, int index)
 	{				
-		GameObject obj = ResourcesManager.LoadTrackStoreSpecial(n);
+		GameObject special = ResourcesManager.LoadTrackStoreSpecial(n);
 
-		obj.transform.SetParent(transform);
-		obj.transform.localScale = Vector3.one;
+		special.transform.SetParent(transform);
+		special.transform.localScale = Vector3.one;
 
-		RectTransform rT = obj.GetComponent<RectTransform>();		
+		RectTransform rT = special.GetComponent<RectTransform>();		
 
 		float offset = 10;
 
-		obj.transform.localPosition = new Vector3(index * (rT.sizeDelta.x + offset), 0);
+		special.transform.localPosition = new Vector3(index * (rT.sizeDelta.x + offset), 0);
 
-		ContentList.Add(obj);
+		ContentList.Add(special);
 	}
 
 	public void OnMouseDown()

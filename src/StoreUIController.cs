@@ -72,20 +72,20 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 	
 	private void Awake()
 	{
-		StoreSectionUI[] componentsInChildren = base.GetComponentsInChildren<StoreSectionUI>(true);
+		StoreSectionUI[] sections = base.GetComponentsInChildren<StoreSectionUI>(true);
 
-		foreach (StoreSectionUI element in componentsInChildren)
+		foreach (StoreSectionUI section in sections)
 		{
-			this.AddStoreSection(element);
+			this.AddStoreSection(section);
 		}
 
 		StoreCheckButton[] buttons = base.GetComponentsInChildren<StoreCheckButton>(true);
 
-		foreach (StoreCheckButton element2 in buttons)
+		foreach (StoreCheckButton button in buttons)
 		{
-			if (!this.StoreCheckButtonsCollection.ContainsKey(element2.Section))
+			if (!this.StoreCheckButtonsCollection.ContainsKey(button.Section))
 			{
-				this.StoreCheckButtonsCollection.Add(element2.Section, element2);
+				this.StoreCheckButtonsCollection.Add(button.Section, button);
 			}
 		}
 
@@ -324,11 +324,11 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 	
 	private void UpdateProductsUI()
 	{
-		foreach (ST_PoductUI current in this.AllProducts)
+		foreach (ST_PoductUI product in this.AllProducts)
 		{
-			if (current != null)
+			if (product != null)
 			{
-				current.UpdateProduct();
+				product.UpdateProduct();
 			}
 		}
 	}
@@ -350,8 +350,8 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 
 	public void VideoCallback_StoreCoin()
 	{
-		int num = PlayerPrefs.GetInt("AdPrize", 1500);
-		Singletone<MoneyController>.Instance.AddMoney(num, ST_MoneyRewardType.AdvertisingReward);
-		Adunion4Unity.Instance.Toast("Congratulation ! Get reward coins:" + num);
+		int prize = PlayerPrefs.GetInt("AdPrize", 1500);
+		Singletone<MoneyController>.Instance.AddMoney(prize, ST_MoneyRewardType.AdvertisingReward);
+		Adunion4Unity.Instance.Toast("Congratulation ! Get reward coins:" + prize);
 	}
 }

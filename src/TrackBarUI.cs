@@ -80,37 +80,37 @@ public class TrackBarUI : Singletone<TrackBarUI>
 	
 	private void EnableGhostPlayerPin(GhostPlayer pl)
 	{
-		float num = this.TrackBar.rect.width * 0.07f;
-		float y = num * 1.5f;
+		float pinWidth = this.TrackBar.rect.width * 0.07f;
+		float pinHeight = pinWidth * 1.5f;
 		this.PlayerPins[0].gameObject.SetActive(true);
-		this.PlayerPins[0].rect.sizeDelta = new Vector2(num, y);
+		this.PlayerPins[0].rect.sizeDelta = new Vector2(pinWidth, pinHeight);
 		this.GhostPlayer = pl;
 		this._ghostEnabled = true;
 	}
 	
 	private void EnableSinglePlayerPin()
 	{
-		float num = this.TrackBar.rect.width * 0.07f;
-		float y = num * 1.5f;
+		float pinWidth = this.TrackBar.rect.width * 0.07f;
+		float pinHeight = pinWidth * 1.5f;
 		this.SinglePlayerPin.gameObject.SetActive(true);
-		this.SinglePlayerPin.rect.sizeDelta = new Vector2(num, y);
+		this.SinglePlayerPin.rect.sizeDelta = new Vector2(pinWidth, pinHeight);
 	}
 	
 	private Vector3 GetPositionByXCoord(float xPos)
 	{
-		float num = xPos / this.TrackLenght;
-		float num2 = num * this.TrackBar.rect.width;
-		return new Vector3(Mathf.Clamp(num2 - this.TrackBar.rect.width / 2f, -this.TrackBar.rect.width / 2f, this.TrackBar.rect.width / 2f), 0f, 0f);
+		float trackFraction = xPos / this.TrackLenght;
+		float barX = trackFraction * this.TrackBar.rect.width;
+		return new Vector3(Mathf.Clamp(barX - this.TrackBar.rect.width / 2f, -this.TrackBar.rect.width / 2f, this.TrackBar.rect.width / 2f), 0f, 0f);
 	}
 	
 	private void CreateCheckPointUI(Vector3 pos)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.CheckPointUI) as GameObject;
-		gameObject.transform.SetParent(base.transform);
-		gameObject.SetActive(true);
-		RectTransform component = gameObject.GetComponent<RectTransform>();
-		component.localScale = Vector3.one;
-		component.localPosition = pos;
+		GameObject checkPointMark = UnityEngine.Object.Instantiate(this.CheckPointUI) as GameObject;
+		checkPointMark.transform.SetParent(base.transform);
+		checkPointMark.SetActive(true);
+		RectTransform markRect = checkPointMark.GetComponent<RectTransform>();
+		markRect.localScale = Vector3.one;
+		markRect.localPosition = pos;
 	}
 	
 	public RectTransform rect
