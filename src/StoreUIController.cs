@@ -245,14 +245,12 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 				break;
 		}
 		this.InfoText.font = SA_Singleton<LocalizationController>.instance.GetFont(this.InfoText);
-		ST_PoductUI[] componentsInChildren = this.ScrollRectContent.GetComponentsInChildren<ST_PoductUI>();
+		ST_PoductUI[] products = this.ScrollRectContent.GetComponentsInChildren<ST_PoductUI>();
 		this.CurrentContent.Clear();
-		ST_PoductUI[] array = componentsInChildren;
 
-		for (int i = 0; i < array.Length; i++)
+		foreach (ST_PoductUI product in products)
 		{
-			ST_PoductUI sT_PoductUI = array[i];
-			this.CurrentContent.Add(sT_PoductUI.gameObject);
+			this.CurrentContent.Add(product.gameObject);
 		}
 
 		if (this.ScrollRectContent.content != null)

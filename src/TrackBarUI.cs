@@ -46,12 +46,10 @@ public class TrackBarUI : Singletone<TrackBarUI>
 		this.start = UnityEngine.Object.FindObjectOfType<StartPointTriger>();
 		FinishPointTriger finishPointTriger = UnityEngine.Object.FindObjectOfType<FinishPointTriger>();
 		this.TrackLenght = finishPointTriger.transform.position.x - this.start.transform.position.x;
-		CheckPointTriger[] array = UnityEngine.Object.FindObjectsOfType<CheckPointTriger>();
-		CheckPointTriger[] array2 = array;
+		CheckPointTriger[] checkPoints = UnityEngine.Object.FindObjectsOfType<CheckPointTriger>();
 
-		for (int i = 0; i < array2.Length; i++)
+		foreach (CheckPointTriger checkPointTriger in checkPoints)
 		{
-			CheckPointTriger checkPointTriger = array2[i];
 			float xPos = checkPointTriger.transform.position.x - this.start.transform.position.x;
 			this.CreateCheckPointUI(this.GetPositionByXCoord(xPos));
 		}
