@@ -92,18 +92,18 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 		this.CurrentButton = this.StoreCheckButtonsCollection[StoreSections.coins];
 		this.CurrentSection = this.StoreSectionsCollection[StoreSections.coins];
 		this.HandleMoneyChanged(Singletone<MoneyController>.Instance.CurrentMoneyQuantity);
-		MoneyController.MoneyChanged += new Action<int>(this.HandleMoneyChanged);
+		MoneyController.MoneyChanged += this.HandleMoneyChanged;
 	}
 	
 	private void Start()
 	{
-		StoreCheckButton.WasCheckedEvent += new Action<StoreCheckButton>(this.UpdateButtons);
+		StoreCheckButton.WasCheckedEvent += this.UpdateButtons;
 	}
 
 	private void OnDestroy()
 	{
-		StoreCheckButton.WasCheckedEvent -= new Action<StoreCheckButton>(this.UpdateButtons);
-		MoneyController.MoneyChanged -= new Action<int>(this.HandleMoneyChanged);
+		StoreCheckButton.WasCheckedEvent -= this.UpdateButtons;
+		MoneyController.MoneyChanged -= this.HandleMoneyChanged;
 	}
 	
 	private void FixedUpdate()
@@ -336,7 +336,7 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 		if (Adunion4Unity.Instance.ClickTheSDKImg("helmet_icon"))
 		{
 			Adunion4Unity.Instance.ShowVideoAd("28");
-			AdVedioCallBack.Instance.SetCallback(new Action(VideoCallback_Helmet));
+			AdVedioCallBack.Instance.SetCallback(VideoCallback_Helmet);
 		}
 	}
 

@@ -33,12 +33,12 @@ public class TrackBarUI : Singletone<TrackBarUI>
 
 	private void Awake()
 	{
-		ST_GhostController.GhostCreated += new Action<GhostPlayer>(this.EnableGhostPlayerPin);
+		ST_GhostController.GhostCreated += this.EnableGhostPlayerPin;
 	}
 	
 	private void OnDestroy()
 	{
-		ST_GhostController.GhostCreated -= new Action<GhostPlayer>(this.EnableGhostPlayerPin);
+		ST_GhostController.GhostCreated -= this.EnableGhostPlayerPin;
 	}
 	
 	private void Start()
@@ -103,7 +103,7 @@ public class TrackBarUI : Singletone<TrackBarUI>
 	
 	private void CreateCheckPointUI(Vector3 pos)
 	{
-		GameObject checkPointMark = UnityEngine.Object.Instantiate(this.CheckPointUI) as GameObject;
+		GameObject checkPointMark = UnityEngine.Object.Instantiate(this.CheckPointUI);
 		checkPointMark.transform.SetParent(base.transform);
 		checkPointMark.SetActive(true);
 		RectTransform markRect = checkPointMark.GetComponent<RectTransform>();
