@@ -32,7 +32,7 @@ public class TipsConfig: NonMonoSingleton<TipsConfig>
 	void LoadTips()
 	{
 		GDCellRange range = new GDCellRange("A2",GDRanageDirection.Collumn);	
-		List<string> IDs = GoogleDocAPI.GetList<string>("Stickman Trials Config", range, "Tips");
+		List<string> IDs = GoogleDocAPI.GetList<string>(GameConfig.CONFIG_DOC, range, GameConfig.TIP_SHEET_NAME);
 
 		foreach(string id in IDs) 
 		{

@@ -82,7 +82,7 @@ public class TracksConfig : NonMonoSingleton<TracksConfig>
 	{
 		GDCellRange range = new GDCellRange("A2",GDRanageDirection.Collumn);
 		
-		List<string> IDs = GoogleDocAPI.GetList<string>("Stickman Trials Config", range, "Tracks");
+		List<string> IDs = GoogleDocAPI.GetList<string>(GameConfig.CONFIG_DOC, range, GameConfig.TRACKS_WORK_SHEET_NAME);
 		
 		int count = 2;
 		int index = 0;
@@ -94,58 +94,58 @@ public class TracksConfig : NonMonoSingleton<TracksConfig>
 			tpl.Index = index;
 			
 			GDCell cell  = new GDCell ("B" + count.ToString ());
-			tpl.Name  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell,  0);
+			tpl.Name  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell,  0);
 			
 			cell  = new GDCell ("C" + count.ToString ());
-			tpl.Star3Time  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 0);  
+			tpl.Star3Time  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, 0);  
 
 			cell  = new GDCell ("D" + count.ToString ());
-			tpl.Star2Time  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 0);  
+			tpl.Star2Time  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, 0);  
 
 			cell  = new GDCell ("E" + count.ToString ());
-			tpl.Star1Time  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.Star1Time  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("F" + count.ToString ());
-			tpl.OneStarCash  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.OneStarCash  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("G" + count.ToString ());
-			tpl.TwoStarsCash  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 0);
+			tpl.TwoStarsCash  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, 0);
 
 			cell  = new GDCell ("H" + count.ToString ());
-			tpl.ThreeStarsCash  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.ThreeStarsCash  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("I" + count.ToString ());
-			tpl.DefaultCash  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.DefaultCash  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("J" + count.ToString ());
-			tpl.CrashPenalty  = GoogleDocAPI.GetValue<float>("Stickman Trials Config", cell,  0);
+			tpl.CrashPenalty  = GoogleDocAPI.GetValue<float>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("K" + count.ToString ());
-			tpl.MaxPenalty  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.MaxPenalty  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("L" + count.ToString ());
-			tpl.AdsFreeCoins  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.AdsFreeCoins  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("M" + count.ToString ());
-			tpl.LeaderboardId  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell,  0);
+			tpl.LeaderboardId  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("N" + count.ToString ());
-			tpl.ThreeStarsBonus  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.ThreeStarsBonus  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("O" + count.ToString ());
-			tpl.NewRecordBonus  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.NewRecordBonus  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 		
 			cell  = new GDCell ("P" + count.ToString ());
-			tpl.TopSpeed  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.TopSpeed  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("Q" + count.ToString ());
-			tpl.Grip  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.Grip  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("R" + count.ToString ());
-			tpl.Acceleration  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.Acceleration  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 
 			cell  = new GDCell ("S" + count.ToString ());
-			tpl.Stability  = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell,  0);
+			tpl.Stability  = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell,  0);
 			
 			
 			_Tracks.Add(tpl.Id, tpl);
