@@ -267,7 +267,7 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 	
 	public void PlayClickSound()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 	}
 	
 	public bool IsOnScreen

@@ -18,7 +18,7 @@ public class ToggleButtonUIController : MonoBehaviour
 
 	public void OnToggleClick()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 
 		if (_selected)
 		{

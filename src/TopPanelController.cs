@@ -36,7 +36,7 @@ public class TopPanelController : MonoBehaviour {
 
         SingletonePrefab<StoreUIController>.Instance.ShowStore(StoreSections.coins);
 
-        ESoundManager.PlaySound("Sound/UI/Button_push");
+        ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 
 		Dictionary<string, object> eventValues = new Dictionary<string, object>();
 

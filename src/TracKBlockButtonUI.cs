@@ -18,7 +18,7 @@ public class TracKBlockButtonUI : MonoBehaviour
 
 	public void OnClick()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 		Singletone<PlayerData>.Instance.CurrentTrackBlock = ID;
 		SA_Singleton<BlackLevelLoader>.instance.LoadLevel(Scene.Map);
 	}

@@ -19,7 +19,7 @@ public class TrackBlocksUIController : MonoBehaviour
 
 	public void BackButtonClick()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 		SA_Singleton<BlackLevelLoader>.instance.LoadLevel(Scene.Garage);
 	}
 }

@@ -71,7 +71,7 @@ public class TrackPointUIController : MonoBehaviour
 	public void OnTrackPointClick()
 	{
 		if (_tpl.State == TrackState.Closed) { return; }
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 		if (!_selected)
 		{
 			_selected = true;
