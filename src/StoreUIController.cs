@@ -233,15 +233,15 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 		{
 			case StoreSections.helmets:
 				this.ScrollRectContent.content = null;
-				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString("helmet_info");
+				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString(HelmetInfoToken);
 				break;
 			case StoreSections.coins:
 				this.ScrollRectContent.content = this.ContentMoney.GetComponent<RectTransform>();
-				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString("coins_info");
+				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString(MoneyInfoToken);
 				break;
 			default:
 				this.ScrollRectContent.content = this.ComingSoon.GetComponent<RectTransform>();
-				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString("comingsoon_info");
+				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString(ComingSoonInfoToken);
 				break;
 		}
 		this.InfoText.font = SA_Singleton<LocalizationController>.instance.GetFont(this.InfoText);
