@@ -64,10 +64,10 @@ public class ST_RaceStats
         _EarnedStars = GetStarsCount(trackTmp);
         if (_EarnedStars == 3)
         {
-            Singletone<ST_GameServiceManager>.Instance.UnlockAchievement("Champion");
+            Singletone<ST_GameServiceManager>.Instance.UnlockAchievement(ST_GameServiceManager.Champion_Achievment);
             if (trackTmp.TrackNumber == 90)
             {
-                Singletone<ST_GameServiceManager>.Instance.UnlockAchievement("HelRider");
+                Singletone<ST_GameServiceManager>.Instance.UnlockAchievement(ST_GameServiceManager.HelRider_Achievment);
             }
         }
 

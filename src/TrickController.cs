@@ -211,7 +211,7 @@ public class TrickController : SAC_Singleton<TrickController>
         {
 			var bonus = BackFlipCount * BackFlipsCoef;
 			SingletonePrefab<TricksNotificationController>.Instance.ShowTrickNotification(SA_Singleton<TricksConfig>.instance.GetTrickTemplate(BackFlip).ID, bonus, Trick, TricksNotificationColor.Yellow, string.Empty);
-            Singletone<ST_GameServiceManager>.Instance.UnlockAchievement("StuntRider");
+            Singletone<ST_GameServiceManager>.Instance.UnlockAchievement(ST_GameServiceManager.StuntRider_Achievment);
         }
         else if (Trick == Tricks.frontflip)
         {
