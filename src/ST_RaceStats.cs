@@ -62,7 +62,7 @@ public class ST_RaceStats
         var trackTmp = NonMonoSingleton<TracksConfig>.Instance.CurrentTrack;
 
         _EarnedStars = GetStarsCount(trackTmp);
-        if (_EarnedStars == 3)
+        if (_EarnedStars == GameConfig.TRACK_MAX_STARS_COUNT)
         {
             Singletone<ST_GameServiceManager>.Instance.UnlockAchievement(ST_GameServiceManager.Champion_Achievment);
             if (trackTmp.TrackNumber == 90)

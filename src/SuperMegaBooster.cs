@@ -35,7 +35,7 @@ public class SuperMegaBooster : MonoBehaviour
 			this.Gas();
 		}
 		// Euler x in degrees times pi/180 gives radians, e.g. 90 gives about 1.571.
-		this.BoosterParticles.startRotation = this.BikeTransform.rotation.eulerAngles.x * 0.017453292f;
+		this.BoosterParticles.startRotation = this.BikeTransform.rotation.eulerAngles.x * Mathf.Deg2Rad;
 	}
 
 	private void Gas()

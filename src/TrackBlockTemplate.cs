@@ -31,7 +31,7 @@ public class TrackBlockTemplate
             for (int i = FirstTrackIndex; i <= LastTrackIndex; i++) {
                 var trackTMP = NonMonoSingleton<TracksConfig>.Instance.GetTrackTemplate(i - 1);
                 earnedStars += trackTMP.EarnedStars;
-                topStars += 3;
+                topStars += GameConfig.TRACK_MAX_STARS_COUNT;
             }
             float t;
 
