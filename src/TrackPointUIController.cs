@@ -47,10 +47,10 @@ public class TrackPointUIController : MonoBehaviour
 		friendsListRect.localScale = Vector3.one;
 		friendsListRect.anchoredPosition = Vector2.zero;
 		
-			FriendResultUIController[] rr = friendsListPanel.GetComponentsInChildren<FriendResultUIController>(true);
-			friend1 = rr[0];
+			FriendResultUIController[] friendResults = friendsListPanel.GetComponentsInChildren<FriendResultUIController>(true);
+			friend1 = friendResults[0];
 			friend1.SetMainController(_mainController);
-			friend2 = rr[1];
+			friend2 = friendResults[1];
 			friend2.SetMainController(_mainController);
 		
 			List<ST_FriendProgress> info = ST_WebServerManager.GetFirendsProgressOnTrack(_tpl.Index + 1);
