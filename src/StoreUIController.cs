@@ -72,38 +72,38 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 	
 	private void Awake()
 	{
-		StoreSectionUI[] componentsInChildren = base.GetComponentsInChildren<StoreSectionUI>(true);
+		StoreSectionUI[] sections = base.GetComponentsInChildren<StoreSectionUI>(true);
 
-		foreach (StoreSectionUI element in componentsInChildren)
+		foreach (StoreSectionUI section in sections)
 		{
-			this.AddStoreSection(element);
+			this.AddStoreSection(section);
 		}
 
 		StoreCheckButton[] buttons = base.GetComponentsInChildren<StoreCheckButton>(true);
 
-		foreach (StoreCheckButton element2 in buttons)
+		foreach (StoreCheckButton button in buttons)
 		{
-			if (!this.StoreCheckButtonsCollection.ContainsKey(element2.Section))
+			if (!this.StoreCheckButtonsCollection.ContainsKey(button.Section))
 			{
-				this.StoreCheckButtonsCollection.Add(element2.Section, element2);
+				this.StoreCheckButtonsCollection.Add(button.Section, button);
 			}
 		}
 
 		this.CurrentButton = this.StoreCheckButtonsCollection[StoreSections.coins];
 		this.CurrentSection = this.StoreSectionsCollection[StoreSections.coins];
 		this.HandleMoneyChanged(Singletone<MoneyController>.Instance.CurrentMoneyQuantity);
-		MoneyController.MoneyChanged += new Action<int>(this.HandleMoneyChanged);
+		MoneyController.MoneyChanged += this.HandleMoneyChanged;
 	}
 	
 	private void Start()
 	{
-		StoreCheckButton.WasCheckedEvent += new Action<StoreCheckButton>(this.UpdateButtons);
+		StoreCheckButton.WasCheckedEvent += this.UpdateButtons;
 	}
 
 	private void OnDestroy()
 	{
-		StoreCheckButton.WasCheckedEvent -= new Action<StoreCheckButton>(this.UpdateButtons);
-		MoneyController.MoneyChanged -= new Action<int>(this.HandleMoneyChanged);
+		StoreCheckButton.WasCheckedEvent -= this.UpdateButtons;
+		MoneyController.MoneyChanged -= this.HandleMoneyChanged;
 	}
 	
 	private void FixedUpdate()
@@ -233,26 +233,24 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 		{
 			case StoreSections.helmets:
 				this.ScrollRectContent.content = null;
-				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString("helmet_info");
+				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString(HelmetInfoToken);
 				break;
 			case StoreSections.coins:
 				this.ScrollRectContent.content = this.ContentMoney.GetComponent<RectTransform>();
-				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString("coins_info");
+				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString(MoneyInfoToken);
 				break;
 			default:
 				this.ScrollRectContent.content = this.ComingSoon.GetComponent<RectTransform>();
-				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString("comingsoon_info");
+				this.InfoText.text = SA_Singleton<LocalizationController>.instance.GetLocalizedString(ComingSoonInfoToken);
 				break;
 		}
 		this.InfoText.font = SA_Singleton<LocalizationController>.instance.GetFont(this.InfoText);
-		ST_PoductUI[] componentsInChildren = this.ScrollRectContent.GetComponentsInChildren<ST_PoductUI>();
+		ST_PoductUI[] products = this.ScrollRectContent.GetComponentsInChildren<ST_PoductUI>();
 		this.CurrentContent.Clear();
-		ST_PoductUI[] array = componentsInChildren;
 
-		for (int i = 0; i < array.Length; i++)
+		foreach (ST_PoductUI product in products)
 		{
-			ST_PoductUI sT_PoductUI = array[i];
-			this.CurrentContent.Add(sT_PoductUI.gameObject);
+			this.CurrentContent.Add(product.gameObject);
 		}
 
 		if (this.ScrollRectContent.content != null)
@@ -269,7 +267,7 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 	
 	public void PlayClickSound()
 	{
-		ESoundManager.PlaySound("Sound/UI/Button_push");
+		ESoundManager.PlaySound(GameConfig.CLICK_SOUND);
 	}
 	
 	public bool IsOnScreen
@@ -324,11 +322,11 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 	
 	private void UpdateProductsUI()
 	{
-		foreach (ST_PoductUI current in this.AllProducts)
+		foreach (ST_PoductUI product in this.AllProducts)
 		{
-			if (current != null)
+			if (product != null)
 			{
-				current.UpdateProduct();
+				product.UpdateProduct();
 			}
 		}
 	}
@@ -338,7 +336,7 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 		if (Adunion4Unity.Instance.ClickTheSDKImg("helmet_icon"))
 		{
 			Adunion4Unity.Instance.ShowVideoAd("28");
-			AdVedioCallBack.Instance.SetCallback(new Action(VideoCallback_Helmet));
+			AdVedioCallBack.Instance.SetCallback(VideoCallback_Helmet);
 		}
 	}
 
@@ -350,8 +348,8 @@ public class StoreUIController : SingletonePrefab<StoreUIController>
 
 	public void VideoCallback_StoreCoin()
 	{
-		int num = PlayerPrefs.GetInt("AdPrize", 1500);
-		Singletone<MoneyController>.Instance.AddMoney(num, ST_MoneyRewardType.AdvertisingReward);
-		Adunion4Unity.Instance.Toast("Congratulation ! Get reward coins:" + num);
+		int prize = PlayerPrefs.GetInt("AdPrize", 1500);
+		Singletone<MoneyController>.Instance.AddMoney(prize, ST_MoneyRewardType.AdvertisingReward);
+		Adunion4Unity.Instance.Toast("Congratulation ! Get reward coins:" + prize);
 	}
 }
