@@ -103,7 +103,7 @@ public class TrackBarUI : Singletone<TrackBarUI>
 	
 	private void CreateCheckPointUI(Vector3 pos)
 	{
-		GameObject checkPointMark = UnityEngine.Object.Instantiate(this.CheckPointUI);
+		GameObject checkPointMark = UnityEngine.Object.Instantiate(this.CheckPointUI) as GameObject;
 		checkPointMark.transform.SetParent(base.transform);
 		checkPointMark.SetActive(true);
 		RectTransform markRect = checkPointMark.GetComponent<RectTransform>();
