@@ -64,7 +64,7 @@ public class TrackBlocksConfig : NonMonoSingleton<TrackBlocksConfig>
 	private void LoadBlockConfig()
 	{
 		GDCellRange range = new GDCellRange("A2",GDRanageDirection.Collumn);	
-		List<string> IDs = GoogleDocAPI.GetList<string>(GameConfig.CONFIG_DOC, range, GameConfig.TRACK_BLOCKS_WORK_SHEET_NAME);
+		List<string> IDs = GoogleDocAPI.GetList<string>("Stickman Trials Config", range, "TrackBlock");
 		
 		int count = 2;
 		
@@ -75,23 +75,23 @@ public class TrackBlocksConfig : NonMonoSingleton<TrackBlocksConfig>
 			tpl.Id =  id;
 			
 			GDCell cell  = new GDCell ("B" + count.ToString ());
-			tpl.Token  = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.TRACK_BLOCKS_WORK_SHEET_ID);
+			tpl.Token  = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 1876743236);
 
 			
 			cell  = new GDCell ("C" + count.ToString ());
-			tpl.FirstTrackIndex = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, GameConfig.TRACK_BLOCKS_WORK_SHEET_ID);
+			tpl.FirstTrackIndex = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 1876743236);
 			
 			cell  = new GDCell ("D" + count.ToString ());
-			tpl.LastTrackIndex = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, GameConfig.TRACK_BLOCKS_WORK_SHEET_ID);
+			tpl.LastTrackIndex = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 1876743236);
 			
 			cell  = new GDCell ("E" + count.ToString ());
-			tpl.StarsToOpen = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, GameConfig.TRACK_BLOCKS_WORK_SHEET_ID);
+			tpl.StarsToOpen = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 1876743236);
 			
 			cell  = new GDCell ("F" + count.ToString ());
-			tpl.Price = GoogleDocAPI.GetValue<int>(GameConfig.CONFIG_DOC, cell, GameConfig.TRACK_BLOCKS_WORK_SHEET_ID);
+			tpl.Price = GoogleDocAPI.GetValue<int>("Stickman Trials Config", cell, 1876743236);
 
 			cell  = new GDCell ("G" + count.ToString ());
-			string ComingSoon = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.TRACK_BLOCKS_WORK_SHEET_ID);
+			string ComingSoon = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 1876743236);
 			
 			if(ComingSoon.Equals("yes"))
 			{
@@ -103,10 +103,10 @@ public class TrackBlocksConfig : NonMonoSingleton<TrackBlocksConfig>
 			}
 
 			cell  = new GDCell ("H" + count.ToString ());
-			tpl.ProductId = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.TRACK_BLOCKS_WORK_SHEET_ID);
+			tpl.ProductId = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 1876743236);
 
 			cell  = new GDCell ("I" + count.ToString ());
-			tpl.ProcutPrice = GoogleDocAPI.GetValue<string>(GameConfig.CONFIG_DOC, cell, GameConfig.TRACK_BLOCKS_WORK_SHEET_ID);
+			tpl.ProcutPrice = GoogleDocAPI.GetValue<string>("Stickman Trials Config", cell, 1876743236);
 
    
 			Singletone<ST_BillingManager>.Instance.RegisterTmpPriceForProduct(tpl.ProductId , tpl.ProcutPrice);
